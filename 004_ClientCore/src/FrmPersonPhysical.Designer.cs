@@ -1,0 +1,305 @@
+namespace ClientCore
+{
+    partial class FrmPersonPhysical
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmPersonPhysical));
+            this.TcView = new System.Windows.Forms.TabControl();
+            this.TpView1 = new System.Windows.Forms.TabPage();
+            this.DgvView1 = new System.Windows.Forms.DataGridView();
+            this.IdPer = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.FamilyName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.MyName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.Patronymic = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.TsbMainExit = new System.Windows.Forms.ToolStripButton();
+            this.TsbMainRefresh = new System.Windows.Forms.ToolStripButton();
+            this.TsbMainAdd = new System.Windows.Forms.ToolStripButton();
+            this.TsbMainUpdate = new System.Windows.Forms.ToolStripButton();
+            this.TsbMainDelete = new System.Windows.Forms.ToolStripButton();
+            this.TsMainMenu = new System.Windows.Forms.ToolStrip();
+            this.TstbFiltr = new System.Windows.Forms.ToolStripTextBox();
+            this.TslFiltr = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.BdsPersonPhysical = new System.Windows.Forms.BindingSource(this.components);
+            this.ScView = new System.Windows.Forms.SplitContainer();
+            this.BtnClose = new System.Windows.Forms.Button();
+            this.BtnOk = new System.Windows.Forms.Button();
+            this.TcView.SuspendLayout();
+            this.TpView1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.DgvView1)).BeginInit();
+            this.TsMainMenu.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.BdsPersonPhysical)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ScView)).BeginInit();
+            this.ScView.Panel1.SuspendLayout();
+            this.ScView.Panel2.SuspendLayout();
+            this.ScView.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // TcView
+            // 
+            this.TcView.Controls.Add(this.TpView1);
+            this.TcView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.TcView.Location = new System.Drawing.Point(0, 0);
+            this.TcView.Name = "TcView";
+            this.TcView.SelectedIndex = 0;
+            this.TcView.Size = new System.Drawing.Size(539, 286);
+            this.TcView.TabIndex = 6;
+            // 
+            // TpView1
+            // 
+            this.TpView1.Controls.Add(this.DgvView1);
+            this.TpView1.Location = new System.Drawing.Point(4, 22);
+            this.TpView1.Name = "TpView1";
+            this.TpView1.Padding = new System.Windows.Forms.Padding(3);
+            this.TpView1.Size = new System.Drawing.Size(531, 260);
+            this.TpView1.TabIndex = 0;
+            this.TpView1.Text = "Вид 1";
+            this.TpView1.UseVisualStyleBackColor = true;
+            // 
+            // DgvView1
+            // 
+            this.DgvView1.AllowUserToAddRows = false;
+            this.DgvView1.AllowUserToDeleteRows = false;
+            dataGridViewCellStyle1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.DgvView1.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle1;
+            this.DgvView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.DgvView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.IdPer,
+            this.FamilyName,
+            this.MyName,
+            this.Patronymic});
+            this.DgvView1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.DgvView1.Location = new System.Drawing.Point(3, 3);
+            this.DgvView1.MultiSelect = false;
+            this.DgvView1.Name = "DgvView1";
+            this.DgvView1.ReadOnly = true;
+            this.DgvView1.RowHeadersVisible = false;
+            this.DgvView1.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
+            this.DgvView1.Size = new System.Drawing.Size(525, 254);
+            this.DgvView1.TabIndex = 0;
+            this.DgvView1.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.DgvView1_MouseDoubleClick);
+            // 
+            // IdPer
+            // 
+            this.IdPer.HeaderText = "IdPer";
+            this.IdPer.Name = "IdPer";
+            this.IdPer.ReadOnly = true;
+            this.IdPer.Visible = false;
+            // 
+            // FamilyName
+            // 
+            this.FamilyName.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.FamilyName.HeaderText = "Прізвище";
+            this.FamilyName.Name = "FamilyName";
+            this.FamilyName.ReadOnly = true;
+            // 
+            // MyName
+            // 
+            this.MyName.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.MyName.HeaderText = "Ім'я";
+            this.MyName.Name = "MyName";
+            this.MyName.ReadOnly = true;
+            // 
+            // Patronymic
+            // 
+            this.Patronymic.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.Patronymic.HeaderText = "По батькові";
+            this.Patronymic.Name = "Patronymic";
+            this.Patronymic.ReadOnly = true;
+            // 
+            // TsbMainExit
+            // 
+            this.TsbMainExit.Image = global::ClientCore.Properties.Resources.Red_Square_Button;
+            this.TsbMainExit.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainExit.Name = "TsbMainExit";
+            this.TsbMainExit.Size = new System.Drawing.Size(55, 22);
+            this.TsbMainExit.Text = "Вихід";
+            this.TsbMainExit.Click += new System.EventHandler(this.TsbMainExit_Click);
+            // 
+            // TsbMainRefresh
+            // 
+            this.TsbMainRefresh.Image = global::ClientCore.Properties.Resources.refresh;
+            this.TsbMainRefresh.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainRefresh.Name = "TsbMainRefresh";
+            this.TsbMainRefresh.Size = new System.Drawing.Size(75, 22);
+            this.TsbMainRefresh.Text = "Оновити";
+            this.TsbMainRefresh.Click += new System.EventHandler(this.TsbMainRefresh_Click);
+            // 
+            // TsbMainAdd
+            // 
+            this.TsbMainAdd.Image = global::ClientCore.Properties.Resources.add;
+            this.TsbMainAdd.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainAdd.Name = "TsbMainAdd";
+            this.TsbMainAdd.Size = new System.Drawing.Size(66, 22);
+            this.TsbMainAdd.Text = "Додати";
+            this.TsbMainAdd.Click += new System.EventHandler(this.TsbMainAdd_Click);
+            // 
+            // TsbMainUpdate
+            // 
+            this.TsbMainUpdate.Image = global::ClientCore.Properties.Resources.edit;
+            this.TsbMainUpdate.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainUpdate.Name = "TsbMainUpdate";
+            this.TsbMainUpdate.Size = new System.Drawing.Size(79, 22);
+            this.TsbMainUpdate.Text = "Перегляд";
+            this.TsbMainUpdate.Click += new System.EventHandler(this.TsbMainUpdate_Click);
+            // 
+            // TsbMainDelete
+            // 
+            this.TsbMainDelete.Image = global::ClientCore.Properties.Resources.delete16;
+            this.TsbMainDelete.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainDelete.Name = "TsbMainDelete";
+            this.TsbMainDelete.Size = new System.Drawing.Size(79, 22);
+            this.TsbMainDelete.Text = "Видалити";
+            this.TsbMainDelete.Visible = false;
+            this.TsbMainDelete.Click += new System.EventHandler(this.TsbMainDelete_Click);
+            // 
+            // TsMainMenu
+            // 
+            this.TsMainMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.TsbMainExit,
+            this.TsbMainRefresh,
+            this.TsbMainAdd,
+            this.TsbMainUpdate,
+            this.TsbMainDelete,
+            this.TstbFiltr,
+            this.TslFiltr,
+            this.toolStripSeparator1});
+            this.TsMainMenu.Location = new System.Drawing.Point(0, 0);
+            this.TsMainMenu.Name = "TsMainMenu";
+            this.TsMainMenu.Size = new System.Drawing.Size(539, 25);
+            this.TsMainMenu.TabIndex = 5;
+            this.TsMainMenu.Text = "toolStrip1";
+            // 
+            // TstbFiltr
+            // 
+            this.TstbFiltr.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.TstbFiltr.Name = "TstbFiltr";
+            this.TstbFiltr.Size = new System.Drawing.Size(150, 25);
+            this.TstbFiltr.TextChanged += new System.EventHandler(this.TstbFiltr_TextChanged);
+            // 
+            // TslFiltr
+            // 
+            this.TslFiltr.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.TslFiltr.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.TslFiltr.Image = ((System.Drawing.Image)(resources.GetObject("TslFiltr.Image")));
+            this.TslFiltr.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TslFiltr.Name = "TslFiltr";
+            this.TslFiltr.Size = new System.Drawing.Size(48, 22);
+            this.TslFiltr.Text = "Фільтр";
+            // 
+            // toolStripSeparator1
+            // 
+            this.toolStripSeparator1.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.toolStripSeparator1.Name = "toolStripSeparator1";
+            this.toolStripSeparator1.Size = new System.Drawing.Size(6, 25);
+            // 
+            // ScView
+            // 
+            this.ScView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ScView.FixedPanel = System.Windows.Forms.FixedPanel.Panel2;
+            this.ScView.Location = new System.Drawing.Point(0, 25);
+            this.ScView.Name = "ScView";
+            this.ScView.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            // 
+            // ScView.Panel1
+            // 
+            this.ScView.Panel1.Controls.Add(this.TcView);
+            // 
+            // ScView.Panel2
+            // 
+            this.ScView.Panel2.Controls.Add(this.BtnClose);
+            this.ScView.Panel2.Controls.Add(this.BtnOk);
+            this.ScView.Size = new System.Drawing.Size(539, 312);
+            this.ScView.SplitterDistance = 286;
+            this.ScView.SplitterWidth = 1;
+            this.ScView.TabIndex = 11;
+            // 
+            // BtnClose
+            // 
+            this.BtnClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.BtnClose.Location = new System.Drawing.Point(461, 2);
+            this.BtnClose.Name = "BtnClose";
+            this.BtnClose.Size = new System.Drawing.Size(75, 23);
+            this.BtnClose.TabIndex = 7;
+            this.BtnClose.Text = "Вихід";
+            this.BtnClose.UseVisualStyleBackColor = true;
+            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            // 
+            // BtnOk
+            // 
+            this.BtnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.BtnOk.Location = new System.Drawing.Point(380, 2);
+            this.BtnOk.Name = "BtnOk";
+            this.BtnOk.Size = new System.Drawing.Size(75, 23);
+            this.BtnOk.TabIndex = 8;
+            this.BtnOk.Text = "Ок";
+            this.BtnOk.UseVisualStyleBackColor = true;
+            this.BtnOk.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnOk_MouseClick);
+            // 
+            // FrmPersonPhysical
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(539, 337);
+            this.Controls.Add(this.ScView);
+            this.Controls.Add(this.TsMainMenu);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Name = "FrmPersonPhysical";
+            this.ShowInTaskbar = false;
+            this.Text = "Фізична особа";
+            this.Shown += new System.EventHandler(this.FrmPersonPhysical_Shown);
+            this.TcView.ResumeLayout(false);
+            this.TpView1.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.DgvView1)).EndInit();
+            this.TsMainMenu.ResumeLayout(false);
+            this.TsMainMenu.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.BdsPersonPhysical)).EndInit();
+            this.ScView.Panel1.ResumeLayout(false);
+            this.ScView.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.ScView)).EndInit();
+            this.ScView.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.TabControl TcView;
+        private System.Windows.Forms.TabPage TpView1;
+        private System.Windows.Forms.DataGridView DgvView1;
+        private System.Windows.Forms.ToolStripButton TsbMainExit;
+        private System.Windows.Forms.ToolStripButton TsbMainRefresh;
+        private System.Windows.Forms.ToolStripButton TsbMainAdd;
+        private System.Windows.Forms.ToolStripButton TsbMainUpdate;
+        private System.Windows.Forms.ToolStripButton TsbMainDelete;
+        private System.Windows.Forms.ToolStrip TsMainMenu;
+        private System.Windows.Forms.BindingSource BdsPersonPhysical;
+        private System.Windows.Forms.SplitContainer ScView;
+        private System.Windows.Forms.Button BtnClose;
+        private System.Windows.Forms.Button BtnOk;
+        private System.Windows.Forms.DataGridViewTextBoxColumn IdPer;
+        private System.Windows.Forms.DataGridViewTextBoxColumn FamilyName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn MyName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn Patronymic;
+        private System.Windows.Forms.ToolStripTextBox TstbFiltr;
+        private System.Windows.Forms.ToolStripButton TslFiltr;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+    }
+}

@@ -1,0 +1,267 @@
+using System.Windows.Forms;
+
+namespace ClientCore
+{
+    partial class FrmTypeMessage
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmTypeMessage));
+            this.TcView = new System.Windows.Forms.TabControl();
+            this.TpView1 = new System.Windows.Forms.TabPage();
+            this.DgvView1 = new System.Windows.Forms.DataGridView();
+            this.IdTypeMes = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.NameTypeMes = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.TsbMainRefresh = new System.Windows.Forms.ToolStripButton();
+            this.TsbMainAdd = new System.Windows.Forms.ToolStripButton();
+            this.TsbMainUpdate = new System.Windows.Forms.ToolStripButton();
+            this.TsbMainDelete = new System.Windows.Forms.ToolStripButton();
+            this.TsMainMenu = new System.Windows.Forms.ToolStrip();
+            this.TsbMainExit = new System.Windows.Forms.ToolStripButton();
+            this.BdsTypeMessage = new System.Windows.Forms.BindingSource(this.components);
+            this.ScView = new System.Windows.Forms.SplitContainer();
+            this.BtnClose = new System.Windows.Forms.Button();
+            this.BtnOk = new System.Windows.Forms.Button();
+            this.TcView.SuspendLayout();
+            this.TpView1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.DgvView1)).BeginInit();
+            this.TsMainMenu.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.BdsTypeMessage)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ScView)).BeginInit();
+            this.ScView.Panel1.SuspendLayout();
+            this.ScView.Panel2.SuspendLayout();
+            this.ScView.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // TcView
+            // 
+            this.TcView.Controls.Add(this.TpView1);
+            this.TcView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.TcView.Location = new System.Drawing.Point(0, 0);
+            this.TcView.Name = "TcView";
+            this.TcView.SelectedIndex = 0;
+            this.TcView.Size = new System.Drawing.Size(514, 286);
+            this.TcView.TabIndex = 8;
+            // 
+            // TpView1
+            // 
+            this.TpView1.Controls.Add(this.DgvView1);
+            this.TpView1.Location = new System.Drawing.Point(4, 22);
+            this.TpView1.Name = "TpView1";
+            this.TpView1.Padding = new System.Windows.Forms.Padding(3);
+            this.TpView1.Size = new System.Drawing.Size(506, 260);
+            this.TpView1.TabIndex = 0;
+            this.TpView1.Text = "Вид 1";
+            this.TpView1.UseVisualStyleBackColor = true;
+            // 
+            // DgvView1
+            // 
+            this.DgvView1.AllowUserToAddRows = false;
+            this.DgvView1.AllowUserToDeleteRows = false;
+            dataGridViewCellStyle2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.DgvView1.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle2;
+            this.DgvView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.DgvView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.IdTypeMes,
+            this.NameTypeMes});
+            this.DgvView1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.DgvView1.Location = new System.Drawing.Point(3, 3);
+            this.DgvView1.MultiSelect = false;
+            this.DgvView1.Name = "DgvView1";
+            this.DgvView1.ReadOnly = true;
+            this.DgvView1.RowHeadersVisible = false;
+            this.DgvView1.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
+            this.DgvView1.Size = new System.Drawing.Size(500, 254);
+            this.DgvView1.TabIndex = 0;
+            this.DgvView1.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.DgvView1_MouseDoubleClick);
+            // 
+            // IdTypeMes
+            // 
+            this.IdTypeMes.HeaderText = "IdTypeMes";
+            this.IdTypeMes.Name = "IdTypeMes";
+            this.IdTypeMes.ReadOnly = true;
+            this.IdTypeMes.Visible = false;
+            // 
+            // NameTypeMes
+            // 
+            this.NameTypeMes.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.NameTypeMes.HeaderText = "Назва ЕД";
+            this.NameTypeMes.Name = "NameTypeMes";
+            this.NameTypeMes.ReadOnly = true;
+            // 
+            // TsbMainRefresh
+            // 
+            this.TsbMainRefresh.Image = global::ClientCore.Properties.Resources.refresh;
+            this.TsbMainRefresh.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainRefresh.Name = "TsbMainRefresh";
+            this.TsbMainRefresh.Size = new System.Drawing.Size(71, 22);
+            this.TsbMainRefresh.Text = "Оновити";
+            this.TsbMainRefresh.Click += new System.EventHandler(this.TsbMainRefresh_Click);
+            // 
+            // TsbMainAdd
+            // 
+            this.TsbMainAdd.Image = global::ClientCore.Properties.Resources.add;
+            this.TsbMainAdd.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainAdd.Name = "TsbMainAdd";
+            this.TsbMainAdd.Size = new System.Drawing.Size(66, 22);
+            this.TsbMainAdd.Text = "Додати";
+            this.TsbMainAdd.Visible = false;
+            this.TsbMainAdd.Click += new System.EventHandler(this.TsbMainAdd_Click);
+            // 
+            // TsbMainUpdate
+            // 
+            this.TsbMainUpdate.Image = global::ClientCore.Properties.Resources.edit;
+            this.TsbMainUpdate.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainUpdate.Name = "TsbMainUpdate";
+            this.TsbMainUpdate.Size = new System.Drawing.Size(76, 22);
+            this.TsbMainUpdate.Text = "Перегляд";
+            this.TsbMainUpdate.Click += new System.EventHandler(this.TsbMainUpdate_Click);
+            // 
+            // TsbMainDelete
+            // 
+            this.TsbMainDelete.Image = global::ClientCore.Properties.Resources.delete16;
+            this.TsbMainDelete.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainDelete.Name = "TsbMainDelete";
+            this.TsbMainDelete.Size = new System.Drawing.Size(76, 22);
+            this.TsbMainDelete.Text = "Видалити";
+            this.TsbMainDelete.Visible = false;
+            this.TsbMainDelete.Click += new System.EventHandler(this.TsbMainDelete_Click);
+            // 
+            // TsMainMenu
+            // 
+            this.TsMainMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.TsbMainExit,
+            this.TsbMainRefresh,
+            this.TsbMainAdd,
+            this.TsbMainUpdate,
+            this.TsbMainDelete});
+            this.TsMainMenu.Location = new System.Drawing.Point(0, 0);
+            this.TsMainMenu.Name = "TsMainMenu";
+            this.TsMainMenu.Size = new System.Drawing.Size(514, 25);
+            this.TsMainMenu.TabIndex = 7;
+            this.TsMainMenu.Text = "toolStrip1";
+            // 
+            // TsbMainExit
+            // 
+            this.TsbMainExit.Image = global::ClientCore.Properties.Resources.Red_Square_Button;
+            this.TsbMainExit.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.TsbMainExit.Name = "TsbMainExit";
+            this.TsbMainExit.Size = new System.Drawing.Size(54, 22);
+            this.TsbMainExit.Text = "Вихід";
+            this.TsbMainExit.Click += new System.EventHandler(this.TsbMainExit_Click);
+            // 
+            // ScView
+            // 
+            this.ScView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ScView.FixedPanel = System.Windows.Forms.FixedPanel.Panel2;
+            this.ScView.Location = new System.Drawing.Point(0, 25);
+            this.ScView.Name = "ScView";
+            this.ScView.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            // 
+            // ScView.Panel1
+            // 
+            this.ScView.Panel1.Controls.Add(this.TcView);
+            // 
+            // ScView.Panel2
+            // 
+            this.ScView.Panel2.Controls.Add(this.BtnClose);
+            this.ScView.Panel2.Controls.Add(this.BtnOk);
+            this.ScView.Size = new System.Drawing.Size(514, 312);
+            this.ScView.SplitterDistance = 286;
+            this.ScView.SplitterWidth = 1;
+            this.ScView.TabIndex = 11;
+            // 
+            // BtnClose
+            // 
+            this.BtnClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.BtnClose.Location = new System.Drawing.Point(436, 2);
+            this.BtnClose.Name = "BtnClose";
+            this.BtnClose.Size = new System.Drawing.Size(75, 23);
+            this.BtnClose.TabIndex = 7;
+            this.BtnClose.Text = "Вихід";
+            this.BtnClose.UseVisualStyleBackColor = true;
+            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            // 
+            // BtnOk
+            // 
+            this.BtnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.BtnOk.Location = new System.Drawing.Point(355, 2);
+            this.BtnOk.Name = "BtnOk";
+            this.BtnOk.Size = new System.Drawing.Size(75, 23);
+            this.BtnOk.TabIndex = 8;
+            this.BtnOk.Text = "Ок";
+            this.BtnOk.UseVisualStyleBackColor = true;
+            this.BtnOk.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnOk_MouseClick);
+            // 
+            // FrmTypeMessage
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(514, 337);
+            this.Controls.Add(this.ScView);
+            this.Controls.Add(this.TsMainMenu);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Name = "FrmTypeMessage";
+            this.ShowInTaskbar = false;
+            this.Text = "Тип ЕД";
+            this.Shown += new System.EventHandler(this.FrmTypeMessage_Shown);
+            this.TcView.ResumeLayout(false);
+            this.TpView1.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.DgvView1)).EndInit();
+            this.TsMainMenu.ResumeLayout(false);
+            this.TsMainMenu.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.BdsTypeMessage)).EndInit();
+            this.ScView.Panel1.ResumeLayout(false);
+            this.ScView.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.ScView)).EndInit();
+            this.ScView.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private TabControl TcView;
+        private TabPage TpView1;
+        private DataGridView DgvView1;
+        private ToolStripButton TsbMainRefresh;
+        private ToolStripButton TsbMainAdd;
+        private ToolStripButton TsbMainUpdate;
+        private ToolStripButton TsbMainDelete;
+        private ToolStrip TsMainMenu;
+        private ToolStripButton TsbMainExit;
+        private BindingSource BdsTypeMessage;
+        private SplitContainer ScView;
+        private Button BtnClose;
+        private Button BtnOk;
+        private DataGridViewTextBoxColumn IdTypeMes;
+        private DataGridViewTextBoxColumn NameTypeMes;
+    }
+}

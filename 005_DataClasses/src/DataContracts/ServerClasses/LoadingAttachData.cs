@@ -1,0 +1,10 @@
+namespace DataClasses.DataContracts.ServerClasses
+{
+	/// <summary>
+	/// Has no members, so an instance carries no data.
+	/// </summary>
+	public class LoadingAttachData
+	{
+
+	}
+}

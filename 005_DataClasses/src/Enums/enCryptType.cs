@@ -1,0 +1,7 @@
+namespace DataClasses.Enums
+{
+	public enum enCryptType
+	{
+		Talvivio = 1,
+	}
+}
