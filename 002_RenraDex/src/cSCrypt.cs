@@ -397,5 +397,8 @@ namespace RenraDex
     {
         Prog,  //Програмний ключ
         Chip,  //Апаратний ключ
+        enProgToken = Prog,
+        enChipToken = Chip,
+        eTInCard = Chip,
     }
 }

@@ -1043,7 +1043,7 @@ namespace GarlaTo
             // happens only when a real row becomes selected and it differs from the last row
             // shown, as tracked by VarIndex.
             if (e.Row.Index >= 0 && VarIndex != e.Row.Index &&
-                    e.StateChanged == DataGridViewElementStates.Selected)
+                    e.StateChanged.HasFlag(DataGridViewElementStates.Selected))
             {
                 //Чистим интерфейс
                 ClearDataInterface(false);
@@ -1497,7 +1497,7 @@ namespace GarlaTo
             string VarBase = Path.GetFullPath(VarDir);
             // The base must end with a separator, or "C:\Out" would accept "C:\Outside\x" as a
             // prefix match.
-            if (!VarBase.EndsWith("\\")) VarBase += "\\";
+            if (!VarBase.EndsWith(Path.DirectorySeparatorChar.ToString())) VarBase += Path.DirectorySeparatorChar;
             string VarFull = Path.GetFullPath(Path.Combine(VarBase, VarFileName));
             // The resolved path must start with the base folder and be longer than it. For a base
             // of "C:\Out\", the name "a.txt" gives "C:\Out\a.txt" and passes. The name "..\a.txt"
@@ -2274,7 +2274,7 @@ namespace GarlaTo
             string VarStrErr = string.Empty;
             // The crypto provider is created once at load time for use in signature checks.
             // Without it the form closes before it is shown.
-            MvOED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, ref VarStrErr);
+            MvOED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out VarStrErr);
             if (MvOED == null)
             {
                 GlobalFunction.MessageBoxShow(this, VarStrErr, 300, @"", @"", this);

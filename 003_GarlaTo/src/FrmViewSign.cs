@@ -24,7 +24,7 @@ namespace GarlaTo
             InitializeComponent();
 
             string VarStrError = String.Empty;
-            VsOED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, ref VarStrError);
+            VsOED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out VarStrError);
             if (VsOED == null)
             {
                 GlobalFunction.MessageBoxShow(this, VarStrError, 300);
@@ -143,7 +143,7 @@ namespace GarlaTo
             X509Certificate2 Cert = ((DataRowView)BdsSign.Current)["Certificate"] as X509Certificate2;
             if (Cert == null)
                 return;
-            VsOED.ViewCert(Cert, ref VarStrErr);
+            VsOED.ViewCert(Cert, out VarStrErr);
         }
 
     }

@@ -15,7 +15,7 @@ namespace GarlaTo
             // The provider is selected only once per process, and without it the program stops
             // before taking the single-instance lock.
             if (GlobalVariable.ICryptCSP == null)
-                GlobalVariable.ICryptCSP = GlobalFunction.Select_CSP(EnumerationCSP.КрипоЛайт, ref VarStrErr, 1);
+                GlobalVariable.ICryptCSP = GlobalFunction.Select_CSP(EnumerationCSP.TalvivioCSP, out VarStrErr, 1);
             if (GlobalVariable.ICryptCSP == null)
             {
                 MessageBox.Show(VarStrErr + " a:w:51");

@@ -12,6 +12,9 @@ namespace ClientCore
     public class CManagWindow
     {
         public static CManagWindow manWnd; //global form manager
+
+        /// <summary>Kind of item a form gets in the strip (the VarFlagType of AddForm): 1 is a button.</summary>
+        public enum TypeManagForm { TreeFormAtt = 1 }
         
         private Form frmMain;
         public Form _frmMain { get { return frmMain; } }
@@ -182,7 +185,7 @@ namespace ClientCore
         /// Registers a form once and removes it automatically when it closes. Errors, or a missing
         /// manWnd, are silently ignored.
         /// </summary>
-        public static void InitForm(Form frm, int VarFlagType)
+        public static void InitForm(Form frm, int VarFlagType = 1)
         {
             try
             {

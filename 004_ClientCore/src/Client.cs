@@ -117,7 +117,7 @@ namespace ClientCore
                 {
                     // A server-side check; it can report false even when a local session id is
                     // held.
-                    return client.CheckSession(SessionGuid, ref VarStrError);
+                    return client.CheckSession(SessionGuid, out VarStrError);
                 }
                 catch (Exception exc)
                 {
@@ -186,7 +186,7 @@ namespace ClientCore
 
                 // The session and login credentials are stored only on OK. On any other status the
                 // result is still returned, so callers must check VerificationResult.
-                if (result.VerificationResult == CertificateStatus.OK)
+                if (result.VerificationResult == CertificateStatus.Fit)
                 {
 
                     result.DecryptSessionID(cr, cdev);
@@ -684,7 +684,7 @@ namespace ClientCore
                     // Before any successful StartSession the stored credentials are null, so this
                     // path depends on an earlier login.
                     var result = StartSession(LoginedCrypt, LoginedDevice, LoginedCertificate, out Err);
-                    if (result == null || result.VerificationResult != CertificateStatus.OK)
+                    if (result == null || result.VerificationResult != CertificateStatus.Fit)
                     {
                         SessionGuid = null;
                         throw new Exception("Ваш сертифікат не пройшов перевірку на сервері, зверніться в службу підтримки" + (string.IsNullOrWhiteSpace(Err) ? string.Empty : Environment.NewLine + Environment.NewLine + Err));

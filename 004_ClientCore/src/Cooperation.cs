@@ -133,7 +133,7 @@ namespace ClientCore
                     ab.MiddleName = row[dbMiddleName].ToString();
                     ds.AddressBook.AddAddressBookRow(ab);
                 }
-                if (!Directory.Exists(IN_Path)) Directory.CreateDirectory(IN_Path);
+                if (!System.IO.Directory.Exists(IN_Path)) System.IO.Directory.CreateDirectory(IN_Path);
                 ds.WriteXml(string.Format("{0}\\{1}", IN_Path, "addressBook.xml"));
             }
         }
@@ -161,7 +161,7 @@ namespace ClientCore
                     ab.Reciever = row[dbReciever].ToString();
                     ds.MessageStates.AddMessageStatesRow(ab);
                 }
-                if (!Directory.Exists(IN_Path)) Directory.CreateDirectory(IN_Path);
+                if (!System.IO.Directory.Exists(IN_Path)) System.IO.Directory.CreateDirectory(IN_Path);
                 ds.WriteXml(string.Format("{0}\\{1}", IN_Path, "messageState.xml"));
             }
         }
@@ -195,7 +195,7 @@ namespace ClientCore
                 var idMes = Convert.ToUInt32(rowHead[dbIdMes]);
 
                 err = string.Empty;
-                var tableAtt = CSqlQuery.Attachments_Select(idMes, ref err);
+                var tableAtt = CSqlQuery.Attachments_Select(idMes, out err);
                 if (!string.IsNullOrEmpty(err))
                 {
                     if (GlobalVariable.VarLog != null)
@@ -212,8 +212,8 @@ namespace ClientCore
                     {
                         var row = tableAtt.Rows[i];
                         var hash = row[dbhash].ToString();
-                        if (!Directory.Exists(path))
-                            Directory.CreateDirectory(path);
+                        if (!System.IO.Directory.Exists(path))
+                            System.IO.Directory.CreateDirectory(path);
                         var attPath = row[dbNameFile].ToString();
                         attPath = string.Format("{0}\\{1}", path, attPath);
                         var pathEnc = GlobalFunctionClient.ReturnPath(GlobalVariable.PathClientRepository,
@@ -321,8 +321,8 @@ namespace ClientCore
                 idMes = Convert.ToUInt32(rowHead[dbIdMes]);
                 var messGuid = rowHead[dbMessGuid].ToString();
                 folderPath = string.Format("{0}/{1}", IN_Path, messGuid);
-                if (Directory.Exists(folderPath)) Directory.Delete(folderPath, true);
-                Directory.CreateDirectory(folderPath);
+                if (System.IO.Directory.Exists(folderPath)) System.IO.Directory.Delete(folderPath, true);
+                System.IO.Directory.CreateDirectory(folderPath);
                 var messageInfoPath = string.Format("{0}/{1}", folderPath, "messageInfoCMS.xml");
 
                 //InboxMessage.MessageIN
@@ -363,7 +363,7 @@ namespace ClientCore
                 //InboxMessage.SignIn //signature on attachment
 
                 err = string.Empty;
-                 var tableAtt = CSqlQuery.Attachments_Select(idMes, ref err);
+                 var tableAtt = CSqlQuery.Attachments_Select(idMes, out err);
                 if (!string.IsNullOrEmpty(err))
                 {
                     if (GlobalVariable.VarLog != null)
@@ -381,7 +381,7 @@ namespace ClientCore
                         var rowAtt = tableAtt.Rows[i];
                         var hash = rowAtt[dbhash].ToString();
                         var path = string.Format("{0}\\{1}", folderPath, hash);
-                        Directory.CreateDirectory(path);
+                        System.IO.Directory.CreateDirectory(path);
                         var attPath = rowAtt[dbNameFile].ToString();
                         attPath = string.Format("{0}\\{1}", path, attPath);
                         var pathEnc = GlobalFunctionClient.ReturnPath(GlobalVariable.PathClientRepository,
@@ -465,7 +465,7 @@ namespace ClientCore
                 dsToCrypt.WriteXml(messageInfoPath);
 
                 err = string.Empty;
-                CSqlQuery.Coop_MessageHead_UpdateAsTriggered(idMes, ref err, 1);
+                CSqlQuery.Coop_MessageHead_UpdateAsTriggered(idMes, out err, 1);
                 if (!string.IsNullOrEmpty(err))
                 {
                     if (GlobalVariable.VarLog != null)
@@ -491,14 +491,14 @@ namespace ClientCore
                 {
                     try
                     {
-                        if (Directory.Exists(folderPath))
-                            Directory.Delete(folderPath, true);
+                        if (System.IO.Directory.Exists(folderPath))
+                            System.IO.Directory.Delete(folderPath, true);
 
                         //подождем, чтобы наверняка закрыть все форм-сообщения, если вдруг они до сих пор открыты
                         Thread.Sleep(5000);
 
                         var err = string.Empty;
-                        CSqlQuery.Coop_MessageHead_UpdateAsTriggered(idMes, ref err, 2);
+                        CSqlQuery.Coop_MessageHead_UpdateAsTriggered(idMes, out err, 2);
                         if (!string.IsNullOrEmpty(err))
                         {
                             if (GlobalVariable.VarLog != null)
@@ -556,7 +556,7 @@ namespace ClientCore
                 const string dbhash = "AtGuid";
 
 
-                var table = CSqlQuery.Coop_MessageAllSelect(LoginnedAccountID, ref err);
+                var table = CSqlQuery.Coop_MessageAllSelect(LoginnedAccountID, out err);
                 if (!string.IsNullOrEmpty(err))
                 {
                     err = err + Environment.NewLine + Environment.NewLine + " a:w:18:7/1";
@@ -586,7 +586,7 @@ namespace ClientCore
                         List<cSignerInfo> senderList = null;
 
                         var cms = massageRow["MessageCMS"] as byte[];
-                        if (!csp.SignVerifyData(cms, ref signData, null, ref senderList, ref err))
+                        if (!csp.SignVerifyData(cms, ref signData, null, out senderList, out err, null))
                         {
                             if (GlobalVariable.VarLog != null)
                                 GlobalVariable.VarLog.Log(
@@ -613,7 +613,7 @@ namespace ClientCore
 
                         err = string.Empty;
 
-                        dtStateMessGuid = CSqlQuery.RefreshMessageStatus(lastProccedInboxIdMes, ref err);
+                        dtStateMessGuid = CSqlQuery.RefreshMessageStatus(lastProccedInboxIdMes, out err);
                         if (!string.IsNullOrWhiteSpace(err))
                         {
                             err += " a:w:18:6/1";
@@ -635,8 +635,8 @@ namespace ClientCore
                         }
 
                         folderPath = string.Format("{0}/{1}", IN_Path, messGuid);
-                        if (Directory.Exists(folderPath)) Directory.Delete(folderPath, true);
-                        Directory.CreateDirectory(folderPath);
+                        if (System.IO.Directory.Exists(folderPath)) System.IO.Directory.Delete(folderPath, true);
+                        System.IO.Directory.CreateDirectory(folderPath);
 
                         var mesagePath = string.Format("{0}/{1}", folderPath, "messageInfoCMS.xml");
 
@@ -658,7 +658,7 @@ namespace ClientCore
                         messDs.MessageIN.AddMessageINRow(row);
 
                         err = string.Empty;
-                        var tableAtt = CSqlQuery.Attachments_Select(lastProccedInboxIdMes, ref err);
+                        var tableAtt = CSqlQuery.Attachments_Select(lastProccedInboxIdMes, out err);
                         if (!string.IsNullOrEmpty(err))
                         {
                             if (GlobalVariable.VarLog != null)
@@ -676,7 +676,7 @@ namespace ClientCore
                                 var rowAtt = tableAtt.Rows[i];
                                 var hash = rowAtt[dbhash].ToString();
                                 var path = string.Format("{0}\\{1}", folderPath, hash);
-                                Directory.CreateDirectory(path);
+                                System.IO.Directory.CreateDirectory(path);
                                 var attPath = rowAtt[dbNameFile].ToString();
                                 attPath = string.Format("{0}\\{1}", path, attPath);
                                 var pathEnc = GlobalFunctionClient.ReturnPath(GlobalVariable.PathClientRepository,
@@ -700,7 +700,7 @@ namespace ClientCore
                                 List<MesLogs> mesLogs = null;
                             
                                 var hashedLetter = rowAtt["HashSignLet"] as byte[];
-                                if (!csp.SignVerifyAtt(hashedLetter, mesLogs, attPath, out senderAttchList, out err))
+                                if (!csp.SignVerifyAtt(hashedLetter, mesLogs, attPath, out senderAttchList, out err, null))
                                 {
                                     if (GlobalVariable.VarLog != null)
                                         GlobalVariable.VarLog.Log(
@@ -735,7 +735,7 @@ namespace ClientCore
                         messDs.WriteXml(mesagePath);
 
                         err = string.Empty;
-                        CSqlQuery.Coop_MessageHead_UpdateAsTriggered(lastProccedInboxIdMes, ref err, 1);
+                        CSqlQuery.Coop_MessageHead_UpdateAsTriggered(lastProccedInboxIdMes, out err, 1);
                         if (!string.IsNullOrEmpty(err))
                         {
                             if (GlobalVariable.VarLog != null)
@@ -763,13 +763,13 @@ namespace ClientCore
                 {
                     try
                     {
-                        if (Directory.Exists(folderPath)) Directory.Delete(folderPath, true);
+                        if (System.IO.Directory.Exists(folderPath)) System.IO.Directory.Delete(folderPath, true);
 
                         //подождем, чтобы наверняка закрыть все форм-сообщения, если вдруг они до сих пор открыты
                         Thread.Sleep(5000);
 
                         var updateErr = string.Empty;
-                        CSqlQuery.Coop_MessageHead_UpdateAsTriggered(lastProccedInboxIdMes, ref updateErr, 2);
+                        CSqlQuery.Coop_MessageHead_UpdateAsTriggered(lastProccedInboxIdMes, out updateErr, 2);
                         if (!string.IsNullOrEmpty(updateErr))
                         {
                             if (GlobalVariable.VarLog != null)
@@ -925,14 +925,14 @@ namespace ClientCore
             {
                 if (!IsCooperate) return false;
 
-                var folders = Directory.GetDirectories(OUT_Path);
+                var folders = System.IO.Directory.GetDirectories(OUT_Path);
 
                 foreach (string folder in folders)
                 {
-                    if (Directory.Exists(folder))
+                    if (System.IO.Directory.Exists(folder))
                     {
-                        var files = Directory.GetFiles(folder, "messageInfoCMS.xml");
-                        var systemfiles = Directory.GetFiles(folder, "semafore.txt");
+                        var files = System.IO.Directory.GetFiles(folder, "messageInfoCMS.xml");
+                        var systemfiles = System.IO.Directory.GetFiles(folder, "semafore.txt");
                         err = 1;
                         if (systemfiles.Length == 1 && files.Length == 1)
                         {
@@ -1015,7 +1015,7 @@ namespace ClientCore
                                         {
                                             var name = addressInfo.Name;
                                             string errmes = null;
-                                            var table = CSqlQuery.Coop_AccountSelectByAlias(name, ref errmes);
+                                            var table = CSqlQuery.Coop_AccountSelectByAlias(name, out errmes);
                                             if (table == null) throw new Exception(errmes);
 
                                             err = 6;
@@ -1032,14 +1032,14 @@ namespace ClientCore
                                                 File.Delete(string.Format("{0}\\semafore.txt", folder));//удаляем файл закрытия
                                                 try
                                                 {
-                                                    Directory.Delete(folder, true);
+                                                    System.IO.Directory.Delete(folder, true);
                                                 }
                                                 catch
                                                 {
                                                     err = 77;
                                                     Thread.Sleep(5000);
-                                                    if (Directory.Exists(folder))
-                                                        Directory.Delete(folder, true);
+                                                    if (System.IO.Directory.Exists(folder))
+                                                        System.IO.Directory.Delete(folder, true);
                                                 }
                                                 err = 8;
                                                
@@ -1062,10 +1062,10 @@ namespace ClientCore
                                             //передаем как тяжелые файлы
                                             err = 10;
                                             var path = string.Format("{0}\\{1}", folder, attGuid);
-                                            if (Directory.Exists(path))
+                                            if (System.IO.Directory.Exists(path))
                                             {
                                                 err = 11;
-                                                foreach (string file in Directory.GetFiles(path))
+                                                foreach (string file in System.IO.Directory.GetFiles(path))
                                                 {
                                                     //атачи не шифруются
                                                     outMessage.attachments.Add(new AttachData()
@@ -1090,14 +1090,14 @@ namespace ClientCore
                                         File.Delete(string.Format("{0}\\semafore.txt", folder));//удаляем файл закрытия
                                         try
                                         {
-                                            Directory.Delete(folder, true);
+                                            System.IO.Directory.Delete(folder, true);
                                         }
                                         catch
                                         {
                                             err = 14;
                                             Thread.Sleep(5000);
-                                            if (Directory.Exists(folder))
-                                                Directory.Delete(folder, true);
+                                            if (System.IO.Directory.Exists(folder))
+                                                System.IO.Directory.Delete(folder, true);
                                         }
                                         return true;
                                     }
@@ -1157,7 +1157,7 @@ namespace ClientCore
                                         {
                                             var name = addressInfo.Name;
                                             string errmes = null;
-                                            var table = CSqlQuery.Coop_AccountSelectByAlias(name, ref errmes);
+                                            var table = CSqlQuery.Coop_AccountSelectByAlias(name, out errmes);
                                             if (table == null) throw new Exception(errmes);
 
 
@@ -1174,13 +1174,13 @@ namespace ClientCore
                                                 File.Delete(string.Format("{0}\\semafore.txt", folder));//удаляем файл закрытия
                                                 try
                                                 {
-                                                    Directory.Delete(folder, true);
+                                                    System.IO.Directory.Delete(folder, true);
                                                 }
                                                 catch
                                                 {
                                                     Thread.Sleep(5000);
-                                                    if (Directory.Exists(folder))
-                                                        Directory.Delete(folder, true);
+                                                    if (System.IO.Directory.Exists(folder))
+                                                        System.IO.Directory.Delete(folder, true);
                                                 }
                                                 MessageBox.Show("При взаємодії з іншим ПЗ виявлено помилку:"
                                                                   + "\nНе знайдено акаунта "+ name +" для документа " + resendMessageRow.MesGuid
@@ -1198,13 +1198,13 @@ namespace ClientCore
                                         File.Delete(string.Format("{0}\\semafore.txt", folder));//удаляем файл закрытия
                                         try
                                         {
-                                            Directory.Delete(folder, true);
+                                            System.IO.Directory.Delete(folder, true);
                                         }
                                         catch
                                         {
                                             Thread.Sleep(5000);
-                                            if (Directory.Exists(folder))
-                                                Directory.Delete(folder, true);
+                                            if (System.IO.Directory.Exists(folder))
+                                                System.IO.Directory.Delete(folder, true);
                                         }
                                         return true;
                                     }
@@ -1236,7 +1236,7 @@ namespace ClientCore
             try
             {
                 var folderPath = string.Format("{0}/{1}", IN_Path, messGuid.ToString());
-                if (Directory.Exists(folderPath)) Directory.Delete(folderPath, true);
+                if (System.IO.Directory.Exists(folderPath)) System.IO.Directory.Delete(folderPath, true);
             }
             catch
             {            }

@@ -54,7 +54,7 @@ namespace ClientCore
 
         private void TsbMainRefresh_Click(object sender, EventArgs e)
         {
-            BdsAccGroup.DataSource = CSqlQuery.AccGroup_Select(DBNull.Value, ref VarStrErr);
+            BdsAccGroup.DataSource = CSqlQuery.AccGroup_Select(DBNull.Value, out VarStrErr);
             // Only the three designer columns are shown, each bound by name to the query field of
             // the same name.
             DgvView1.AutoGenerateColumns = false;
@@ -87,7 +87,7 @@ namespace ClientCore
             object idAccGr = ((DataRowView)BdsAccGroup.Current)["IdAccGr"];
             // The row leaves the grid only after the database delete succeeds; a failure with a
             // blank message shows nothing.
-            if (CSqlQuery.AccGroup_Delete(idAccGr, ref VarStrErr))
+            if (CSqlQuery.AccGroup_Delete(idAccGr, out VarStrErr))
             {
                 BdsAccGroup.RemoveCurrent();
                 BdsAccGroup.EndEdit();

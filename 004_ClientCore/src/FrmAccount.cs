@@ -193,7 +193,7 @@ namespace ClientCore
             {
                 // The favourites-only filter is applied only when the checkbox is ticked and the
                 // bottom panel is visible; otherwise DBNull asks for all accounts.
-                if (CSqlQuery.GroupAccount_Select(GlobalVariable.IdAcc, CbIsAccChosen.Checked && !ScView.Panel2Collapsed ? (object)1 : DBNull.Value, ref VarStrErr, TempDtAS) != null)
+                if (CSqlQuery.GroupAccount_Select(GlobalVariable.IdAcc, CbIsAccChosen.Checked && !ScView.Panel2Collapsed ? (object)1 : DBNull.Value, out VarStrErr, TempDtAS) != null)
                 {
                     // The binding source keeps the previous table when the select returns null, so
                     // a failed refresh leaves the old list on screen.
@@ -202,7 +202,7 @@ namespace ClientCore
             }
             else
             {
-                if (CSqlQuery.GroupAccount_Select(null, DBNull.Value, ref VarStrErr, TempDtAS) != null)
+                if (CSqlQuery.GroupAccount_Select(null, DBNull.Value, out VarStrErr, TempDtAS) != null)
                 {
                     BdsAccount.DataSource = TempDtAS;
                 }
@@ -270,7 +270,7 @@ namespace ClientCore
                 if (GlobalFunction.MessageBoxShow(this, "Ви впевнені ?", 300, "Увага !", "", this, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, true, MessageBoxDefaultButton.Button2) == DialogResult.OK)
                 {
                     // The row is removed from the grid only after the database delete succeeds.
-                    if (CSqlQuery.Account_Delete(((DataRowView)BdsAccount.Current)["IdAcc"], ref VarStrErr))
+                    if (CSqlQuery.Account_Delete(((DataRowView)BdsAccount.Current)["IdAcc"], out VarStrErr))
                     {
                         BdsAccount.RemoveCurrent();
                         BdsAccount.EndEdit();
@@ -479,14 +479,14 @@ namespace ClientCore
                     {
                         // The cell changes only after the database update succeeds, keeping grid
                         // and database in step.
-                        if (CSqlQuery.AccountIsAccChosen_Update(((DataRowView)BdsAccount.Current)["IdAcc"], false, ref VarStrErr))
+                        if (CSqlQuery.AccountIsAccChosen_Update(((DataRowView)BdsAccount.Current)["IdAcc"], false, out VarStrErr))
                         {
                             ((DataRowView)BdsAccount.Current)["IsAccChosen"] = false;
                         }
                     }
                     else
                     {
-                        if (CSqlQuery.AccountIsAccChosen_Update(((DataRowView)BdsAccount.Current)["IdAcc"], true, ref VarStrErr))
+                        if (CSqlQuery.AccountIsAccChosen_Update(((DataRowView)BdsAccount.Current)["IdAcc"], true, out VarStrErr))
                         {
                             ((DataRowView)BdsAccount.Current)["IsAccChosen"] = true;
                         }
@@ -542,7 +542,7 @@ namespace ClientCore
             // The setting is saved only when it could be set; a save error stops the refresh.
             if (Configurator.SetValueConfigurationLocalAcc("IsAccChosen", CbIsAccChosen.Checked.ToString(), GlobalVariable.IdAcc))
             {
-                if (!Configurator.SaveConfigurationLocal(ref VarErrText, Configurator.ConfigurationLocalAccDS, Configurator.DefaultPathFileAcc))
+                if (!Configurator.SaveConfigurationLocal(out VarErrText, Configurator.ConfigurationLocalAccDS, Configurator.DefaultPathFileAcc))
                 {
                     GlobalFunction.MessageBoxShow(null, VarErrText, 300); // сообщение
                     return;

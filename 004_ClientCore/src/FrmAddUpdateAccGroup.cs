@@ -51,8 +51,8 @@ namespace ClientCore
                 // The GUID is made here, and the same value goes to the database and to the new
                 // row.
                 string guidAccGr = Guid.NewGuid().ToString();
-                uint newVersion = CSqlQuery.AccGroup_ReturnNewVer(ref VarStrErr).Value;
-                uint? newId = CSqlQuery.AccGroup_Insert(nameAccGr, guidAccGr, newVersion, ref VarStrErr);
+                uint newVersion = CSqlQuery.AccGroup_ReturnNewVer(out VarStrErr).Value;
+                uint? newId = CSqlQuery.AccGroup_Insert(nameAccGr, guidAccGr, newVersion, out VarStrErr);
                 // The grid gets the row only when the insert returned an id; otherwise the dialog
                 // stays open.
                 if (newId.HasValue)
@@ -68,10 +68,10 @@ namespace ClientCore
 
             if (TempBdsData != null && IsUpdate && TempBdsData.Count > 0)
             {
-                uint newVersion = CSqlQuery.AccGroup_ReturnNewVer(ref VarStrErr).Value;
+                uint newVersion = CSqlQuery.AccGroup_ReturnNewVer(out VarStrErr).Value;
                 DataRowView currentRow = (DataRowView)TempBdsData.Current;
                 // The current row is changed only after the database update succeeds.
-                if (CSqlQuery.AccGroup_Update(currentRow["IdAccGr"], nameAccGr, newVersion, ref VarStrErr))
+                if (CSqlQuery.AccGroup_Update(currentRow["IdAccGr"], nameAccGr, newVersion, out VarStrErr))
                 {
                     currentRow["NameAccGr"] = GlobalFunction.IsValue(nameAccGr, DBNull.Value);
                     TempBdsData.EndEdit();

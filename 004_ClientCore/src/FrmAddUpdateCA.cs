@@ -58,7 +58,7 @@ namespace ClientCore
 				// so a failed insert leaves the list unchanged and the form open, with the error
 				// text in VarStrErr.
 				uint? TempIdCA = CSqlQuery.CA_Insert(TxtNameCA.Text.Trim(),
-				                                     ref VarStrErr);
+				                                     out VarStrErr);
 				if (TempIdCA != null)
 				{
 					// EndEdit below commits this pending new row into the binding source.
@@ -78,7 +78,7 @@ namespace ClientCore
 			{
 				if (CSqlQuery.CA_Update(((DataRowView)TempBdsData.Current)["IdCA"],
 				                        TxtNameCA.Text.Trim(),
-				                        ref VarStrErr))
+				                        out VarStrErr))
 				{
 					((DataRowView)TempBdsData.Current)["NameCA"] = GlobalFunction.IsValue(TxtNameCA.Text.Trim(),
 					                                                                      DBNull.Value);

@@ -60,8 +60,8 @@ namespace ClientCore
 				                                        TxtShortName.Text.Trim(),
 				                                        TxtFullName.Text.Trim(),
 				                                        Guid.NewGuid().ToString(),
-				                                        CSqlQuery.Agent_ReturnNewVer(ref VarStrErr).Value,
-				                                        ref VarStrErr);
+				                                        CSqlQuery.Agent_ReturnNewVer(out VarStrErr).Value,
+				                                        out VarStrErr);
 				if (TempIdAg != null)
 				{
 					// The row joins the list only when the insert returned an id. EndEdit commits
@@ -88,8 +88,8 @@ namespace ClientCore
 				                           TxtEDRPOU.Text.Trim(),
 				                           TxtShortName.Text.Trim(),
 				                           TxtFullName.Text.Trim(),
-				                           CSqlQuery.Agent_ReturnNewVer(ref VarStrErr).Value,
-				                           ref VarStrErr))
+				                           CSqlQuery.Agent_ReturnNewVer(out VarStrErr).Value,
+				                           out VarStrErr))
 				{
 					((DataRowView)TempBdsData.Current)["EDRPOU"] = GlobalFunction.IsValue(TxtEDRPOU.Text.Trim(),
 					                                                                      DBNull.Value);

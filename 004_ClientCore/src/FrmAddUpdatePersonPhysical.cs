@@ -39,7 +39,7 @@ namespace ClientCore
             {
                 // Each insert gets a fresh GUID and a new version value from the server.
                 uint? VarId = DataClasses.CSqlQuery.Persons_Insert(TxtFamilyName.Text.Trim(), TxtName.Text.Trim(), TxtPatronymic.Text.Trim(),
-                                                                    Guid.NewGuid().ToString(), DataClasses.CSqlQuery.Persons_ReturnNewVer(ref VarStrErr).Value, ref VarStrErr);
+                                                                    Guid.NewGuid().ToString(), DataClasses.CSqlQuery.Persons_ReturnNewVer(out VarStrErr).Value, out VarStrErr);
 
                 // A null id means the insert failed. Nothing is added, and the form stays open.
                 if (VarId != null)
@@ -68,7 +68,7 @@ namespace ClientCore
                 {
                     // The local row changes only after the server update returns true.
                     if (DataClasses.CSqlQuery.Persons_Update(((DataRowView)TempBdsData.Current)["IdPer"], TxtFamilyName.Text.Trim(), TxtName.Text.Trim(), TxtPatronymic.Text.Trim(),
-                                                            DataClasses.CSqlQuery.Persons_ReturnNewVer(ref VarStrErr).Value, ref VarStrErr))
+                                                            DataClasses.CSqlQuery.Persons_ReturnNewVer(out VarStrErr).Value, out VarStrErr))
                     {
                         ((DataRowView)TempBdsData.Current)["FamilyName"] = DataClasses.GlobalFunction.IsValue(TxtFamilyName.Text, DBNull.Value);
                         ((DataRowView)TempBdsData.Current)["Name"] = DataClasses.GlobalFunction.IsValue(TxtName.Text, DBNull.Value);

@@ -52,9 +52,9 @@ namespace ClientCore
                             , TxtIP.Text.Trim()
                             , TxtPort.Text.Trim()
                             , Guid.NewGuid().ToString()
-                            , CSqlQuery.Space_ReturnNewVer(ref VarStrErr).Value
+                            , CSqlQuery.Space_ReturnNewVer(out VarStrErr).Value
                         , txtAlias.Text.Trim()
-                            , ref VarStrErr);
+                            , out VarStrErr);
 
                         // The grid row is added only once the database returns an id; on a null id
                         // the form stays open with DialogResult unset.
@@ -99,8 +99,8 @@ namespace ClientCore
                             , TxtIP.Text.Trim()
                             , TxtPort.Text.Trim()
                         ,
-                            CSqlQuery.Space_ReturnNewVer(ref VarStrErr).Value, txtAlias.Text.Trim()
-                            , ref VarStrErr))
+                            CSqlQuery.Space_ReturnNewVer(out VarStrErr).Value, txtAlias.Text.Trim()
+                            , out VarStrErr))
                         {
                             ((DataRowView)TempBdsData.Current)["SpName"] = GlobalFunction.IsValue(TxtSpName.Text, DBNull.Value);
                             ((DataRowView)TempBdsData.Current)["IP"] = GlobalFunction.IsValue(TxtIP.Text, DBNull.Value);

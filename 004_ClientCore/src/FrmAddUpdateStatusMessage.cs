@@ -51,7 +51,7 @@ namespace ClientCore
       if (TempBdsData != null && !IsUpdate)
       {
         /// Запись в таблицу StatusMessage
-        UInt32? VarNew = DataClasses.CSqlQuery.StatusMessage_Insert(TxtNameStatusMes.Text.Trim(), ref VarStrErr);
+        UInt32? VarNew = DataClasses.CSqlQuery.StatusMessage_Insert(TxtNameStatusMes.Text.Trim(), out VarStrErr);
         // A null id means the insert failed. The row is added to the list only after the table
         // accepted it, and it carries the id the database returned.
         if (VarNew != null) // Если запись прошла успешно
@@ -72,7 +72,7 @@ namespace ClientCore
       {
         /// Обновление таблицы StatusMessage
         if (DataClasses.CSqlQuery.StatusMessage_Update(((DataRowView)TempBdsData.Current)["IdStatusMes"],
-            TxtNameStatusMes.Text.Trim(), ref VarStrErr))
+            TxtNameStatusMes.Text.Trim(), out VarStrErr))
         {
           // Обновление BindingSource TempBdsData          
           ((DataRowView)TempBdsData.Current)["NameStatusMes"] = TxtNameStatusMes.Text.IsValue(DBNull.Value);

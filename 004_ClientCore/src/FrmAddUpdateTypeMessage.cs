@@ -51,7 +51,7 @@ namespace ClientCore
       if (TempBdsData != null && !IsUpdate)
       {
         /// Запись в таблицу TypeMessage
-        UInt32? VarNew = DataClasses.CSqlQuery.TypeMessage_Insert(TxtNameTypeMes.Text.Trim(), ref VarStrErr);
+        UInt32? VarNew = DataClasses.CSqlQuery.TypeMessage_Insert(TxtNameTypeMes.Text.Trim(), out VarStrErr);
         // A null id means the insert failed. The row is added to the list only after the table
         // accepted it, and it carries the id the database returned.
         if (VarNew != null) // Если запись прошла успешно
@@ -72,10 +72,10 @@ namespace ClientCore
       {
         /// Обновление таблицы TypeMessage
         if (DataClasses.CSqlQuery.TypeMessage_Update(((DataRowView)TempBdsData.Current)["IdTypeMes"],
-            TxtNameTypeMes.Text.Trim(), ref VarStrErr))
+            TxtNameTypeMes.Text.Trim(), out VarStrErr))
         {
           // Обновление BindingSource TempBdsData          
-          ((DataRowView)TempBdsData.Current)["NameTypeMes"] = TxtNameTypeMes.Text.IsValue(DBNull.Value);
+          ((DataRowView)TempBdsData.Current)["NameTypeMes"] = TxtNameTypeMes.Text.Trim().IsValue(DBNull.Value);
           TempBdsData.EndEdit();
           // Принудительное закрытие формы
           DialogResult = DialogResult.OK;

@@ -51,7 +51,7 @@ namespace ClientCore
 		void TsbMainRefresh_Click(object sender, EventArgs e)
 		{
 			// Просмотр
-			BdsCA.DataSource = CSqlQuery.CA_Select(DBNull.Value, ref VarStrErr);
+			BdsCA.DataSource = CSqlQuery.CA_Select(DBNull.Value, out VarStrErr);
       // Turned off before binding so only the two designer columns appear. Each is mapped to the
       // result column of the same name.
       DgvView1.AutoGenerateColumns = false;
@@ -93,7 +93,7 @@ namespace ClientCore
 			{
 			  // The row leaves the list only after the database delete succeeds.
 			  if (CSqlQuery.CA_Delete(((DataRowView)BdsCA.Current)["IdCA"],
-			                          ref VarStrErr))
+			                          out VarStrErr))
 			  {
 			  	BdsCA.RemoveCurrent();
 			    BdsCA.EndEdit();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using DataClasses;
+using IconHelper = DataClasses.IconHelper;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -94,7 +95,7 @@ namespace ClientCore
                     // initializing, so the log entry is not a precondition for opening the
                     // document.
                     if (!GlobalFunction.InsertLogHistED(DateTime.Now, "Пересилання ЕД" + Environment.NewLine,
-                                                            VarLogHistED, out VarStr))
+                                                            VarLogHistED, ref VarStr))
                     {
                         GlobalFunction.MessageBoxShow(this, VarStr, 300, "", "", null, MessageBoxButtons.OK, MessageBoxIcon.Error,
                                  true, MessageBoxDefaultButton.Button1,
@@ -105,7 +106,7 @@ namespace ClientCore
                 {
                     this.Text = "Відповідь ЕД";
                     if (!GlobalFunction.InsertLogHistED(DateTime.Now, "Відповідь ЕД" + Environment.NewLine,
-                                                            VarLogHistED, out VarStr))
+                                                            VarLogHistED, ref VarStr))
                     {
                         GlobalFunction.MessageBoxShow(this, VarStr, 300, "", "", null, MessageBoxButtons.OK, MessageBoxIcon.Error,
                                  true, MessageBoxDefaultButton.Button1,
@@ -119,7 +120,7 @@ namespace ClientCore
                     IsHashSignLetAtt = 0;
                     this.Text = "Перенаправлення ЕД";
                     if (!GlobalFunction.InsertLogHistED(DateTime.Now, "Перенаправлення ЕД" + Environment.NewLine,
-                                                            VarLogHistED, out VarStr))
+                                                            VarLogHistED, ref VarStr))
                     {
                         GlobalFunction.MessageBoxShow(this, VarStr, 300, "", "", null, MessageBoxButtons.OK, MessageBoxIcon.Error,
                                  true, MessageBoxDefaultButton.Button1,
@@ -131,7 +132,7 @@ namespace ClientCore
                     // run first.
                     if (CvmOED.MyInitializeForwardED(true, out VarCurrDateTimeClient, VarIsTypeSend, VarIdMesHead,
                     
-                                                out this.VarDSMessage, out this.VarDSGlobal, out VarMesOfDataUser,
+                                                ref this.VarDSMessage, ref this.VarDSGlobal, out VarMesOfDataUser,
                                               out VarStr, out VarCurrServerDateTime, out VarTransSend,
                                               out VarIdMesBodyImg, out VarIdMesBodyBin, out VarIdTypeMes,
                                               out VarNameTypeMes, out VarPostLetters, out VarTopic, out VarCurrClientDateTime,
@@ -166,7 +167,7 @@ namespace ClientCore
                       // one is added.
                       if (VarMesOfDataUser != null && VarMesOfDataUser.Rows.Count > 0)
                       {
-                      if (!this.AddNodeMesRecievers(TvReciever, Convert.ToUInt32(VarMesOfDataUser.Rows[0]["IdAcc"]),
+                      if (!AddNodeMesRecievers(TvReciever, Convert.ToUInt32(VarMesOfDataUser.Rows[0]["IdAcc"]),
                        VarMesOfDataUser.Rows[0]["FamilyName"], VarMesOfDataUser.Rows[0]["Name"],
                        VarMesOfDataUser.Rows[0]["Patronymic"], VarMesOfDataUser.Rows[0]["EDRPOU"],
                        VarMesOfDataUser.Rows[0]["FullName"], DBNull.Value, out VarStr, VarMesOfDataUser.Rows[0]["GuidAcc"].ToString(),
@@ -364,7 +365,7 @@ namespace ClientCore
                // image and binary byte arrays and several IDs are received but not used in this
                // constructor.
                if (!CvmOED.MyInitializeED(out VarByteArrayImage, out VarByteArrayBin, VarIdMesHead, out VarMesOfDataUser,
-                   out this.VarDSMessage, out this.VarDSGlobal, out VarStr, out VarCurrServerDateTime,
+                   ref this.VarDSMessage, ref this.VarDSGlobal, out VarStr, out VarCurrServerDateTime,
                                              out VarGuidTrans, out VarIdMesBodyImg, out VarIdMesBodyBin, out VarIdTypeMes,
                                              out VarNameTypeMes, out VarPostLetters, out VarTopic, out VarCurrClientDateTime,
                                              out VarListReciever, out VarListLostCertif,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DataClasses;
+using IconHelper = DataClasses.IconHelper;
 using System.Data;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
@@ -551,7 +552,7 @@ namespace ClientCore
 
                 // The record is looked up by message head id and by the item's Name, which holds
                 // the attachment GUID set when the item was built.
-                DataTable vTableAtt = CSqlQuery.Attachments_Find(VarIdMesHead, VarItemAtt.Name, ref VarStrErr);
+                DataTable vTableAtt = CSqlQuery.Attachments_Find(VarIdMesHead, VarItemAtt.Name, out VarStrErr);
 
                 // A missing database record is reported but returns true, so saving all
                 // attachments carries on with the next file instead of treating this one as a

@@ -205,7 +205,7 @@ namespace ClientCore
           return false;
         }
 
-        DataTable VarData = CSqlQuery.MessageHead_Select(null, null, null, ref VarStrErr, null, VarIdMesHead.Value, null, null);
+        DataTable VarData = CSqlQuery.MessageHead_Select(null, null, null, out VarStrErr, null, VarIdMesHead.Value, null, null);
 
         if ((VarData == null) || (VarData.Rows.Count < 1))
         {
@@ -253,7 +253,7 @@ namespace ClientCore
 
         // Verification writes its own entries into VarLogHistED and, on failure, its reason into
         // VarStrErr. That failure goes to the shared failure report after the try block.
-        if (!CvmOED.SignVerifyData(MessageCMS, ref VarMessageED, VarListMesLogs, ref listInfo, ref VarStrErr, VarLogHistED))
+        if (!CvmOED.SignVerifyData(MessageCMS, ref VarMessageED, VarListMesLogs, out listInfo, out VarStrErr, VarLogHistED))
         {
           VarResult = false;
           return false;
@@ -522,7 +522,7 @@ namespace ClientCore
         // The grid is unbound before the columns are remapped and the source is replaced, so it
         // does not read the old table while its columns change.
         DgvMesLogs.DataSource = null;
-        DataTable VarTableMesLogs = CSqlQuery.MesLogs_Select(VarIdMesHead, VarMesGuid, ref VarStrErr);
+        DataTable VarTableMesLogs = CSqlQuery.MesLogs_Select(VarIdMesHead, VarMesGuid, out VarStrErr);
         VarTableMesLogs.AcceptChanges();
         DgvMesLogs.AutoGenerateColumns = false;
         DgvMesLogs.Columns["id"].DataPropertyName = "id";

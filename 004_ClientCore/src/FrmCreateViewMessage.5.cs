@@ -264,7 +264,7 @@ namespace ClientCore
             // The trimmed text is stored as the local number. An empty string clears it, which is
             // why the confirmation differs below. On a database failure the method returns
             // silently.
-            if (!CSqlQuery.SetMessageHeadInputNumED_Update(VarIdMesHead, TxtInputNumED.Text.Trim(), ref SError))
+            if (!CSqlQuery.SetMessageHeadInputNumED_Update(VarIdMesHead, TxtInputNumED.Text.Trim(), out SError))
             {
                 return;
             }
@@ -333,7 +333,7 @@ namespace ClientCore
                     {
                         foreach (Guid VarGuid in ListAccRecipient)
                         {
-                            if (CSqlQuery.SetMessageStatusResendMessage_Update(GlobalVariable.IdAcc, MesCMSRow.MesGuid, null, VarGuid.ToString(), MessageStatus.Sended, ref SError))
+                            if (CSqlQuery.SetMessageStatusResendMessage_Update(GlobalVariable.IdAcc, MesCMSRow.MesGuid, null, VarGuid.ToString(), MessageStatus.Sended, out SError))
                             {
                                 // Icon 8 is set only when the database update succeeds, so the
                                 // tree never shows a sent state that was not stored.
@@ -366,7 +366,7 @@ namespace ClientCore
                     // For each certificate listed for this account, at most one matching row is
                     // removed from ListSignLetters: the inner loop breaks after the first delete.
                     // Two list entries with the same key therefore remove two rows.
-                    foreach (DataRow rowCertificate in CSqlQuery.AccListSignet_Select(GlobalVariable.IdAcc, ref SError).Rows)
+                    foreach (DataRow rowCertificate in CSqlQuery.AccListSignet_Select(GlobalVariable.IdAcc, out SError).Rows)
                     {//Удаляем одного - блокирование получения квитка для Получателя
                         X509Certificate2 VarX509Cert = GlobalFunction.ByteArrayToObject(rowCertificate["X509CertSignet"] as byte[]) as X509Certificate2;
                         foreach (DSGlobal.ListSignLettersRow cRow in VarDSGlobal.ListSignLetters)

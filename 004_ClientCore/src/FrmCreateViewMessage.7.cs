@@ -30,7 +30,7 @@ namespace ClientCore
                 // When IsTypeSaveED is 1, the folder id comes from the selected tree node. Any
                 // other value stores the message in folder 2. The delivery and read-receipt flags
                 // are passed as 0 or 1.
-                if (!this.CvmOED.SaveMessageDataBase(this.IsTypeSaveED, GlobalVariable.X509Certificate2EncryptSelect, ref this.VarIdMesHead, new uint?((uint)((this.IsTypeSaveED == 1) ? Convert.ToUInt32(GlobalFunctionClient.GetIdNodDir(this.VarSelectDirTree, false)) : 2)), this.VarDSMessage, this.VarDSGlobal, this.DtpDateClient.Value, this.VarIdTypeMes, this.ReturnValuePostLetters(), this.TxtTopic.Text, (short)((this.CbIsDelivOrder.CheckState == CheckState.Checked) ? 1 : 0), (short)((this.CbIsReadOrder.CheckState == CheckState.Checked) ? 1 : 0), this.VarListReciever, ref VarMessage, ref buffer, ref VarMesIdLocal, ref this.VarDeleteListIdAccReciever, ref this.VarDeleteListAtGuid, ref this.VarDeleteListIdSignLet, this.IsHashSignLetAtt, GlobalVariable.VarLog, this.VarLogHistED, this.VarListMesLogs, this.TxtInputNumED.Text.Trim(), null))
+                if (!this.CvmOED.SaveMessageDataBase(this.IsTypeSaveED, GlobalVariable.X509Certificate2EncryptSelect, ref this.VarIdMesHead, new uint?((uint)((this.IsTypeSaveED == 1) ? Convert.ToUInt32(GlobalFunctionClient.GetIdNodDir(this.VarSelectDirTree, false)) : 2)), this.VarDSMessage, this.VarDSGlobal, this.DtpDateClient.Value, this.VarIdTypeMes, this.ReturnValuePostLetters(), this.TxtTopic.Text, (short)((this.CbIsDelivOrder.CheckState == CheckState.Checked) ? 1 : 0), (short)((this.CbIsReadOrder.CheckState == CheckState.Checked) ? 1 : 0), this.VarListReciever, out VarMessage, out buffer, out VarMesIdLocal, ref this.VarDeleteListIdAccReciever, ref this.VarDeleteListAtGuid, ref this.VarDeleteListIdSignLet, this.IsHashSignLetAtt, GlobalVariable.VarLog, this.VarLogHistED, this.VarListMesLogs, this.TxtInputNumED.Text.Trim(), null))
                 {
                     // The fixed text is used only when the save reports failure without its own
                     // message.
@@ -54,7 +54,7 @@ namespace ClientCore
                     // When IsTypeSaveED is 3, the selected folder id is sent; otherwise the string
                     // "3" is sent. The type text is sent only when a message type is set. The
                     // buffer filled by the save is passed on to the send.
-                    if (!this.CvmOED.SendMessageUp((this.IsTypeSaveED == 3) ? GlobalFunctionClient.GetIdNodDir(this.VarSelectDirTree, false) : "3", this, ref VarMessage, this.VarLogHistED, ref buffer, this.VarDSGlobal, this.VarDSMessage, ref this.VarIdMesHead, this.VarListMesLogs, this.DtpDateClient.Value, this.VarIdTypeMes, this.VarIdTypeMes.HasValue ? this.TxtTypeMessage.Text : string.Empty, this.ReturnValuePostLetters(), this.TxtTopic.Text, (this.CbIsDelivOrder.CheckState == CheckState.Checked) ? 1 : 0, (this.CbIsReadOrder.CheckState == CheckState.Checked) ? 1 : 0, this.VarListReciever, ref this.VarDeleteListIdAccReciever, ref this.VarDeleteListAtGuid, ref this.VarDeleteListIdSignLet, this.TxtInputNumED.Text.Trim(), GlobalVariable.VarLog, GlobalVariableClient.DBVersionStr, ref nullable))
+                    if (!this.CvmOED.SendMessageUp((this.IsTypeSaveED == 3) ? GlobalFunctionClient.GetIdNodDir(this.VarSelectDirTree, false) : "3", this, out VarMessage, this.VarLogHistED, ref buffer, this.VarDSGlobal, this.VarDSMessage, ref this.VarIdMesHead, this.VarListMesLogs, this.DtpDateClient.Value, this.VarIdTypeMes, this.VarIdTypeMes.HasValue ? this.TxtTypeMessage.Text : string.Empty, this.ReturnValuePostLetters(), this.TxtTopic.Text, (this.CbIsDelivOrder.CheckState == CheckState.Checked) ? 1 : 0, (this.CbIsReadOrder.CheckState == CheckState.Checked) ? 1 : 0, this.VarListReciever, ref this.VarDeleteListIdAccReciever, ref this.VarDeleteListAtGuid, ref this.VarDeleteListIdSignLet, this.TxtInputNumED.Text.Trim(), GlobalVariable.VarLog, GlobalVariableClient.DBVersionStr, out nullable))
                     {
                         if (string.IsNullOrWhiteSpace(VarMessage))
                         {
@@ -114,6 +114,12 @@ namespace ClientCore
             }
         }
 
+        /// <summary>Body of the send thread started by TsbMainSend_Click: save, then send.</summary>
+        private void ThreadSendFile() { AddSenderED(); }
+
+        /// <summary>Body of the save thread started by TsbMainSave_Click: save only.</summary>
+        private void ThreadListUpdateSaveOEDDataBase() { AddToLetterAndSave(); }
+
         /// <summary>
         /// Saves the message only to the local database, with history and message logs, and does
         /// not send it. The steps run in order, and any failure stops the chain with a message box.
@@ -147,7 +153,7 @@ namespace ClientCore
                 // When IsTypeSaveED is 1 or 3, VarSelectDirTree.Name is parsed as the folder id.
                 // Convert.ToUInt32 throws if the name is not numeric, and the outer catch reports
                 // it. Any other value saves to folder 2.
-                if (!this.CvmOED.SaveMessageDataBase(this.IsTypeSaveED, GlobalVariable.X509Certificate2EncryptSelect, ref this.VarIdMesHead, new uint?((uint)(((this.IsTypeSaveED == 1) || (this.IsTypeSaveED == 3)) ? Convert.ToUInt32(this.VarSelectDirTree.Name) : 2)), this.VarDSMessage, this.VarDSGlobal, this.DtpDateClient.Value, this.VarIdTypeMes, this.ReturnValuePostLetters(), this.TxtTopic.Text, (short)((this.CbIsDelivOrder.CheckState == CheckState.Checked) ? 1 : 0), (short)((this.CbIsReadOrder.CheckState == CheckState.Checked) ? 1 : 0), this.VarListReciever, ref VarMessage, ref buffer, ref VarMesIdLocal, ref this.VarDeleteListIdAccReciever, ref this.VarDeleteListAtGuid, ref this.VarDeleteListIdSignLet, this.IsHashSignLetAtt, GlobalVariable.VarLog, this.VarLogHistED, this.VarListMesLogs, this.TxtInputNumED.Text.Trim(), null))
+                if (!this.CvmOED.SaveMessageDataBase(this.IsTypeSaveED, GlobalVariable.X509Certificate2EncryptSelect, ref this.VarIdMesHead, new uint?((uint)(((this.IsTypeSaveED == 1) || (this.IsTypeSaveED == 3)) ? Convert.ToUInt32(this.VarSelectDirTree.Name) : 2)), this.VarDSMessage, this.VarDSGlobal, this.DtpDateClient.Value, this.VarIdTypeMes, this.ReturnValuePostLetters(), this.TxtTopic.Text, (short)((this.CbIsDelivOrder.CheckState == CheckState.Checked) ? 1 : 0), (short)((this.CbIsReadOrder.CheckState == CheckState.Checked) ? 1 : 0), this.VarListReciever, out VarMessage, out buffer, out VarMesIdLocal, ref this.VarDeleteListIdAccReciever, ref this.VarDeleteListAtGuid, ref this.VarDeleteListIdSignLet, this.IsHashSignLetAtt, GlobalVariable.VarLog, this.VarLogHistED, this.VarListMesLogs, this.TxtInputNumED.Text.Trim(), null))
                 {
                     if (string.IsNullOrWhiteSpace(VarMessage))
                     {
@@ -231,8 +237,6 @@ namespace ClientCore
         /// <summary>
         /// The delegates below let methods be marshalled onto the UI thread through Invoke.
         /// </summary>
-        private delegate void CloseFrmDelegate(bool VarIsDispos);
-
         public delegate void ExitThreadEventHandler(string VarGuidTR);
 
         private delegate void FormWindowState_Frm_Delegate(FormWindowState VarFormWindowState);

@@ -53,7 +53,7 @@ namespace ClientCore
                 // The default document type is looked up by the fixed key 7. If the row is missing
                 // or either field is null, the type and its text stay unset and nothing is
                 // reported.
-                DataTable VarDTypeMessage = CSqlQuery.TypeMessage_Select(7, ref VarErrMes);
+                DataTable VarDTypeMessage = CSqlQuery.TypeMessage_Select(7, out VarErrMes);
                 if ((VarDTypeMessage != null)
                     && (VarDTypeMessage.Rows.Count > 0)
                     && (GlobalFunction.IsValue(VarDTypeMessage.Rows[0]["IdTypeMes"], null) != null)
@@ -296,14 +296,14 @@ namespace ClientCore
                 // One call fills the whole state of the document through the ref arguments.
                 // Nothing is shown until it succeeds, and on failure the form closes without
                 // partial data.
-                if (!CvmOED.MyInitializeED(ref VarSignMES, ref VarSignMESAtr, VarIdMesHead,
-                    ref VarDTableLoadInfAboutReciever, ref VarDSMessage, ref VarDSGlobal,
-                    ref VarErrMes, ref VarDataSez, ref VarInputNumED,
-                       ref VarIsDelivOrder, ref VarIsReadOrder,
-                       ref VarIdTypeMes, ref VarNameTypeMes,
-                       ref VarLetters, ref VarTopic, ref VarDateClient,
-                       ref VarListReciever, ref lstcSignInfo, ref VarMesBodyType,
-                       ref VarClassMes, ref VarIdHistMes,
+                if (!CvmOED.MyInitializeED(out VarSignMES, out VarSignMESAtr, VarIdMesHead,
+                    out VarDTableLoadInfAboutReciever, ref VarDSMessage, ref VarDSGlobal,
+                    out VarErrMes, out VarDataSez, out VarInputNumED,
+                       out VarIsDelivOrder, out VarIsReadOrder,
+                       out VarIdTypeMes, out VarNameTypeMes,
+                       out VarLetters, out VarTopic, out VarDateClient,
+                       out VarListReciever, out lstcSignInfo, out VarMesBodyType,
+                       out VarClassMes, out VarIdHistMes,
                        GlobalVariable.VarLog,
                        VarLogHistED))
                 {

@@ -36,7 +36,7 @@ namespace ClientCore
         {
             // Reloads the whole list. The grid is bound through BdsLegalEntity so that filtering
             // and Current apply to both.
-            BdsLegalEntity.DataSource = DataClasses.CSqlQuery.Agent_Select(DBNull.Value, ref VarStrErr);
+            BdsLegalEntity.DataSource = DataClasses.CSqlQuery.Agent_Select(DBNull.Value, out VarStrErr);
 
             // Turning off auto-generation keeps only the designer's columns, including the hidden
             // IdAg and ShortName, each bound to its field by name.
@@ -79,7 +79,7 @@ namespace ClientCore
                 {
                     // The row leaves the list only if the server delete reports success. Otherwise
                     // the grid still shows it. The Delete button starts hidden in the designer.
-                    if (DataClasses.CSqlQuery.Agent_Delete((((DataRowView)BdsLegalEntity.Current)["IdAg"]), ref VarStrErr))
+                    if (DataClasses.CSqlQuery.Agent_Delete((((DataRowView)BdsLegalEntity.Current)["IdAg"]), out VarStrErr))
                     {
                         BdsLegalEntity.RemoveCurrent();
                         BdsLegalEntity.EndEdit();

@@ -34,7 +34,7 @@ namespace ClientCore
 
         private void TsbMainRefresh_Click(object sender, EventArgs e)
         {
-            BdsPersonPhysical.DataSource = CSqlQuery.Persons_Select(DBNull.Value, ref VarStrErr);
+            BdsPersonPhysical.DataSource = CSqlQuery.Persons_Select(DBNull.Value, out VarStrErr);
 
             DgvView1.AutoGenerateColumns = false;
             DgvView1.DataSource = BdsPersonPhysical;
@@ -76,7 +76,7 @@ namespace ClientCore
                 if (GlobalFunction.MessageBoxShow(this, "Ви впевнені ?", 300, "Увага !") == DialogResult.OK)
                 {
                     // The row leaves the list only after the database delete reports success.
-                    if (CSqlQuery.Persons_Delete(((System.Data.DataRowView)(BdsPersonPhysical.Current))["IdPer"], ref VarStrErr))
+                    if (CSqlQuery.Persons_Delete(((System.Data.DataRowView)(BdsPersonPhysical.Current))["IdPer"], out VarStrErr))
                     {
                         BdsPersonPhysical.RemoveCurrent();
                         BdsPersonPhysical.EndEdit();

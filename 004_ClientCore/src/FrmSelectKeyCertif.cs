@@ -72,9 +72,9 @@ namespace ClientCore
 
                 dataSetForWrite.Tables.Add(dataTable);
 
-                if (!Directory.Exists(Path.GetDirectoryName(fileName)))
+                if (!System.IO.Directory.Exists(Path.GetDirectoryName(fileName)))
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+                    System.IO.Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                 }
                 // The schema is written together with the data so that ReadXml with
                 // XmlReadMode.Auto restores the column as byte[]. Without it, the value would come
@@ -298,7 +298,7 @@ namespace ClientCore
                     return false;
                 }
 
-                if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.EnumAvest)
+                if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.TalvivioCSP)
                 {
                     //Вибираємо список Токенів
                     var DeviceCollection = GlobalVariable.ICryptCSP.GetDeviceList(out strRes);
@@ -444,7 +444,7 @@ namespace ClientCore
 
             //встановлюємо списко сертифікатів
 
-            if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.EnumAvest)
+            if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.TalvivioCSP)
             {
                 if (CbTokenSelect.SelectedItem == null)
                     return;
@@ -519,7 +519,7 @@ namespace ClientCore
 
                     byte[] outba = null;
                     string VarStrErrVerifStatus = string.Empty;
-                    GlobalVariable.ICryptCSP.VerifyOcspCertStatus(VarX509Certificate2, 1, ref outba, out VarStrErrVerifStatus);
+                    GlobalVariable.ICryptCSP.VerifyOcspCertStatus(VarX509Certificate2, 1, out outba, out VarStrErrVerifStatus);
 
                     if (!string.IsNullOrWhiteSpace(VarStrErrVerifStatus))
                     {
@@ -621,7 +621,7 @@ namespace ClientCore
                     return false;
                 }
 
-                string VarFileVersion = GlobalFunction.GetAppSettings("FileVersion", out VarStrErr);
+                string VarFileVersion = GlobalFunction.GetAppSettings("FileVersion", ref VarStrErr);
 
                 // An update is started when either the database or the application file is older
                 // than the latest version reported by the server.
@@ -684,9 +684,9 @@ namespace ClientCore
                 try
                 {
                     //Копіруємо original Dll
-                    if (!Directory.Exists(Path.GetDirectoryName(VarRow.LocalFile)))
+                    if (!System.IO.Directory.Exists(Path.GetDirectoryName(VarRow.LocalFile)))
                     {
-                        Directory.CreateDirectory(Path.GetDirectoryName(VarRow.LocalFile));
+                        System.IO.Directory.CreateDirectory(Path.GetDirectoryName(VarRow.LocalFile));
                     }
 
                     // Existing files are overwritten. The first failing copy stops the loop and
@@ -710,7 +710,7 @@ namespace ClientCore
             {
                 UpdateVersionData VarUpdateVersionData = Client.GetLastVersionInfo();
 
-                string VarFileVersion = GlobalFunction.GetAppSettings("FileVersion", out VarStrErr);
+                string VarFileVersion = GlobalFunction.GetAppSettings("FileVersion", ref VarStrErr);
 
                 //Змінюємо конфіг аплікешен
                 if (VarDSLauncherMailUpdate != null)
@@ -723,7 +723,7 @@ namespace ClientCore
                         // the next start compares against the old version again.
                         if (LocalUpdateFile(VarDSLauncherMailUpdate))
                         {
-                            GlobalFunction.SetAppConfig("FileVersion", VarUpdateVersionData.LastVersion.ToString(), out VarStrErr);
+                            GlobalFunction.SetAppConfig("FileVersion", VarUpdateVersionData.LastVersion.ToString(), ref VarStrErr);
                         }
                     }
                 }
@@ -732,9 +732,9 @@ namespace ClientCore
                 if (VarDSLauncherMailUpdate != null)
                 {
                     //Удаляємо тимчасові данні оновлення:
-                    if (Directory.Exists(Application.StartupPath.Trim("eTradeMail".ToCharArray()) + @"LauncherMail\TempDirUpdate\"))
+                    if (System.IO.Directory.Exists(Application.StartupPath.Trim("eTradeMail".ToCharArray()) + @"LauncherMail\TempDirUpdate\"))
                     {
-                        Directory.Delete(Application.StartupPath.Trim("eTradeMail".ToCharArray()) + @"LauncherMail\TempDirUpdate\", true);
+                        System.IO.Directory.Delete(Application.StartupPath.Trim("eTradeMail".ToCharArray()) + @"LauncherMail\TempDirUpdate\", true);
                     }
                 }
             }
@@ -785,7 +785,7 @@ namespace ClientCore
                     return;
                 }
                 //встановлюємо списко сертифікатів
-                if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.EnumAvest)
+                if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.TalvivioCSP)
                 {
                     SessionInfoData VarSessionInfoData = null;
 
@@ -840,12 +840,12 @@ namespace ClientCore
 
                                     VarSessionInfoData = Client.StartSession(GlobalVariable.ICryptCSP, CbTokenSelect.SelectedValue as cDevice, VarALC.Certificate, out strRes);
 
-                                    if (VarSessionInfoData == null || VarSessionInfoData.VerificationResult != CertificateStatus.Success)
+                                    if (VarSessionInfoData == null || VarSessionInfoData.VerificationResult != CertificateStatus.Fit)
                                     {
                                         // With the IsServer app setting equal to "1", a failed
                                         // verification only refreshes the address book. The dialog
                                         // then stays open without a result.
-                                        if (GlobalFunction.GetAppSettings("IsServer", out strRes) == "1")
+                                        if (GlobalFunction.GetAppSettings("IsServer", ref strRes) == "1")
                                         {
                                             if (!LoadAcc(out strRes))
                                             {
@@ -1011,7 +1011,7 @@ namespace ClientCore
                     }
 
                     //Перевірка ліцензії доступу
-                    if ((VarIsStartProgram || IsRelogin) && GlobalVariableClient.IsServer == 0 && VarSessionInfoData != null && VarSessionInfoData.VerificationResult == CertificateStatus.Success)
+                    if ((VarIsStartProgram || IsRelogin) && GlobalVariableClient.IsServer == 0 && VarSessionInfoData != null && VarSessionInfoData.VerificationResult == CertificateStatus.Fit)
                     {
                         // The returned dictionary must contain the keys IsAccess, StrRez1 and
                         // StrRez2. A missing key throws, and the outer catch shows the error.
@@ -1133,7 +1133,7 @@ namespace ClientCore
         private void TsmiInstructionUser_Click(object sender, EventArgs e)
         {
             string VarStrErr = string.Empty;
-            if (!GlobalFunction.OpenFile(Application.StartupPath + "\\" + "Інструкція користувача BIT eTrade Mail 3.pdf", out VarStrErr))
+            if (!GlobalFunction.OpenFile(Application.StartupPath + "\\" + "Інструкція користувача BIT eTrade Mail 3.pdf", ref VarStrErr))
             {
                 DataClasses.GlobalFunction.MessageBoxShow(this, VarStrErr, 300, "", "", this);
             }
@@ -1145,7 +1145,7 @@ namespace ClientCore
 
             // This handler has no type check before the cast. If no ViewCSP is selected, the
             // as-cast gives null and reading SelectCSP throws.
-            if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.EnumAvest)
+            if ((CbSelectCSP.SelectedItem as ViewCSP).SelectCSP == EnumerationCSP.TalvivioCSP)
             {
                 TalvivioLocalCertif VarTalvivioLocalCertif = CbCertificate.SelectedValue as TalvivioLocalCertif;
 

@@ -40,7 +40,7 @@ namespace ClientCore
         private void TsbMainRefresh_Click(object sender, EventArgs e)
         {
             //Получаем таблицу простіров
-            BdsSpace.DataSource = CSqlQuery.Space_Select(DBNull.Value, ref VarStrErr);
+            BdsSpace.DataSource = CSqlQuery.Space_Select(DBNull.Value, out VarStrErr);
 
             // AutoGenerateColumns is turned off so only the designer columns appear. Their
             // DataPropertyName values must match the column names returned by the query.
@@ -86,7 +86,7 @@ namespace ClientCore
             if (BdsSpace.Count > 0 && GlobalFunction.MessageBoxShow(this, "Ви впевнені ?", 300, "Увага !", "", this, MessageBoxButtons.OKCancel,
                     MessageBoxIcon.Exclamation, true,
                     MessageBoxDefaultButton.Button2, MessageBoxOptions.DefaultDesktopOnly, "", HelpNavigator.TableOfContents, null)
-                    == System.Windows.Forms.DialogResult.OK && CSqlQuery.Space_Delete(((DataRowView)BdsSpace.Current)["IdSp"], ref VarStrErr))
+                    == System.Windows.Forms.DialogResult.OK && CSqlQuery.Space_Delete(((DataRowView)BdsSpace.Current)["IdSp"], out VarStrErr))
             {
                 // The row is removed from the grid only after the database delete reports success.
                 BdsSpace.RemoveCurrent();

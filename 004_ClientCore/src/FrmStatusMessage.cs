@@ -45,7 +45,7 @@ namespace ClientCore
     private void TsbMainRefresh_Click(object sender, EventArgs e)
     {
       // Заполнение BindingSource данными
-      BdsStatusMessage.DataSource = CSqlQuery.StatusMessage_Select(DBNull.Value , ref VarStrErr);
+      BdsStatusMessage.DataSource = CSqlQuery.StatusMessage_Select(DBNull.Value , out VarStrErr);
 
 
       /////////////////////// Заполнение вида 1 //////////////////////////
@@ -87,7 +87,7 @@ namespace ClientCore
 
       // The row leaves the list only after the database delete succeeds, so the grid never drops a
       // record that is still stored.
-      if (CSqlQuery.StatusMessage_Delete(((DataRowView)BdsStatusMessage.Current)["IdStatusMes"], ref VarStrErr))
+      if (CSqlQuery.StatusMessage_Delete(((DataRowView)BdsStatusMessage.Current)["IdStatusMes"], out VarStrErr))
       {
         // Удаление в BindingSource
         BdsStatusMessage.RemoveCurrent();

@@ -31,7 +31,7 @@ namespace ClientCore
             BdsTypeMessage.DataSource = null;
             try
             {
-                BdsTypeMessage.DataSource = DataClasses.CSqlQuery.TypeMessage_Select(DBNull.Value, ref VarStrErr);
+                BdsTypeMessage.DataSource = DataClasses.CSqlQuery.TypeMessage_Select(DBNull.Value, out VarStrErr);
                 // Columns come from the designer, so auto-generation stays off and each column is
                 // mapped by name; renaming a designer column breaks these lookups.
                 DgvView1.AutoGenerateColumns = false;
@@ -67,7 +67,7 @@ namespace ClientCore
                                                                   MessageBoxDefaultButton.Button2) == DialogResult.OK)
                     {
                         if (!DataClasses.CSqlQuery.TypeMessage_Delete(((DataRowView) BdsTypeMessage.Current)["IdTypeMes"],
-                                                                      ref VarStrErr))
+                                                                      out VarStrErr))
                         {
                             VarStrErr = "Помилка при видаленні з бази даних" + Environment.NewLine + Environment.NewLine +
                                         VarStrErr;

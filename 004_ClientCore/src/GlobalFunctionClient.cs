@@ -29,16 +29,16 @@ namespace ClientCore
             if (VarCSP == null)
             {
                 VarCSP = new ViewCSP();
-                VarCSP.CodeCSP = EnumerationCSP.TalvivioSign.ToString();
+                VarCSP.CodeCSP = EnumerationCSP.TalvivioCSP.ToString();
                 VarCSP.NameCSP = "Talvivio";
                 VarCSP.FullNameCSP = VarCSP.NameCSP;
-                VarCSP.SelectCSP = EnumerationCSP.TalvivioSign;
+                VarCSP.SelectCSP = EnumerationCSP.TalvivioCSP;
             }
             try
             {
                 switch (VarCSP.SelectCSP)
                 {
-                    case EnumerationCSP.TalvivioSign:
+                    case EnumerationCSP.TalvivioCSP:
                         return new TalvivioOperationED();
                 }
             }
@@ -256,7 +256,7 @@ namespace ClientCore
                 {
                     varSessionInfoData = Client.StartSession(GlobalVariable.ICryptCSP, GlobalVariable.DeviceSelect, GlobalVariable.X509Certificate2Select, out VarStrErr);
                     if (varSessionInfoData != null)
-                        if (varSessionInfoData.VerificationResult == CertificateStatus.Valid)
+                        if (varSessionInfoData.VerificationResult == CertificateStatus.Fit)
                             return true;
                 }
                 // The offline notice is prefixed and any server error follows after a blank line;

@@ -125,7 +125,7 @@ namespace ClientCore
                     string strErrorInfo = string.Empty;
                     if (string.IsNullOrWhiteSpace(_FileVersion))
                     {
-                        _FileVersion = DataClasses.GlobalFunction.GetAppSettings("FileVersion", out strErrorInfo);
+                        _FileVersion = DataClasses.GlobalFunction.GetAppSettings("FileVersion", ref strErrorInfo);
                     }
                 }
                 catch
@@ -144,7 +144,7 @@ namespace ClientCore
                     _FileVersion = value;
                     // Writes the value even when blank, unlike the database version setter, which
                     // skips blank values.
-                    DataClasses.GlobalFunction.SetAppConfig("FileVersion", _FileVersion, out strException, false, "", "appSettings", ConfigurationSaveMode.Modified);
+                    DataClasses.GlobalFunction.SetAppConfig("FileVersion", _FileVersion, ref strException, false, "", "appSettings", ConfigurationSaveMode.Modified);
                 }
             }
         }
@@ -159,7 +159,7 @@ namespace ClientCore
                     string strErrorInfo = string.Empty;
                     if (string.IsNullOrWhiteSpace(_FileVersion))
                     {
-                        _FileVersion = DataClasses.GlobalFunction.GetAppSettings("FileVersion", out strErrorInfo);
+                        _FileVersion = DataClasses.GlobalFunction.GetAppSettings("FileVersion", ref strErrorInfo);
                     }
                 }
 
@@ -183,7 +183,7 @@ namespace ClientCore
                 if (DataClasses.GlobalFunction.IsValue(value, null) != null)
                 {
                     _FileVersion = value.ToString();
-                    DataClasses.GlobalFunction.SetAppConfig("FileVersion", _FileVersion, out strException, false, "", "appSettings", ConfigurationSaveMode.Modified);
+                    DataClasses.GlobalFunction.SetAppConfig("FileVersion", _FileVersion, ref strException, false, "", "appSettings", ConfigurationSaveMode.Modified);
                 }
             }
         }

@@ -7,9 +7,6 @@ namespace ClientCore
 {
 	public partial class TalvivioOperationED : IOperationED
 	{
-		private string _NameObjLabel = string.Empty;
-		private string _NameObjProgressBar = string.Empty;
-
 		#region Constructors
 
 		public TalvivioOperationED()

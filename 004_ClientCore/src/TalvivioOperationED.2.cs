@@ -748,7 +748,7 @@ namespace ClientCore
                 if (Convert.ToBoolean(DataClasses.Configurator.GetValueConfigurationLocalAcc("IsAccListSignet", DataClasses.GlobalVariable.IdAcc)) && DataClasses.GlobalVariable.IdAcc.HasValue)
                 {
                     //Список сертификатов и пин кодов.
-                    DataTable VarDTAccListSignet = DataClasses.CSqlQuery.AccListSignet_Select(DataClasses.GlobalVariable.IdAcc, ref VarStrErr);
+                    DataTable VarDTAccListSignet = DataClasses.CSqlQuery.AccListSignet_Select(DataClasses.GlobalVariable.IdAcc, out VarStrErr);
                     // Each stored seal row is processed in order. Rows added before a later
                     // failure stay in the data set.
                     foreach (DataRow VarRow in VarDTAccListSignet.Rows)

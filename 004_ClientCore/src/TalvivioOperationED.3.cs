@@ -65,7 +65,7 @@ namespace ClientCore
                         VarLog.Log(GlobalFunction.SetLogMesDataBase(VarStrErr, LogLevel.Error, "LoggerGlobalProgram"));
                     return false;
                 }
-                DataTable TempDataTable = CSqlQuery.MessageHead_Select(null, null, null, ref VarStrErr, null, VarIdMesHead.Value);
+                DataTable TempDataTable = CSqlQuery.MessageHead_Select(null, null, null, out VarStrErr, null, VarIdMesHead.Value);
                 if (TempDataTable == null || TempDataTable.Rows.Count < 1)
                 {
                     VarStrErr = "Відсутні дані для перегляду" + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);

@@ -13,6 +13,7 @@ using ModuleMailCooperate;
 using System.IO;
 using System.Net.NetworkInformation;
 using RenraDex;
+using ErrorLog = NLog.LogEventInfo; // the log event GlobalFunction.SetLogMesDataBase builds
 
 namespace ClientCore
 {
@@ -88,7 +89,7 @@ namespace ClientCore
                     VarDateTimeStampServer = DateTime.Now;
                 }
 
-                DataTable TableFind = CSqlQuery.FindMessage(VarIdMesHead, null, null, ref VarStrErr);
+                DataTable TableFind = CSqlQuery.FindMessage(VarIdMesHead, null, null, out VarStrErr);
                 if (TableFind == null || TableFind.Rows.Count < 1)
                 {
                     if (string.IsNullOrWhiteSpace(VarStrErr)) VarStrErr = "В базі даних відсутній ЕД (ID = " + VarIdMesHead.Value.ToString() + ")" + ((string.IsNullOrWhiteSpace(VarStrErr)) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
@@ -255,7 +256,7 @@ namespace ClientCore
                         }
                     }
 
-                    DataTable TableTypeMes = CSqlQuery.TypeMessage_Select(Convert.ToUInt32((VarDSMessage.MesCMS[0].IsIdTypeMesNull()) ? GlobalVariable.IdTypeMesDefault : (VarDSMessage.MesCMS[0].IdTypeMes)), ref VarStrErr);
+                    DataTable TableTypeMes = CSqlQuery.TypeMessage_Select(Convert.ToUInt32((VarDSMessage.MesCMS[0].IsIdTypeMesNull()) ? GlobalVariable.IdTypeMesDefault : (VarDSMessage.MesCMS[0].IdTypeMes)), out VarStrErr);
                     if (TableTypeMes.Rows.Count == 1)
                     {
                         VarIdTypeMes = Convert.ToUInt32(GlobalFunction.IsValue(TableTypeMes.Rows[0]["IdTypeMes"], 0));
@@ -335,7 +336,7 @@ namespace ClientCore
                     return false;
                 }
 
-                if (ICryptCSP.DecryptFile(VarDataAtt, VarPathSourceFile, VarPathDestFile , GlobalVariable.DeviceSelect, GlobalVariable.X509Certificate2EncryptSelect, VarBufSize, ref VarStrErr))
+                if (ICryptCSP.DecryptFile(VarDataAtt, VarPathSourceFile, VarPathDestFile , GlobalVariable.DeviceSelect, GlobalVariable.X509Certificate2EncryptSelect, VarBufSize, out VarStrErr))
                 {
                     if (VarListMesLogs != null)
                     {
@@ -389,7 +390,7 @@ namespace ClientCore
                     return false;
                 }
 
-                VarDecryptData = ICryptCSP.Decrypt(VarData, null, GlobalVariable.DeviceSelect, GlobalVariable.X509Certificate2EncryptSelect, ref VarStrErr);
+                VarDecryptData = ICryptCSP.Decrypt(VarData, null, GlobalVariable.DeviceSelect, GlobalVariable.X509Certificate2EncryptSelect, out VarStrErr);
                 if (VarDecryptData == null)
                 {
                     VarStrErr = "Помилка при дешифрування даних" + ((string.IsNullOrWhiteSpace(VarStrErr)) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);

@@ -320,9 +320,9 @@ namespace ClientCore
 							// decrypted copy so the stored files are not overwritten while they
 							// are read.
 							string TempOldOutFileName = GlobalVariable.PathClientRepository + VarMesAttachmentsRow.Path.TrimEnd(VarMesAttachmentsRow.AtGuid.ToCharArray()) + "Temp" + new Random().Next(10000) + "\\" + VarMesAttachmentsRow.NameFile;
-							if (!Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)))
+							if (!System.IO.Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)))
 							{
-								Directory.CreateDirectory(Path.GetDirectoryName(TempOldOutFileName));
+								System.IO.Directory.CreateDirectory(Path.GetDirectoryName(TempOldOutFileName));
 							}
 							if (ProgressBarOperationEDEvent != null)
 							{
@@ -420,10 +420,10 @@ namespace ClientCore
 								// The folder is deleted only when its path lies inside this
 								// account's repository, so a path outside it is never removed
 								// recursively.
-								if (Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)) &&
+								if (System.IO.Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)) &&
 								    (TempOldOutFileName.IndexOf(GlobalVariable.PathClientRepository + GlobalVariable.IdAcc, StringComparison.CurrentCultureIgnoreCase) >= 0))
 								{
-									Directory.Delete(Path.GetDirectoryName(TempOldOutFileName), true);
+									System.IO.Directory.Delete(Path.GetDirectoryName(TempOldOutFileName), true);
 								}
 							}
 							catch (Exception exc)
@@ -485,9 +485,9 @@ namespace ClientCore
 								VarStrErr = "Відсутній файл по зазначеному шляху" + Environment.NewLine + SourceFileName;
 								return false;
 							}
-							if (!Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)))
+							if (!System.IO.Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)))
 							{
-								Directory.CreateDirectory(Path.GetDirectoryName(TempOldOutFileName));
+								System.IO.Directory.CreateDirectory(Path.GetDirectoryName(TempOldOutFileName));
 							}
 							// Дешифрування вкладення внутрішнім алгоритарим
 							if (ProgressBarOperationEDEvent != null)
@@ -636,10 +636,10 @@ namespace ClientCore
 						{
 							// Deletion also requires IsTempOldOutFile, so only temporary decrypted
 							// copies are cleaned up.
-							if (Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)) && IsTempOldOutFile &&
+							if (System.IO.Directory.Exists(Path.GetDirectoryName(TempOldOutFileName)) && IsTempOldOutFile &&
 							    (TempOldOutFileName.IndexOf(GlobalVariable.PathClientRepository + GlobalVariable.IdAcc, StringComparison.CurrentCultureIgnoreCase) >= 0))
 							{
-								Directory.Delete(Path.GetDirectoryName(TempOldOutFileName), true);
+								System.IO.Directory.Delete(Path.GetDirectoryName(TempOldOutFileName), true);
 							}
 						}
 						catch (Exception exc)
@@ -694,9 +694,9 @@ namespace ClientCore
 								VarStrErr = "Відсутній файл по зазначеному шляху" + Environment.NewLine + TempOldOutFileName;
 								return false;
 							}
-							if (!Directory.Exists(Path.GetDirectoryName(SourceFileDirectory)))
+							if (!System.IO.Directory.Exists(Path.GetDirectoryName(SourceFileDirectory)))
 							{
-								Directory.CreateDirectory(Path.GetDirectoryName(SourceFileDirectory));
+								System.IO.Directory.CreateDirectory(Path.GetDirectoryName(SourceFileDirectory));
 							}
 							// Дешифрування вкладення внутрішнім алгоритарим
 							if (ProgressBarOperationEDEvent != null)
@@ -821,10 +821,10 @@ namespace ClientCore
 						VarMesAttachmentsRow.Path = GuidFileCorrectDirPath + VarMesAttachmentsRow.AtGuid;
 						try
 						{
-							if (Directory.Exists(Path.GetDirectoryName(SourceFileDirectory)) && IsTempOldOutFile &&
+							if (System.IO.Directory.Exists(Path.GetDirectoryName(SourceFileDirectory)) && IsTempOldOutFile &&
 							    (SourceFileDirectory.IndexOf(GlobalVariable.PathClientRepository + GlobalVariable.IdAcc, StringComparison.CurrentCultureIgnoreCase) >= 0))
 							{
-								Directory.Delete(Path.GetDirectoryName(SourceFileDirectory), true);
+								System.IO.Directory.Delete(Path.GetDirectoryName(SourceFileDirectory), true);
 							}
 						}
 						catch (Exception exc)
@@ -921,7 +921,7 @@ namespace ClientCore
 						// list is cleared, on failure it is removed again so the caller's ref
 						// string comes back as it was and can be retried.
 						VarDeleteListIdAccReciever = VarDeleteListIdAccReciever + ")";
-						if (CSqlQuery.MesRecieversList_Delete(VarIdMesHead, VarDeleteListIdAccReciever, ref VarStrErr))
+						if (CSqlQuery.MesRecieversList_Delete(VarIdMesHead, VarDeleteListIdAccReciever, out VarStrErr))
 						{
 							VarDeleteListIdAccReciever = string.Empty;
 						}
@@ -934,7 +934,7 @@ namespace ClientCore
 					if (!string.IsNullOrWhiteSpace(VarDeleteListAtGuid)) // Удаление вложений
 					{
 						VarDeleteListAtGuid = VarDeleteListAtGuid + ")";
-						if (CSqlQuery.AttachmentsList_Delete(VarIdMesHead, VarDeleteListAtGuid, ref VarStrErr))
+						if (CSqlQuery.AttachmentsList_Delete(VarIdMesHead, VarDeleteListAtGuid, out VarStrErr))
 						{
 							VarDeleteListAtGuid = string.Empty;
 						}
@@ -948,7 +948,7 @@ namespace ClientCore
 					{
 						// Удаление ЕЦП документа
 						VarDeleteListIdSignLet = VarDeleteListIdSignLet + ")";
-						if (CSqlQuery.SignLettersList_Delete(VarIdMesHead, VarDeleteListIdSignLet, ref VarStrErr))
+						if (CSqlQuery.SignLettersList_Delete(VarIdMesHead, VarDeleteListIdSignLet, out VarStrErr))
 						{
 							VarDeleteListIdSignLet = string.Empty;
 						}
@@ -966,7 +966,7 @@ namespace ClientCore
 					// history passed to Message_Update.
 					GlobalFunction.InsertLogHistED(DateTime.Now, "Оновлення ЕД в базі даних", VarLogHistED, ref VarStrErr);
 					if (!CSqlQuery.Message_Update(VarTypeSaveED, GlobalFunction.ObjectToByteArray(VarLogHistED == null ? null : VarLogHistED.GetXml()), VarIdMesHead, VarTopic.Trim(), VarPostLetters.Trim(), VarSignMessageCMSXML, VarIdTypeMes, VarMesCMSLocalRow.DateClient, GlobalVariable.IdAcc, (uint)VarIdDirTree, 
-					                             VarMesCMSLocalRow.MesGuid, VarStrReciever.Trim(), VarDSGlobal.MesRecievers.Rows, VarDSMessage.MesAttachments.Rows, VarDSGlobal.ListSignLetters.Rows, VarIsDelivOrder, VarIsReadOrder, ref VarStrErr, VarSignMessageCMSXML, VarInputNumED, VarTechInfo))
+					                             VarMesCMSLocalRow.MesGuid, VarStrReciever.Trim(), VarDSGlobal.MesRecievers.Rows, VarDSMessage.MesAttachments.Rows, VarDSGlobal.ListSignLetters.Rows, VarIsDelivOrder, VarIsReadOrder, out VarStrErr, VarSignMessageCMSXML, VarInputNumED, VarTechInfo))
 					{
 						return false;
 					}
@@ -987,7 +987,7 @@ namespace ClientCore
 					GlobalFunction.InsertLogHistED(DateTime.Now, "Збереження ЕД в базу даних", VarLogHistED, ref VarStrErr);
 					var VarIdMesHeadNew = CSqlQuery.Message_Create(GlobalFunction.ObjectToByteArray(VarLogHistED == null ? null : VarLogHistED.GetXml()), VarTopic.Trim(), VarPostLetters.Trim(), VarSignMessageCMSXML, VarIdTypeMes, VarMesCMSLocalRow.DateClient,
 					                                               GlobalVariable.IdAcc, (uint)VarIdDirTree, VarMesCMSLocalRow.MesGuid, VarStrReciever.Trim(), null, VarDSGlobal.MesRecievers.Rows, VarDSMessage.MesAttachments.Rows, VarDSGlobal.ListSignLetters.Rows, VarIsDelivOrder, VarIsReadOrder,
-					                                               VarDBVersionLocalServer.ToString(), null, ref VarStrErr, GlobalVariable.IdAcc, VarSignMessageCMSXML, VarInputNumED, VarTechInfo);
+					                                               VarDBVersionLocalServer.ToString(), null, out VarStrErr, GlobalVariable.IdAcc, VarSignMessageCMSXML, VarInputNumED, VarTechInfo);
 					if (VarIdMesHeadNew == null)
 					{
 						VarStrErr = "Помилка при записі ЕД в базу даних" + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);

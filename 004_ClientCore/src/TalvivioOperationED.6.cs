@@ -38,7 +38,7 @@ namespace ClientCore
                     return false;
                 }
 
-                List<cDevice> lstDevice = ICrypt.GetDeviceList(ref VarStrErr);
+                List<cDevice> lstDevice = ICrypt.GetDeviceList(out VarStrErr);
 
                 if (lstDevice == null)
                 {
@@ -137,7 +137,7 @@ namespace ClientCore
                                 break;
                             }
 
-                            X509Certificate2Collection collection = ICrypt.GetCertificateList(TempcDeviceTeck.UsbSlot, TempcDeviceTeck.enTokenType, ref VarStrErr);
+                            X509Certificate2Collection collection = ICrypt.GetCertificateList(TempcDeviceTeck.UsbSlot, TempcDeviceTeck.enTokenType, out VarStrErr);
 
                             if (collection != null)
                             {
@@ -150,7 +150,7 @@ namespace ClientCore
                                         // This changes that object in lstDevice.
                                         TempcDeviceTeck.PIN = TempcDevice.PIN;
 
-                                        if (ICrypt.CheckPIN(TempcDeviceTeck, ref VarStrErr))
+                                        if (ICrypt.CheckPIN(TempcDeviceTeck, out VarStrErr))
                                         {
                                             TempcX509Certificate2 = certificate;
                                             TempbTrue = true;
@@ -185,7 +185,7 @@ namespace ClientCore
                             // The device stored in the row is passed here, together with the
                             // certificate found on the matching live device. VarBufSize is handed
                             // on as the read buffer size, 500000 by default.
-                            VarDataSignFile = ICrypt.SignFileData(VarStrSourceFile, TempcDevice, TempcX509Certificate2, VarBufSize, ref VarStrErr, ref VarstrVeirfyStatus);
+                            VarDataSignFile = ICrypt.SignFileData(VarStrSourceFile, TempcDevice, TempcX509Certificate2, VarBufSize, out VarStrErr, out VarstrVeirfyStatus);
 
                             if (VarDataSignFile == null)
                             {
@@ -226,7 +226,7 @@ namespace ClientCore
                             // Adds a signature over the same source file to the existing signature
                             // bytes. A failure here discards everything signed so far and returns
                             // false.
-                            VarDataSignFile = ICrypt.SignFileDataExt(VarDataSignFile, VarStrSourceFile, TempcDevice, TempcX509Certificate2, VarBufSize, ref VarStrErr, ref VarstrVeirfyStatus);
+                            VarDataSignFile = ICrypt.SignFileDataExt(VarDataSignFile, VarStrSourceFile, TempcDevice, TempcX509Certificate2, VarBufSize, out VarStrErr, out VarstrVeirfyStatus);
 
                             if (VarDataSignFile == null)
                             {
@@ -367,7 +367,7 @@ namespace ClientCore
                 // The path is joined by plain concatenation, so VarStrDestDirectory must already
                 // end with a directory separator. For example, "C:\out\" + "a.p7" gives
                 // "C:\out\a.p7", but "C:\out" + "a.p7" gives "C:\outa.p7".
-                TempDataEncrypted = ICrypt.EncryptFile(VarStrSourceFile, VarStrDestDirectory + VarDestNameFile, TempX509Certificate2Col, VarBufSize, ref VarStrErr);
+                TempDataEncrypted = ICrypt.EncryptFile(VarStrSourceFile, VarStrDestDirectory + VarDestNameFile, TempX509Certificate2Col, VarBufSize, out VarStrErr);
 
                 // The provider's own message is left in VarStrErr as it is.
                 if (TempDataEncrypted == null)
@@ -437,7 +437,7 @@ namespace ClientCore
                     return null;
                 }
 
-                List<cDevice> lstDevice = ICrypt.GetDeviceList(ref VarStrErr);
+                List<cDevice> lstDevice = ICrypt.GetDeviceList(out VarStrErr);
 
                 if (lstDevice == null)
                 {
@@ -502,7 +502,7 @@ namespace ClientCore
                             break;
                         }
 
-                        X509Certificate2Collection collection = ICrypt.GetCertificateList(TempcDeviceTeck.UsbSlot, TempcDeviceTeck.enTokenType, ref VarStrErr);
+                        X509Certificate2Collection collection = ICrypt.GetCertificateList(TempcDeviceTeck.UsbSlot, TempcDeviceTeck.enTokenType, out VarStrErr);
 
                         if (collection != null)
                         {
@@ -514,7 +514,7 @@ namespace ClientCore
 
                                     // On success both the live device and its certificate are kept
                                     // and used for signing, not the device stored in the row.
-                                    if (ICrypt.CheckPIN(TempcDeviceTeck, ref VarStrErr))
+                                    if (ICrypt.CheckPIN(TempcDeviceTeck, out VarStrErr))
                                     {
                                         TempSelectcDevice = TempcDeviceTeck;
                                         TempSelectX509Certificate2 = certificate;
@@ -544,7 +544,7 @@ namespace ClientCore
                     // IsMainSignLet value is checked for its token but not signed.
                     if (TempRow.IsMainSignLet == 1)
                     {
-                        VarData = ICrypt.SignData(VarData, VarIsDataAttached, TempSelectcDevice, TempSelectX509Certificate2, ref VarStrErr, ref VarstrVeirfyStatus);
+                        VarData = ICrypt.SignData(VarData, VarIsDataAttached, TempSelectcDevice, TempSelectX509Certificate2, out VarStrErr, out VarstrVeirfyStatus);
 
                         if (VarData == null)
                         {
@@ -593,7 +593,7 @@ namespace ClientCore
                     {
                         // Additional signatures are added to the current VarData. If an additional
                         // row comes before the main row, it is applied to the unsigned data.
-                        VarData = ICrypt.SignDataExt(VarData, null, TempSelectcDevice, TempSelectX509Certificate2, ref VarStrErr, ref VarstrVeirfyStatus);
+                        VarData = ICrypt.SignDataExt(VarData, null, TempSelectcDevice, TempSelectX509Certificate2, out VarStrErr, out VarstrVeirfyStatus);
 
                         if (VarData == null)
                         {
@@ -707,7 +707,7 @@ namespace ClientCore
 
                 // The return value and the ref output of ICrypt.Encrypt are kept separately. A
                 // null return counts as failure, whatever the ref output holds.
-                TempSignedData = ICrypt.Encrypt(VarData, VarIsDataAttached, TempX509Certificate2Col, ref VarEncryptedData, ref VarStrErr);
+                TempSignedData = ICrypt.Encrypt(VarData, VarIsDataAttached, TempX509Certificate2Col, out VarEncryptedData, out VarStrErr);
 
                 if (TempSignedData == null)
                 {
@@ -770,7 +770,7 @@ namespace ClientCore
 
                 // Only the return value of ICrypt.Encrypt is handed back. Its ref output is
                 // discarded.
-                VarEncryptedData = ICrypt.Encrypt(VarData, VarIsDataAttached, VarCertificate2Collection, ref TempEncryptedData, ref VarStrErr);
+                VarEncryptedData = ICrypt.Encrypt(VarData, VarIsDataAttached, VarCertificate2Collection, out TempEncryptedData, out VarStrErr);
 
                 if (VarEncryptedData == null)
                 {

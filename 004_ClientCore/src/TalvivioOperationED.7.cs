@@ -8,6 +8,7 @@ using System.IO;
 using RenraDex;
 using System.Threading;
 using NLog;
+using DataClasses.DataContracts;
 
 namespace ClientCore
 {
@@ -116,7 +117,7 @@ namespace ClientCore
                 // success, VarStrErr may therefore hold text from the last history write.
                 if (VarLogHistED != null)
                 {
-                    GlobalFunction.InsertLogHistED(DateTime.Now, "ЕД відправлено на сервер" + Environment.NewLine, VarLogHistED, out VarStrErr);
+                    GlobalFunction.InsertLogHistED(DateTime.Now, "ЕД відправлено на сервер" + Environment.NewLine, VarLogHistED, ref VarStrErr);
                     // Only the first MesCMS row supplies the topic and the covering letter for the
                     // history. Blank values are skipped.
                     if (VarDSMessage.MesCMS.Rows.Count > 0)
@@ -126,11 +127,11 @@ namespace ClientCore
                         {
                             if (!String.IsNullOrWhiteSpace(LocvMesCMSRow.Topic))
                             {
-                                GlobalFunction.InsertLogHistED(DateTime.Now, "Тема ЕД: " + LocvMesCMSRow.Topic + Environment.NewLine, VarLogHistED, out VarStrErr);
+                                GlobalFunction.InsertLogHistED(DateTime.Now, "Тема ЕД: " + LocvMesCMSRow.Topic + Environment.NewLine, VarLogHistED, ref VarStrErr);
                             }
                             if (!String.IsNullOrWhiteSpace(LocvMesCMSRow.PostLetters))
                             {
-                                GlobalFunction.InsertLogHistED(DateTime.Now, "Повідомлення ЕД: " + LocvMesCMSRow.PostLetters + Environment.NewLine, VarLogHistED, out VarStrErr);
+                                GlobalFunction.InsertLogHistED(DateTime.Now, "Повідомлення ЕД: " + LocvMesCMSRow.PostLetters + Environment.NewLine, VarLogHistED, ref VarStrErr);
                             }
                         }
                     }
@@ -221,7 +222,7 @@ namespace ClientCore
                            
                             // A null result and any non-successful result both count as a failed
                             // chunk.
-                            if (LocResult == null || LocResult.OperationResult != ResultData.enResult.Seccessful)
+                            if (LocResult == null || LocResult.OperationResult != ResultData.enResult.Ok)
                             {
                                 iErr++;
                                 // iErr is never reset inside one file, so it counts every failure
@@ -252,7 +253,7 @@ namespace ClientCore
                     }
                     // This catches a file that produced no successful result at all, such as an
                     // empty file. After a normal loop, the last result is always a success.
-                    if (LocResult == null || LocResult.OperationResult != ResultData.enResult.Seccessful)
+                    if (LocResult == null || LocResult.OperationResult != ResultData.enResult.Ok)
                     {
                         VarStrErr = "Сталася помилка при відправці файлу" + Environment.NewLine + GlobalVariable.PathClientRepository + LocVarRowView.Path;
                         return false;
@@ -280,7 +281,7 @@ namespace ClientCore
                     {
                         // The history line is written only after the local status update, so the
                         // history never lists an attachment whose flag was not set.
-                        GlobalFunction.InsertLogHistED(DateTime.Now, "Вкладення " + LocVarRowView.NameFile + " ЕД відправлено на сервер" + Environment.NewLine, VarLogHistED, out VarStrErr);
+                        GlobalFunction.InsertLogHistED(DateTime.Now, "Вкладення " + LocVarRowView.NameFile + " ЕД відправлено на сервер" + Environment.NewLine, VarLogHistED, ref VarStrErr);
                     }
                 }
 
@@ -386,23 +387,23 @@ namespace ClientCore
                 {
                     if (!String.IsNullOrWhiteSpace(VarMesLogs.TypeMessage))
                     {
-                        GlobalFunction.InsertLogHistED(DateTime.Now, "Тип ЕД: " + VarMesLogs.TypeMessage + Environment.NewLine, VarLogHistED, out VarStrErr);
+                        GlobalFunction.InsertLogHistED(DateTime.Now, "Тип ЕД: " + VarMesLogs.TypeMessage + Environment.NewLine, VarLogHistED, ref VarStrErr);
                     }
                     if (!LocMesCMSRow.IsDateClientNull())
                     {
-                        GlobalFunction.InsertLogHistED(DateTime.Now, "Дата створення ЕД: " + LocMesCMSRow.DateClient.ToString() + Environment.NewLine, VarLogHistED, out VarStrErr);
+                        GlobalFunction.InsertLogHistED(DateTime.Now, "Дата створення ЕД: " + LocMesCMSRow.DateClient.ToString() + Environment.NewLine, VarLogHistED, ref VarStrErr);
                     }
                     if (!String.IsNullOrWhiteSpace(VarMesLogs.InputNumED))
                     {
-                        GlobalFunction.InsertLogHistED(DateTime.Now, "№ ЕД зовнішній: " + VarMesLogs.InputNumED + Environment.NewLine, VarLogHistED, out VarStrErr);
+                        GlobalFunction.InsertLogHistED(DateTime.Now, "№ ЕД зовнішній: " + VarMesLogs.InputNumED + Environment.NewLine, VarLogHistED, ref VarStrErr);
                     }
                     if (VarMesLogs.IsDelivOrder)
                     {
-                        GlobalFunction.InsertLogHistED(DateTime.Now, "Запит на підтвердження про доставку ЕД" + Environment.NewLine, VarLogHistED, out VarStrErr);
+                        GlobalFunction.InsertLogHistED(DateTime.Now, "Запит на підтвердження про доставку ЕД" + Environment.NewLine, VarLogHistED, ref VarStrErr);
                     }
                     if (VarMesLogs.IsReadOrder)
                     {
-                        GlobalFunction.InsertLogHistED(DateTime.Now, "Запит на підтвердження про перегляд ЕД" + Environment.NewLine, VarLogHistED, out VarStrErr);
+                        GlobalFunction.InsertLogHistED(DateTime.Now, "Запит на підтвердження про перегляд ЕД" + Environment.NewLine, VarLogHistED, ref VarStrErr);
                     }                   
                 }
 
@@ -676,7 +677,7 @@ namespace ClientCore
                 String StrGeneralMess = String.Empty;
                 // SignVerify returns the verified data and one entry for each signer. When it
                 // returns false, nothing is written to the history here.
-                blnRes = LocCrypt.SignVerify(VarDataDecrypt, out VarSignVerifyData, out VarcSignerInfo, out VarStrErr);
+                blnRes = LocCrypt.SignVerify(VarDataDecrypt, ref VarSignVerifyData, out VarcSignerInfo, out VarStrErr);
                 if (blnRes)
                 {
                     if (VarcSignerInfo != null)
@@ -705,7 +706,7 @@ namespace ClientCore
                             // The history line holds the expiry text followed by the message from
                             // SignVerify. VarStrErr is then replaced by the result of the history
                             // write.
-                            GlobalFunction.InsertLogHistED(DateTime.Now, StrErrorCert + Environment.NewLine + VarStrErr + Environment.NewLine, VarLogHistED, out VarStrErr);
+                            GlobalFunction.InsertLogHistED(DateTime.Now, StrErrorCert + Environment.NewLine + VarStrErr + Environment.NewLine, VarLogHistED, ref VarStrErr);
                             return false;
                         }
                     }
@@ -721,7 +722,7 @@ namespace ClientCore
                     }
 
                     GlobalFunction.InsertLogHistED(DateTime.Now, "Перевірка ЕЦП пройшла успішно, цілісність ЕД підтверджена" + Environment.NewLine +
-                                              "  Перелік сертифікатів:  " + Environment.NewLine + StrGeneralMess + Environment.NewLine, VarLogHistED, out VarStrErr);
+                                              "  Перелік сертифікатів:  " + Environment.NewLine + StrGeneralMess + Environment.NewLine, VarLogHistED, ref VarStrErr);
                 }
                 return blnRes;
             }

@@ -44,7 +44,7 @@ namespace ClientCore
                 string lMess = string.Empty;
                 // The provider fills VarcSignerInfo with one entry per signer. A valid signature
                 // alone is not enough: each certificate is then checked against its timestamp.
-                lSignVerify = lICryptONLY_CADES_BES.FileSignVerify(VarSignAtt, VarPathSourceFile, VarBufSize, ref VarcSignerInfo, ref VarStrErr);
+                lSignVerify = lICryptONLY_CADES_BES.FileSignVerify(VarSignAtt, VarPathSourceFile, VarBufSize, out VarcSignerInfo, out VarStrErr);
                 if (lSignVerify)
                 {//проверка сертификатов на валидность
                     if (VarcSignerInfo != null)
@@ -148,7 +148,7 @@ namespace ClientCore
                 // supplied. The file name from that row then replaces VarNameFile.
                 if (lClientKey == null || lHashSignLet == null)
                 {
-                    lAttachments = CSqlQuery.Attachments_Find(VarIdMesHead, VarAtGuid, ref VarStrErr);
+                    lAttachments = CSqlQuery.Attachments_Find(VarIdMesHead, VarAtGuid, out VarStrErr);
                     if (lAttachments == null || lAttachments.Rows.Count < 1)
                     {
                         VarStrErr = "На обраний файл підпис не накладался" + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
@@ -297,11 +297,11 @@ namespace ClientCore
             try
             {
                 //временная папка
-                if (!Directory.Exists(varPathClientTempRepository))
+                if (!System.IO.Directory.Exists(varPathClientTempRepository))
                 {
                     // The folder is created before the argument checks below, so even an early
                     // return goes through the cleanup in finally.
-                    Directory.CreateDirectory(varPathClientTempRepository);
+                    System.IO.Directory.CreateDirectory(varPathClientTempRepository);
                 }
 
                 // This can no longer be empty, because the account and GUID parts were already
@@ -319,17 +319,17 @@ namespace ClientCore
                 if (VarIdMesHead != null)
                 {
                     var objDs = new DSMessage();
-                    DataTable lMsgHead = CSqlQuery.MessageHead_SaveED(VarIdMesHead, ref VarStrErr);
+                    DataTable lMsgHead = CSqlQuery.MessageHead_SaveED(VarIdMesHead, out VarStrErr);
                     if (VarStrErr != string.Empty)
                     {
                         return false;
                     }
-                    DataTable lAttachments = CSqlQuery.Attachments_SaveED(VarIdMesHead, ref VarStrErr);
+                    DataTable lAttachments = CSqlQuery.Attachments_SaveED(VarIdMesHead, out VarStrErr);
                     if (VarStrErr != string.Empty)
                     {
                         return false;
                     }
-                    CSqlQuery.SignLetters_SaveED(VarIdMesHead, ref VarStrErr);
+                    CSqlQuery.SignLetters_SaveED(VarIdMesHead, out VarStrErr);
                     if (VarStrErr != string.Empty)
                     {
                         return false;
@@ -342,7 +342,7 @@ namespace ClientCore
                             byte[] xmlBytes = null;
                             // The stored message CMS must verify first. Its payload is the
                             // serialized XML that the export dataset is rebuilt from.
-                            if (!SignVerifyData(vrow["MessageCMS"] as byte[], ref xmlBytes, null, out lc509, out VarStrErr))
+                            if (!SignVerifyData(vrow["MessageCMS"] as byte[], ref xmlBytes, null, out lc509, out VarStrErr, null))
                             {
                                 throw new Exception(VarStrErr);
                             }
@@ -502,9 +502,9 @@ namespace ClientCore
             {
                 // The temp folder is deleted recursively only when its path lies under this
                 // account's repository folder.
-                if (Directory.Exists(varPathClientTempRepository) && varPathClientTempRepository.IndexOf(GlobalVariable.PathClientRepository + GlobalVariable.IdAcc.ToString(), StringComparison.CurrentCultureIgnoreCase)>=0)
+                if (System.IO.Directory.Exists(varPathClientTempRepository) && varPathClientTempRepository.IndexOf(GlobalVariable.PathClientRepository + GlobalVariable.IdAcc.ToString(), StringComparison.CurrentCultureIgnoreCase)>=0)
                 {
-                    Directory.Delete(varPathClientTempRepository, true);
+                    System.IO.Directory.Delete(varPathClientTempRepository, true);
                 }
             }
 
@@ -540,25 +540,25 @@ namespace ClientCore
                 {
                     // A working folder named after the message GUID collects the decrypted files
                     // and the XML. It is zipped and then deleted at the end.
-                    Directory.CreateDirectory(VarPathSaveDir + VarMesGuid + "\\");
+                    System.IO.Directory.CreateDirectory(VarPathSaveDir + VarMesGuid + "\\");
                     var objDs = new DSViewED();
                     string strListAcc = string.Empty;
-                    DataTable lMsgHead = CSqlQuery.MessageHead_SaveED(VarIdMesHead, ref VarStrErr);
+                    DataTable lMsgHead = CSqlQuery.MessageHead_SaveED(VarIdMesHead, out VarStrErr);
                     if (VarStrErr!=string.Empty)
                     {
                         return false;
                     }
-                    DataTable lAttachments = CSqlQuery.Attachments_SaveED(VarIdMesHead, ref VarStrErr);
+                    DataTable lAttachments = CSqlQuery.Attachments_SaveED(VarIdMesHead, out VarStrErr);
                     if (VarStrErr != string.Empty)
                     {
                         return false;
                     }
-                    DataTable lSignLetters = CSqlQuery.SignLetters_SaveED(VarIdMesHead, ref VarStrErr);
+                    DataTable lSignLetters = CSqlQuery.SignLetters_SaveED(VarIdMesHead, out VarStrErr);
                     if (VarStrErr != string.Empty)
                     {
                         return false;
                     }
-                    DataTable lMesReciever = CSqlQuery.MesRecievers_SaveED(VarIdMesHead, ref VarStrErr);
+                    DataTable lMesReciever = CSqlQuery.MesRecievers_SaveED(VarIdMesHead, out VarStrErr);
                     if (VarStrErr != string.Empty)
                     {
                         return false;
@@ -592,7 +592,7 @@ namespace ClientCore
                         strListAcc = strListAcc + vrow["IdAccReciever"] + ",";
                     }
                     strListAcc = "(" + strListAcc + "0)";
-                    DataTable lAccount = CSqlQuery.Account_SaveED(strListAcc, ref VarStrErr);
+                    DataTable lAccount = CSqlQuery.Account_SaveED(strListAcc, out VarStrErr);
                     if (VarStrErr != string.Empty)
                     {
                         return false;
@@ -644,9 +644,9 @@ namespace ClientCore
                     }
                     // The working folder is removed recursively, along with the decrypted
                     // attachments it holds.
-                    if (Directory.Exists(VarPathSaveDir + VarMesGuid + "\\"))
+                    if (System.IO.Directory.Exists(VarPathSaveDir + VarMesGuid + "\\"))
                     {
-                        Directory.Delete(VarPathSaveDir + VarMesGuid + "\\", true);
+                        System.IO.Directory.Delete(VarPathSaveDir + VarMesGuid + "\\", true);
                     }
                 }
             }

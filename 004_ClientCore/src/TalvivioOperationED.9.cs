@@ -503,7 +503,7 @@ namespace ClientCore
                                     _Email.IsReadOrder,
                                     _Email.DBVersion,
                                     null,
-                                    ref VarStrErr,
+                                    out VarStrErr,
                                     IdAccSender,
                                     DecryptedLogHistED,
                                     null,
@@ -591,7 +591,7 @@ namespace ClientCore
                                     }
 
                                     #region Дії під час авторизації
-                                    if (!CSqlQuery.MessageHeadIsDelivOrder_Update(Convert.ToUInt32(((List<uint>)rowMes_Create[0])[0]), 2, ref VarStrErr))
+                                    if (!CSqlQuery.MessageHeadIsDelivOrder_Update(Convert.ToUInt32(((List<uint>)rowMes_Create[0])[0]), 2, out VarStrErr))
                                     {
                                         if (GlobalVariable.VarLog != null)
                                             GlobalVariable.VarLog.Log(GlobalFunction.SetLogMesDataBase(VarStrErr, LogLevel.Error, "LoggerGlobalProgram"));

@@ -116,9 +116,9 @@ namespace ClientCore
 
             try
             {
-                if (!Directory.Exists(VarTempFolder))
+                if (!System.IO.Directory.Exists(VarTempFolder))
                 {
-                    Directory.CreateDirectory(VarTempFolder);
+                    System.IO.Directory.CreateDirectory(VarTempFolder);
                 }
 
 
@@ -126,7 +126,7 @@ namespace ClientCore
                 try
                 {
                     //Найти
-                    DataTable VarDT = CSqlQuery.Attachments_Find(VarIdMesHead, VarItemAtt.Name, ref VarStrErr);
+                    DataTable VarDT = CSqlQuery.Attachments_Find(VarIdMesHead, VarItemAtt.Name, out VarStrErr);
                     // A null or empty result with an error text means the query failed; with no
                     // error text the attachment is simply not in the database, and the in-memory
                     // DSMessage row is used as a fallback.
@@ -254,7 +254,7 @@ namespace ClientCore
                 string VarFileName = string.Empty;
                 string VarFileNameTemp = string.Empty;
 
-                DataTable VarDT = CSqlQuery.Attachments_Find(VarIdMesHead.Value, VarAtGuid,  ref VarStrErr);
+                DataTable VarDT = CSqlQuery.Attachments_Find(VarIdMesHead.Value, VarAtGuid,  out VarStrErr);
 
                 if (VarDT == null || VarDT.Rows.Count < 1)
                 {

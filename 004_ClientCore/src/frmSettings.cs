@@ -253,7 +253,7 @@ namespace ClientCore
             // The shared settings file is saved before the per-account values are set. If this
             // save fails, the method returns without touching account settings, and the dialog
             // stays open without DialogResult.OK.
-            if (!Configurator.SaveConfigurationLocal(ref VarStrErr, Configurator.ConfigurationLocalAllAccDS, Configurator.DefaultPathFileAllAcc))
+            if (!Configurator.SaveConfigurationLocal(out VarStrErr, Configurator.ConfigurationLocalAllAccDS, Configurator.DefaultPathFileAllAcc))
             {
                 GlobalFunction.MessageBoxShow(null, VarStrErr);
                 return;
@@ -359,7 +359,7 @@ namespace ClientCore
 
                 // The account file is saved only after the shared file has been saved. A failure
                 // here leaves the shared changes already on disk and the dialog open.
-                if (!Configurator.SaveConfigurationLocal(ref VarStrErr, Configurator.ConfigurationLocalAccDS, Configurator.DefaultPathFileAcc))
+                if (!Configurator.SaveConfigurationLocal(out VarStrErr, Configurator.ConfigurationLocalAccDS, Configurator.DefaultPathFileAcc))
                 {
                     GlobalFunction.MessageBoxShow(null, VarStrErr);
                     return;

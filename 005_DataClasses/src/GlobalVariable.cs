@@ -34,6 +34,7 @@ namespace DataClasses
 
         public static NLog.Logger VarLog;
         public static NLog.Logger VarMesLogs;
+        public const string VarStrLoggerNameForGlobalProgram = "LoggerGlobalProgram";      //Ім'я логера програми
 
         #endregion
         
@@ -91,6 +92,15 @@ namespace DataClasses
 
         public const int BufferSize = 500000;                           //Размер буфера
         public const int IntervalViewFrmSeconds = 300;                  //Интервал отображения формы сообщения в секундах
+        public const uint MaxDecryptInternalFileSizeKB = BufferSize;    //Буфер розшифрування вкладень у сховищі
+
+        /// <summary>
+        /// Mode of FrmCreateViewMessage for an existing document (1 forward, 2 reply, 3 redirect).
+        /// </summary>
+        public enum MessageType
+        {
+            MessageReply = 2
+        }
 
         //XML-узел файлов FileCatalog
         public const string IdDirTree_AllDir = "1500";

@@ -68,7 +68,7 @@ namespace ClientCore.Directory.AccListSignet
 			string sError = string.Empty;
 			try
 			{
-				DataTable dtbl = CSqlQuery.AccListSignet_Select(GlobalVariable.IdAcc, ref sError);
+				DataTable dtbl = CSqlQuery.AccListSignet_Select(GlobalVariable.IdAcc, out sError);
 				// A null table with no error text shows nothing; the grid is still bound to null,
 				// so the list appears empty.
 				if ((dtbl == null) || (!string.IsNullOrWhiteSpace(sError)))
@@ -120,7 +120,7 @@ namespace ClientCore.Directory.AccListSignet
 					MessageBoxDefaultButton.Button2, MessageBoxOptions.DefaultDesktopOnly, "", HelpNavigator.TableOfContents, null) == DialogResult.OK) &&
 				(((DataRowView)BdsView5.Current)["IdAccLS"] != DBNull.Value))
 			{
-				if (!CSqlQuery.AccListSignet_Delete(((DataRowView)BdsView5.Current)["IdAccLS"], ref sError))
+				if (!CSqlQuery.AccListSignet_Delete(((DataRowView)BdsView5.Current)["IdAccLS"], out sError))
 				{
 					GlobalFunction.MessageBoxShow(this, sError,
 						300,

@@ -80,7 +80,7 @@ namespace ClientCore.Directory.AccListSignet
             // The PIN is encrypted for the user's selected encryption certificate, not for the
             // signing certificate being linked.
             certificates.Add(GlobalVariable.X509Certificate2EncryptSelect);
-            DataTable x = CSqlQuery.AccListSignet_Find(GlobalFunction.ObjectToByteArray(X509Certificate2Signet), GlobalVariable.IdAcc, ref mess);
+            DataTable x = CSqlQuery.AccListSignet_Find(GlobalFunction.ObjectToByteArray(X509Certificate2Signet), GlobalVariable.IdAcc, out mess);
             // A null table means the lookup failed and mess holds the reason; any row means this
             // certificate is already linked to the account.
             if (x == null || x.Rows.Count > 0)
@@ -108,7 +108,7 @@ namespace ClientCore.Directory.AccListSignet
                 return;
             }
             // DialogResult stays Cancel when the insert returns null, so the dialog remains open.
-            if (CSqlQuery.AccListSignet_Insert(GlobalVariable.IdAcc, GlobalFunction.ObjectToByteArray(X509Certificate2Signet), bufEnc, TxtX509Certificate.Text, ref mess) != null)
+            if (CSqlQuery.AccListSignet_Insert(GlobalVariable.IdAcc, GlobalFunction.ObjectToByteArray(X509Certificate2Signet), bufEnc, TxtX509Certificate.Text, out mess) != null)
             {
                 DialogResult = DialogResult.OK;
             }

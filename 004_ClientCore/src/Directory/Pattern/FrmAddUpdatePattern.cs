@@ -407,7 +407,7 @@ namespace ClientCore.Directory.Pattern
                     bValue,
                     TxtStringDataPtr.Text,
                     GlobalVariable.IdAcc,
-                    ref VarError);
+                    out VarError);
 
             // After an insert, IdPtr holds the new key, so a second OK on the same form updates
             // that template instead of inserting again.
@@ -417,7 +417,7 @@ namespace ClientCore.Directory.Pattern
                     bValue,
                     TxtStringDataPtr.Text,
                     GlobalVariable.IdAcc,
-                    ref VarError);
+                    out VarError);
             // Setting DialogResult on a modal form closes it and reports OK to the caller.
             DialogResult = DialogResult.OK;
         }

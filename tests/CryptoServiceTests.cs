@@ -1,0 +1,111 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography.X509Certificates;
+using RenraDex;
+using ValroLor;
+using Xunit;
+
+namespace DocExchange.Tests
+{
+    /// <summary>cCryptoService over the DsLib stand-in and a software token made by stubs/softtoken/mkpki.sh.</summary>
+    public class CryptoServiceTests
+    {
+        const string Pin = "1111";
+        static readonly Lazy<string> Pki = new Lazy<string>(() => MakePki());
+        readonly cCryptoService crypt = new cCryptoService();
+
+        static string MakePki([CallerFilePath] string src = "")
+        {
+            string dir = TestFiles.NewDir();
+            var p = Process.Start(new ProcessStartInfo("sh", $"\"{Path.Combine(Path.GetDirectoryName(src), "..", "stubs", "softtoken", "mkpki.sh")}\" \"{dir}\" {Pin}") { UseShellExecute = false });
+            p.WaitForExit();
+            Assert.Equal(0, p.ExitCode);
+            Environment.SetEnvironmentVariable("DSLIB_TOKEN_DIR", dir);
+            return dir;
+        }
+
+        cDevice Device(string user, string pin = Pin)
+        {
+            Assert.NotNull(Pki.Value);
+            var all = crypt.GetDeviceList(out string err);
+            Assert.True(all.Count > 0, err);
+            cDevice d = all.Single(x => x.DeviceName.TrimEnd() == user);
+            d.PIN = pin;
+            return d;
+        }
+
+        X509Certificate2 Cert(string user, string use)
+        {
+            return new X509Certificate2(Path.Combine(Pki.Value, "AvSW1CryptokiD", user, use + ".cer"));
+        }
+
+        [Fact]
+        public void TokensAndTheirCertificatesAreListed()
+        {
+            cDevice d = Device("user2");
+            Assert.Equal("Talvivio337prog", d.DeviceType);
+            X509Certificate2Collection certs = crypt.GetCertificateList(d.UsbSlot, d.enTokenType, out string err);
+            Assert.Equal(new[] { Cert("user2", "enc").Thumbprint, Cert("user2", "sign").Thumbprint }, certs.Cast<X509Certificate2>().Select(c => c.Thumbprint));
+        }
+
+        [Fact]
+        public void CheckPinAcceptsOnlyTheTokensPin()
+        {
+            Assert.True(crypt.CheckPIN(Device("user1"), out string err), err);
+            Assert.False(crypt.CheckPIN(Device("user1", "0000"), out err));
+            Assert.NotEmpty(err);
+        }
+
+        [Fact]
+        public void SignedDataVerifiesWithItsSigner()
+        {
+            byte[] data = { 1, 2, 3, 4, 5 };
+            byte[] cms = crypt.SignData(data, true, Device("user1"), Cert("user1", "sign"), out string err, out string status);
+            Assert.True(cms != null, err);
+            byte[] content = null;
+            Assert.True(crypt.SignVerify(cms, ref content, out var signers, out err), err);
+            Assert.Equal(data, content);
+            Assert.Equal(Cert("user1", "sign"), signers.Single().X509Cert);
+            Assert.NotNull(signers.Single().TimeStamp);
+        }
+
+        [Fact]
+        public void SignedFileVerifiesAndFailsOnceChanged()
+        {
+            string file = Path.Combine(TestFiles.NewDir(), "a.txt");
+            File.WriteAllBytes(file, Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray());
+            byte[] cms = crypt.SignFileData(file, Device("user1"), Cert("user1", "sign"), 1000, out string err, out string status);
+            Assert.True(cms != null, err);
+            Assert.True(crypt.FileSignVerify(cms, file, 333, out var signers, out err), err);
+            File.AppendAllText(file, "x");
+            Assert.False(crypt.FileSignVerify(cms, file, 333, out signers, out err));
+        }
+
+        [Fact]
+        public void EncryptedDataOpensOnlyForItsRecipient()
+        {
+            byte[] data = Enumerable.Range(0, 100).Select(i => (byte)i).ToArray();
+            byte[] env = crypt.Encrypt(data, true, new X509Certificate2Collection(Cert("user1", "enc")), out byte[] enc, out string err);
+            Assert.True(env != null, err);
+            Assert.Equal(data, crypt.Decrypt(env, null, Device("user1"), Cert("user1", "enc"), out err));
+            Assert.Null(crypt.Decrypt(env, null, Device("user2"), Cert("user2", "enc"), out err));
+            Assert.NotEmpty(err);
+        }
+
+        [Fact]
+        public void EncryptedFileDecryptsBack()
+        {
+            string dir = TestFiles.NewDir();
+            string src = Path.Combine(dir, "a"), enc = Path.Combine(dir, "a.enc"), dec = Path.Combine(dir, "a.dec");
+            File.WriteAllBytes(src, Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray());
+            byte[] env = crypt.EncryptFile(src, enc, new X509Certificate2Collection(Cert("user2", "enc")), 1000, out string err);
+            Assert.True(env != null, err);
+            Assert.NotEqual(File.ReadAllBytes(src), File.ReadAllBytes(enc));
+            Assert.True(crypt.DecryptFile(env, enc, dec, Device("user2"), Cert("user2", "enc"), 333, out err), err);
+            Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(dec));
+        }
+    }
+}
