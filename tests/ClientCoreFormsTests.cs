@@ -1,17 +1,22 @@
 using System;
 using System.Linq;
-using System.Resources;
 using System.Windows.Forms;
 using Xunit;
 
 namespace DocExchange.Tests
 {
+    [Collection("Database")]
     public class ClientCoreFormsTests
     {
+        public ClientCoreFormsTests(Db db)
+        {
+            typeof(DataClasses.GlobalVariable).GetField("_StrConnect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, Db.ConnStr);
+        }
+
         /// <summary>
-        /// Every ClientCore form is built and shown: its designer part finds every resource it reads
-        /// (icons, images, image lists) and the form opens. Message boxes a form raises on its own
-        /// (no server, no token) are closed by a timer; only errors from the designer part fail.
+        /// Every ClientCore form is built and shown over the database: its designer part finds every
+        /// resource it reads (icons, images, image lists) and the form opens. Message boxes a form
+        /// raises on its own (no server, no token, no account logged in) are closed by a timer.
         /// </summary>
         [Fact]
         public void EveryFormIsConstructedAndShownWithItsResources()
@@ -35,18 +40,13 @@ namespace DocExchange.Tests
             try
             {
                 form = (Form)ctor.Invoke(args);
-                if (!form.IsDisposed) form.Show();
+                form.Show();
                 for (int i = 0; i < 5; i++) Application.DoEvents();
-                return null;
+                return form.IsDisposed ? t.Name + ": closed itself" : null;
             }
             catch (Exception ex)
             {
-                // Only the designer part is under test; other start-up faults (no database here)
-                // happen after it.
-                for (var e = ex; e != null; e = e.InnerException)
-                    if (e is MissingManifestResourceException || (e.StackTrace ?? "").Contains("InitializeComponent"))
-                        return t.Name + ": " + e;
-                return null;
+                return t.Name + ": " + (ex.InnerException ?? ex);
             }
             finally
             {

@@ -14,7 +14,7 @@ namespace DocExchange.Tests
     public class CryptoServiceTests
     {
         const string Pin = "1111";
-        static readonly Lazy<string> Pki = new Lazy<string>(() => MakePki());
+        internal static readonly Lazy<string> Pki = new Lazy<string>(() => MakePki());
         readonly cCryptoService crypt = new cCryptoService();
 
         static string MakePki([CallerFilePath] string src = "")

@@ -94,24 +94,39 @@ namespace DocExchange.Tests
             AppDomain.CurrentDomain.SetData("result", before + "|" + GlobalFunction.GetAppSettings("PathDirRepoz", ref err) + "|" + GlobalFunction.GetAppSettings("IsViewGUID", ref err) + "|" + err);
         }
 
+    }
+
+    // Configurator's settings are process-wide, so this runs alone (forms of other tests read them).
+    [CollectionDefinition("Configurator", DisableParallelization = true)]
+    public class ConfiguratorCollection { }
+
+    [Collection("Configurator")]
+    public class ConfiguratorTests
+    {
         [Fact]
         public void AccountAndAllAccountSettingsAreSavedAndReadBack()
         {
             string dir = TestFiles.NewDir(), accFile = Path.Combine(dir, "acc_5.cfg"), allFile = Path.Combine(dir, "all.cfg");
             Configurator.ConfigurationLocalAccDS = Settings(Configurator.NameConfigLocalAccDT, true);
             Configurator.ConfigurationLocalAllAccDS = Settings(Configurator.NameConfigLocalAllAccDT, false);
+            try
+            {
+                Assert.True(Configurator.SetValueConfigurationLocalAcc("DefaultPathSave", "/data/ed", 5));
+                Assert.True(Configurator.SetValueConfigurationLocalAllAcc("AddressTimestamp", "http://tsp.local/"));
+                Assert.True(Configurator.SaveConfigurationLocal(out string err, Configurator.ConfigurationLocalAccDS, accFile), err);
+                Assert.True(Configurator.SaveConfigurationLocal(out err, Configurator.ConfigurationLocalAllAccDS, allFile), err);
 
-            Assert.True(Configurator.SetValueConfigurationLocalAcc("DefaultPathSave", "/data/ed", 5));
-            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("AddressTimestamp", "http://tsp.local/"));
-            Assert.True(Configurator.SaveConfigurationLocal(out string err, Configurator.ConfigurationLocalAccDS, accFile), err);
-            Assert.True(Configurator.SaveConfigurationLocal(out err, Configurator.ConfigurationLocalAllAccDS, allFile), err);
-
-            Configurator.ConfigurationLocalAccDS = new DataSet();
-            Configurator.ConfigurationLocalAccDS.ReadXml(accFile);
-            Configurator.ConfigurationLocalAllAccDS = new DataSet();
-            Configurator.ConfigurationLocalAllAccDS.ReadXml(allFile);
-            Assert.Equal("/data/ed", Configurator.GetValueConfigurationLocalAcc("DefaultPathSave", 5));
-            Assert.Equal("http://tsp.local/", Configurator.GetValueConfigurationLocalAllAcc("AddressTimestamp"));
+                Configurator.ConfigurationLocalAccDS = new DataSet();
+                Configurator.ConfigurationLocalAccDS.ReadXml(accFile);
+                Configurator.ConfigurationLocalAllAccDS = new DataSet();
+                Configurator.ConfigurationLocalAllAccDS.ReadXml(allFile);
+                Assert.Equal("/data/ed", Configurator.GetValueConfigurationLocalAcc("DefaultPathSave", 5));
+                Assert.Equal("http://tsp.local/", Configurator.GetValueConfigurationLocalAllAcc("AddressTimestamp"));
+            }
+            finally
+            {
+                Configurator.ConfigurationLocalAccDS = Configurator.ConfigurationLocalAllAccDS = null;
+            }
         }
 
         // The settings tables as the database gives them: key, value, comment (and IdAcc), keyed by

@@ -154,7 +154,7 @@ namespace ClientCore
                 if (id == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
                 VarIdAcc = id;
             }
-            else if (CSqlQuery.Account_Update(VarIdAcc, sp, ag, per, VarCertificate, enc, ca, ver, alias, (float)NudAccLevel.Value, out VarStrErr) < 0)
+            else if (CSqlQuery.Account_Update(VarIdAcc, sp, ag, per, VarCertificate, enc, ca, ver, alias, (float)NudAccLevel.Value, out VarStrErr) < 1)
             {
                 GlobalFunction.MessageBoxShow(this, VarStrErr, 300);
                 return;

@@ -91,8 +91,7 @@ namespace ClientCore
             var flags = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 28 };
             flags.Controls.AddRange(new Control[] { LblDateClient, DtpDateClient, CbIsDelivOrder, CbIsReadOrder });
             GbSubject.Text = "Реквізити ЕД"; GbSubject.Dock = DockStyle.Fill;
-            GbSubject.Controls.AddRange(new Control[] { ScReciever, ScInputNumED, ScTypeMessage, LblTopic, TxtTopic, flags });
-            TxtTopic.BringToFront(); flags.SendToBack();
+            GbSubject.Controls.AddRange(new Control[] { ScReciever, LblTopic, TxtTopic, flags, ScInputNumED, ScTypeMessage });
 
             // Body: attachments and text
             Btn(TsbAddMesAttach, "Додати вкладення", Resources.add, TsbAddMesAttach_Click);
@@ -113,7 +112,8 @@ namespace ClientCore
             RtbPostLetters.Dock = DockStyle.Fill;
             GbPostLetters.Text = "Текст листа"; GbPostLetters.Dock = DockStyle.Fill; GbPostLetters.Controls.Add(RtbPostLetters);
             ScBody.Dock = DockStyle.Fill; ScBody.Panel1.Controls.Add(GbBodyAttachment); ScBody.Panel2.Controls.Add(GbPostLetters);
-            ScMainMessage.Dock = DockStyle.Fill; ScMainMessage.Orientation = Orientation.Horizontal; ScMainMessage.SplitterDistance = 200;
+            ScMainMessage.Dock = DockStyle.Fill; ScMainMessage.Orientation = Orientation.Horizontal;
+            ScMainMessage.Size = new Size(890, 580); ScMainMessage.SplitterDistance = 300;
             ScMainMessage.Panel1.Controls.Add(GbSubject); ScMainMessage.Panel2.Controls.Add(ScBody);
             TpView1.Text = "ЕД"; TpView1.Controls.Add(ScMainMessage);
 

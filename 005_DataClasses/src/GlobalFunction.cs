@@ -370,12 +370,15 @@ namespace DataClasses
         }
 
         /// <summary>
-        /// Binary serialisation (strings, certificates, lists, typed DataSets); null gives null.
+        /// Binary serialisation (strings, lists, typed DataSets); null gives null. A certificate gives
+        /// its DER bytes, as the account tables hold it (a message's SenderCertificate is looked up there).
         /// </summary>
         public static byte[] ObjectToByteArray(object VarObject)
         {
             if (VarObject == null)
                 return null;
+            if (VarObject is X509Certificate)
+                return ((X509Certificate)VarObject).GetRawCertData();
             using (MemoryStream VarStream = new MemoryStream())
             {
                 new BinaryFormatter().Serialize(VarStream, VarObject);

@@ -24,9 +24,8 @@ namespace ClientCore.Directory.Account
         {
             InitializeComponent();
             DtpDateLicBeg.Value = DateTime.Now.Date;
-            // The end of today as text, e.g. "05.03.2024 23:59:59"; the parse depends on the
-            // current culture accepting dd.MM.yyyy.
-            DtpDateLicEnd.Value = Convert.ToDateTime(DateTime.Now.ToString("dd.MM.yyyy") + " 23:59:59");
+            // The end of today, 23:59:59 (made without text, so any culture takes it).
+            DtpDateLicEnd.Value = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
             DtpDateLicBeg.CustomFormat = "dd.MM.yyyy";
             DtpDateLicEnd.CustomFormat = "dd.MM.yyyy HH:mm:ss";
             // Setting the format to "''" shows a blank picker until a date is picked, which is how

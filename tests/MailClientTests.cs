@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
+using ClientCore;
+using DataClasses;
+using MailClient;
+using RenraDex;
+using Xunit;
+
+namespace DocExchange.Tests
+{
+    /// <summary>The mail client's start (MailClient): login against the exchange-server stand-in, then the main window.</summary>
+    [Collection("Database")]
+    public class MailClientTests : IClassFixture<MailServerFixture>
+    {
+        string err;
+
+        public MailClientTests(MailServerFixture server)
+        {
+            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.ClientConn);
+            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
+            Client.CloseSession();
+            GlobalVariable.IdAcc = null;
+        }
+
+        static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
+
+        static X509Certificate2 Cert(string user, string use) { return new X509Certificate2(MailServerFixture.Cert(user, use)); }
+
+        /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
+        static void Login(string user)
+        {
+            using (var login = new FrmSelectKeyCertif(new string[0]))
+            {
+                login.Show();
+                Application.DoEvents();
+                var token = Get<ComboBox>(login, "CbTokenSelect");
+                token.SelectedItem = token.Items.Cast<cDevice>().Single(d => d.DeviceName.TrimEnd() == user);
+                var cert = Get<ComboBox>(login, "CbCertificate");
+                cert.SelectedItem = cert.Items.Cast<TalvivioLocalCertif>().Single(c => c.Certificate.Thumbprint == Cert(user, "sign").Thumbprint);
+                Get<TextBox>(login, "TxtPIN").Text = "1111";
+                Get<Button>(login, "BtnOk").PerformClick();
+                Assert.Equal(DialogResult.OK, login.DialogResult);
+            }
+        }
+
+        /// <summary>
+        /// user2 sends a message to user1 through the main window's file-exchange hand-off (Cooperation's
+        /// onNewOutMessage); user1 logs in (the address book syncs), the main window shows the folders,
+        /// receives the message into Inbox "1" and opens it in the view form.
+        /// </summary>
+        [Fact]
+        public void ReceivedMessageAppearsInInboxOfTheMainWindowAndOpensInViewForm()
+        {
+            // Message boxes (the licence server's refusal) are closed by a timer.
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (var f in Application.OpenForms.OfType<FrmMessageBoxShow>().ToList()) f.Close(); };
+            closer.Start();
+            try { Receive(); }
+            finally { closer.Stop(); }
+        }
+
+        void Receive()
+        {
+            Login("user2");
+            Assert.False(GlobalVariable.IsAccessAccLic);
+            var send = typeof(FrmMain).GetMethod("CoopSend", BindingFlags.NonPublic | BindingFlags.Static);
+            var message = new CooperationOutMessageData { Topic = "Рахунок " + Guid.NewGuid(), PostLetters = "Текст", IdTypeMes = 7,
+                RecieversCertificate = new List<X509Certificate2> { Cert("user1", "sign") } };
+            // The licence server refuses, so no send path sends; with access it goes out.
+            Assert.False((bool)send.Invoke(null, new object[] { message }));
+            GlobalVariable.IsAccessAccLic = true;
+            try { Assert.True((bool)send.Invoke(null, new object[] { message })); }
+            finally { GlobalVariable.IsAccessAccLic = false; }
+
+            Client.CloseSession();
+            GlobalVariable.IdAcc = null;
+            Login("user1");
+            using (var main = new FrmMain())
+            {
+                main.Show();
+                Assert.Same(main, CManagWindow.manWnd._frmMain);
+                Assert.Equal(new[] { "1", "2", "3", "4", "5" }, main.TvDir.Nodes.Cast<TreeNode>().Select(n => n.Name));
+                main.TvDir.SelectedNode = main.TvDir.Nodes["1"];
+                main.Receive();
+                Application.DoEvents();
+                DataGridViewRow row = main.DgvMes.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == message.Topic);
+                main.DgvMes.ClearSelection();
+                row.Selected = true;
+                using (FrmCreateViewMessage view = main.OpenMessage(false))
+                {
+                    Assert.False(view.IsDisposed);
+                    Assert.Equal(message.Topic, Get<TextBox>(view, "TxtTopic").Text);
+                }
+
+                // A subfolder of the Inbox takes the message; holding it, the folder is not deleted; emptied, it is.
+                main.CutMessages();
+                main.NewDir("Архів");
+                main.TvDir.SelectedNode = main.TvDir.Nodes["1"].Nodes.Cast<TreeNode>().Single(n => n.Text == "Архів");
+                Assert.Equal(1u, ((InformationNode)main.TvDir.SelectedNode.Tag).VarIdGlobalRef);
+                main.PasteMessages();
+                main.RenameDir("Архів 2025");
+                main.DeleteDir();
+                Assert.Equal("Архів 2025", main.TvDir.SelectedNode.Text);
+                Assert.Equal(message.Topic, main.DgvMes.Rows.Cast<DataGridViewRow>().Single().Cells[1].Value);
+                main.DgvMes.Rows[0].Selected = true;
+                main.CutMessages();
+                TreeNode archive = main.TvDir.SelectedNode;
+                main.TvDir.SelectedNode = main.TvDir.Nodes["1"];
+                main.PasteMessages();
+                main.TvDir.SelectedNode = archive;
+                main.DeleteDir();
+                Assert.Empty(main.TvDir.Nodes["1"].Nodes);
+            }
+        }
+    }
+}

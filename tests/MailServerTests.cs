@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
+using System.ServiceModel;
+using ClientCore;
+using DataClasses;
+using DataClasses.DataContracts;
+using DBUpdater;
+using Npgsql;
+using RenraDex;
+using ValroLor;
+using Xunit;
+
+namespace DocExchange.Tests
+{
+    /// <summary>
+    /// The exchange-server stand-in (stubs/MailServer) in its own AppDomain, so that its CSqlQuery (static
+    /// GlobalVariable.StrConnect) works on its own database; user1 (a person) and user2 (a legal entity) are registered.
+    /// </summary>
+    public class MailServerFixture : IDisposable
+    {
+        public readonly string Address, ClientConn = NewDb("Client");
+        readonly AppDomain server = AppDomain.CreateDomain("MailServer", null, AppDomain.CurrentDomain.SetupInformation);
+        static ServiceHost host;
+
+        public MailServerFixture()
+        {
+            Assert.NotNull(CryptoServiceTests.Pki.Value);
+            Assert.True(Updater.Instance.UpdateDB(Db.UpdateXml, ClientConn));
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            server.SetData("conn", NewDb("Server"));
+            server.SetData("port", port);
+            server.SetData("pki", CryptoServiceTests.Pki.Value);
+            server.DoCallBack(Serve);
+            Address = "http://127.0.0.1:" + port + "/";
+        }
+
+        /// <summary>Drops the test database's namesake with the suffix; its connection string in SqlClient's form.</summary>
+        static string NewDb(string suffix)
+        {
+            var b = new DbConnectionStringBuilder { ConnectionString = Db.ConnStr };
+            string name = b["Initial Catalog"] + suffix;
+            using (var conn = new NpgsqlConnection(Db.Native("postgres")))
+            {
+                conn.Open();
+                new NpgsqlCommand("DROP DATABASE IF EXISTS \"" + name + "\" WITH (FORCE)", conn).ExecuteNonQuery();
+            }
+            NpgsqlConnection.ClearAllPools();
+            b["Initial Catalog"] = name;
+            return b.ConnectionString;
+        }
+
+        /// <summary>A certificate file of the test PKI (made once, in the tests' own domain).</summary>
+        public static string Cert(string user, string use)
+        {
+            string pki = AppDomain.CurrentDomain.GetData("pki") as string ?? CryptoServiceTests.Pki.Value;
+            return Path.Combine(pki, user == "ca" ? "Certificates" : "AvSW1CryptokiD", user == "ca" ? "trusted" : user, use + ".cer");
+        }
+
+        static void Serve()
+        {
+            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, AppDomain.CurrentDomain.GetData("conn"));
+            MailServer.Program.Prepare(TestFiles.NewDir());
+            string ca = Cert("ca", "ca");
+            MailServer.Program.Register(Cert("user1", "sign"), Cert("user1", "enc"), ca, "ivan", "Петренко Іван Іванович", null);
+            MailServer.Program.Register(Cert("user2", "sign"), Cert("user2", "enc"), ca, "buh", "ТОВ Тест", "12345678");
+            host = MailServer.Program.Start((int)AppDomain.CurrentDomain.GetData("port"));
+        }
+
+        static void Stop() { host.Close(); }
+
+        /// <summary>Closes the host; the domain is not unloaded (Mono may crash on a later one after an unload).</summary>
+        public void Dispose() { server.DoCallBack(Stop); }
+    }
+
+    /// <summary>The client's own Client, address-book sync and send/receive against the exchange-server stand-in.</summary>
+    [Collection("Database")]
+    public class MailServerTests : IClassFixture<MailServerFixture>
+    {
+        private string err;
+
+        public MailServerTests(MailServerFixture server)
+        {
+            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.ClientConn);
+            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
+            GlobalVariable.ICryptCSP = new cCryptoService();
+        }
+
+        static cDevice Device(string user)
+        {
+            string e;
+            cDevice d = GlobalVariable.ICryptCSP.GetDeviceList(out e).Single(x => x.DeviceName.TrimEnd() == user);
+            d.PIN = "1111";
+            return d;
+        }
+
+        SessionInfoData Login(string user, string use = "sign")
+        {
+            SessionInfoData s = Client.StartSession(GlobalVariable.ICryptCSP, Device(user), new X509Certificate2(MailServerFixture.Cert(user, use)), out err);
+            Assert.True(s != null, err);
+            return s;
+        }
+
+        /// <summary>Signs in as the user the way the login form leaves it: session, token, certificates, local account.</summary>
+        uint SignIn(string user)
+        {
+            Assert.Equal(CertificateStatus.Fit, Login(user).VerificationResult);
+            Assert.True(GlobalFunctionClient.UpdateAddressBook(out err), err);
+            GlobalVariable.DeviceSelect = Device(user);
+            GlobalVariable.X509Certificate2Select = new X509Certificate2(MailServerFixture.Cert(user, "sign"));
+            GlobalVariable.X509Certificate2EncryptSelect = new X509Certificate2(MailServerFixture.Cert(user, "enc"));
+            GlobalVariable.IdAcc = Convert.ToUInt32(CSqlQuery.IsAccountCertifacet(GlobalVariable.X509Certificate2Select.RawData, out err).Rows[0]["IdAcc"]);
+            return GlobalVariable.IdAcc.Value;
+        }
+
+        [Fact]
+        public void SessionOpensForARegisteredCertificateOnly()
+        {
+            Assert.Equal(CertificateStatus.Fit, Login("user1").VerificationResult);
+            Assert.True(Client.IsSessionOpened(out err), err);
+            // Signed with the token's encryption certificate, which no account has as its signing one.
+            Assert.Equal(CertificateStatus.Error, Login("user1", "enc").VerificationResult);
+        }
+
+        [Fact]
+        public void LicenceServerRefusesAccess()
+        {
+            Assert.Equal(CertificateStatus.Fit, Login("user2").VerificationResult);
+            var lic = Client.GetLicenAccountAccess();
+            Assert.False(Convert.ToBoolean(lic["IsAccess"]));
+            Assert.NotEmpty(lic["StrRez1"].ToString());
+        }
+
+        [Fact]
+        public void AddressBookIsPulledIntoTheClientDatabaseOnce()
+        {
+            Assert.Equal(CertificateStatus.Fit, Login("user1").VerificationResult);
+            for (int i = 0; i < 2; i++)
+                Assert.True(GlobalFunctionClient.UpdateAddressBook(out err), err);
+            DataRow acc = CSqlQuery.AccountCertifacet_Select(File.ReadAllBytes(MailServerFixture.Cert("user2", "sign")), out err).Rows.Cast<DataRow>().Single();
+            Assert.Equal("buh@mailserver", acc["AliasFull"]);
+            Assert.Equal("ТОВ Тест", acc["FullName"]);
+            Assert.Equal("Петренко", CSqlQuery.AccountCertifacet_Select(File.ReadAllBytes(MailServerFixture.Cert("user1", "enc")), out err).Rows[0]["FamilyName"]);
+        }
+
+        [Fact]
+        public void MessageWithAttachmentSentByOneAccountIsReceivedOnceByAnother()
+        {
+            typeof(GlobalVariable).GetField("_PathClientRepository", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, TestFiles.NewDir() + "/");
+            uint user2 = SignIn("user2"), user1 = SignIn("user1");
+            string file = Path.Combine(TestFiles.NewDir(), "a.txt"), guid = Guid.NewGuid().ToString();
+            File.WriteAllBytes(file, Enumerable.Range(0, 700000).Select(i => (byte)(i * 7)).ToArray());
+            var msg = new DSMessage();
+            msg.MesCMS.AddMesCMSRow(guid, "Тема", "Текст", 7, DateTime.Now, GlobalVariableClient.DBVersionStr, GlobalVariable.X509Certificate2Select.RawData, "ivan");
+            DSMessage.MesAttachmentsRow at = msg.MesAttachments.NewMesAttachmentsRow();
+            at.AtGuid = Guid.NewGuid().ToString();
+            at.Path = file;
+            at.NameFile = "a.txt";
+            msg.MesAttachments.AddMesAttachmentsRow(at);
+            var glob = new DSGlobal();
+            Assert.True(GlobalFunction.AddLsitSignLetters(ref err, glob, GlobalVariable.X509Certificate2Select, 1, "ivan", "user1", "1111", GlobalVariable.DeviceSelect), err);
+            Assert.True(GlobalFunction.AddMesRecievers(glob, user2, DateTime.Now, (uint)MessageStatus.NotSended, File.ReadAllBytes(MailServerFixture.Cert("user2", "sign")),
+                File.ReadAllBytes(MailServerFixture.Cert("user2", "enc")), ref err), err);
+            var oed = new TalvivioOperationED();
+            uint? id = null;
+            byte[] cms;
+            string status, del1 = "", del2 = "", del3 = "";
+            DateTime? sent;
+            Assert.True(oed.SaveMessageDataBase(1, GlobalVariable.X509Certificate2EncryptSelect, ref id, 4, msg, glob, DateTime.Now, 7, "Текст", "Тема", 0, 0, "buh", out err, out cms, out status,
+                ref del1, ref del2, ref del3, 1), err);
+            Assert.True(oed.SendMessageUp("3", null, out err, null, ref cms, glob, msg, ref id, null, DateTime.Now, 7, "Лист", "Текст", "Тема", 0, 0, "buh", ref del1, ref del2, ref del3,
+                "", null, GlobalVariableClient.DBVersionStr, out sent), err);
+
+            Assert.Equal(user2, SignIn("user2"));
+            int count;
+            object total;
+            Assert.True(oed.ReceivingServerED(out err, null, null, out count, out total), err);
+            Assert.Equal(1, count);
+            DataRow got = CSqlQuery.FindMessageMesGuid(guid, user2, out err).Rows.Cast<DataRow>().Single();
+            Assert.Equal(user1, Convert.ToUInt32(got["IdAccSender"]));
+            List<cSignerInfo> signers, atSigners;
+            Assert.True(oed.SignVerifyData(Convert.ToUInt32(got["IdMesHead"]), out signers, out err), err);
+            Assert.True(oed.SignVerifyDataAtt(Convert.ToUInt32(got["IdMesHead"]), at.AtGuid, null, out atSigners, out err), err);
+            foreach (var signer in signers.Concat(atSigners))
+                Assert.Equal(File.ReadAllBytes(MailServerFixture.Cert("user1", "sign")), signer.X509Cert.RawData);
+            Assert.True(oed.ReceivingServerED(out err, null, null, out count, out total), err);
+            Assert.Equal(0, count);
+        }
+    }
+}
