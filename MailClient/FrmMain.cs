@@ -175,7 +175,7 @@ namespace MailClient
         public void PasteMessages()
         {
             string err;
-            if (CutIdMesHead.Count > 0 && Check(CSqlQuery.MoveED_Update(Convert.ToUInt32(TvDir.SelectedNode.Name), string.Join(",", CutIdMesHead), out err), err))
+            if (CutIdMesHead.Count > 0 && TvDir.SelectedNode != null && Check(CSqlQuery.MoveED_Update(Convert.ToUInt32(TvDir.SelectedNode.Name), string.Join(",", CutIdMesHead), out err), err))
                 CutIdMesHead.Clear();
             LoadMessages();
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
@@ -17,14 +16,13 @@ namespace DocExchange.Tests
     [Collection("Database")]
     public class MailClientTests : IClassFixture<MailServerFixture>
     {
-        string err;
-
         public MailClientTests(MailServerFixture server)
         {
             typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
             Client.CloseSession();
             GlobalVariable.IdAcc = null;
+            Configurator.ConfigurationLocalAccDS = null;
         }
 
         static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
@@ -60,11 +58,11 @@ namespace DocExchange.Tests
             var closer = new Timer { Interval = 200 };
             closer.Tick += (s, e) => { foreach (var f in Application.OpenForms.OfType<FrmMessageBoxShow>().ToList()) f.Close(); };
             closer.Start();
-            try { Receive(); }
+            try { SendReceiveAndFile(); }
             finally { closer.Stop(); }
         }
 
-        void Receive()
+        static void SendReceiveAndFile()
         {
             Login("user2");
             Assert.False(GlobalVariable.IsAccessAccLic);
@@ -79,6 +77,7 @@ namespace DocExchange.Tests
 
             Client.CloseSession();
             GlobalVariable.IdAcc = null;
+            Configurator.ConfigurationLocalAccDS = null;
             Login("user1");
             using (var main = new FrmMain())
             {
@@ -115,7 +114,10 @@ namespace DocExchange.Tests
                 main.TvDir.SelectedNode = archive;
                 main.DeleteDir();
                 Assert.Empty(main.TvDir.Nodes["1"].Nodes);
+                main.Close();
             }
+            CManagWindow.manWnd = null;
+            GlobalVariable.ListEDProgressBar = null;
         }
     }
 }
