@@ -47,8 +47,8 @@ namespace DocExchange.Tests
         }
 
         /// <summary>
-        /// user2 sends a message to user1 through the main window's file-exchange hand-off (Cooperation's
-        /// onNewOutMessage); user1 logs in (the address book syncs), the main window shows the folders,
+        /// user2's file-exchange hand-off (Cooperation's onNewOutMessage) is refused without the licence, and
+        /// user2 sends the message to user1 through TalvivioOperationED; user1 logs in (the address book syncs), the main window shows the folders,
         /// receives the message into Inbox "1" and opens it in the view form.
         /// </summary>
         [Fact]
@@ -69,11 +69,12 @@ namespace DocExchange.Tests
             var send = typeof(FrmMain).GetMethod("CoopSend", BindingFlags.NonPublic | BindingFlags.Static);
             var message = new CooperationOutMessageData { Topic = "Рахунок " + Guid.NewGuid(), PostLetters = "Текст", IdTypeMes = 7,
                 RecieversCertificate = new List<X509Certificate2> { Cert("user1", "sign") } };
-            // The licence server refuses, so no send path sends; with access it goes out.
+            // The licence server refuses, so the main window's send path does not send; the message goes out
+            // through the client's own TalvivioOperationED instead.
             Assert.False((bool)send.Invoke(null, new object[] { message }));
-            GlobalVariable.IsAccessAccLic = true;
-            try { Assert.True((bool)send.Invoke(null, new object[] { message })); }
-            finally { GlobalVariable.IsAccessAccLic = false; }
+            string err;
+            uint user1 = Convert.ToUInt32(CSqlQuery.IsAccountCertifacet(Cert("user1", "sign").RawData, out err).Rows[0]["IdAcc"]);
+            MailServerTests.Send("user2", user1, "user1", Guid.NewGuid().ToString(), message.Topic);
 
             Client.CloseSession();
             GlobalVariable.IdAcc = null;

@@ -104,16 +104,18 @@ namespace DocExchange.Tests
             return d;
         }
 
-        SessionInfoData Login(string user, string use = "sign")
+        static SessionInfoData Login(string user, string use = "sign")
         {
+            string err;
             SessionInfoData s = Client.StartSession(GlobalVariable.ICryptCSP, Device(user), new X509Certificate2(MailServerFixture.Cert(user, use)), out err);
             Assert.True(s != null, err);
             return s;
         }
 
         /// <summary>Signs in as the user the way the login form leaves it: session, token, certificates, local account.</summary>
-        uint SignIn(string user)
+        internal static uint SignIn(string user)
         {
+            string err;
             Assert.Equal(CertificateStatus.Fit, Login(user).VerificationResult);
             Assert.True(GlobalFunctionClient.UpdateAddressBook(out err), err);
             GlobalVariable.DeviceSelect = Device(user);
@@ -121,6 +123,41 @@ namespace DocExchange.Tests
             GlobalVariable.X509Certificate2EncryptSelect = new X509Certificate2(MailServerFixture.Cert(user, "enc"));
             GlobalVariable.IdAcc = Convert.ToUInt32(CSqlQuery.IsAccountCertifacet(GlobalVariable.X509Certificate2Select.RawData, out err).Rows[0]["IdAcc"]);
             return GlobalVariable.IdAcc.Value;
+        }
+
+        /// <summary>
+        /// Signed in as sender, saves a signed message with a 700 KB attachment to the recipient (its account id in
+        /// the client database) and sends it through TalvivioOperationED; returns the attachment row.
+        /// </summary>
+        internal static DSMessage.MesAttachmentsRow Send(string sender, uint recipient, string recipientUser, string guid, string topic)
+        {
+            string err = null, senderAlias = sender == "user1" ? "ivan" : "buh", alias = recipientUser == "user1" ? "ivan" : "buh";
+            SignIn(sender);
+            typeof(GlobalVariable).GetField("_PathClientRepository", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, TestFiles.NewDir() + "/");
+            string file = Path.Combine(TestFiles.NewDir(), "a.txt");
+            File.WriteAllBytes(file, Enumerable.Range(0, 700000).Select(i => (byte)(i * 7)).ToArray());
+            var msg = new DSMessage();
+            msg.MesCMS.AddMesCMSRow(guid, topic, "Текст", 7, DateTime.Now, GlobalVariableClient.DBVersionStr, GlobalVariable.X509Certificate2Select.RawData, senderAlias);
+            DSMessage.MesAttachmentsRow at = msg.MesAttachments.NewMesAttachmentsRow();
+            at.AtGuid = Guid.NewGuid().ToString();
+            at.Path = file;
+            at.NameFile = "a.txt";
+            msg.MesAttachments.AddMesAttachmentsRow(at);
+            var glob = new DSGlobal();
+            Assert.True(GlobalFunction.AddLsitSignLetters(ref err, glob, GlobalVariable.X509Certificate2Select, 1, senderAlias, sender, "1111", GlobalVariable.DeviceSelect), err);
+            Assert.True(GlobalFunction.AddMesRecievers(glob, recipient, DateTime.Now, (uint)MessageStatus.NotSended, File.ReadAllBytes(MailServerFixture.Cert(recipientUser, "sign")),
+                File.ReadAllBytes(MailServerFixture.Cert(recipientUser, "enc")), ref err), err);
+            var oed = new TalvivioOperationED();
+            uint? id = null;
+            byte[] cms;
+            string status, del1 = "", del2 = "", del3 = "";
+            DateTime? sent;
+            Assert.True(oed.SaveMessageDataBase(1, GlobalVariable.X509Certificate2EncryptSelect, ref id, 4, msg, glob, DateTime.Now, 7, "Текст", topic, 0, 0, alias, out err, out cms, out status,
+                ref del1, ref del2, ref del3, 1), err);
+            Assert.True(oed.SendMessageUp("3", null, out err, null, ref cms, glob, msg, ref id, null, DateTime.Now, 7, "Лист", "Текст", topic, 0, 0, alias, ref del1, ref del2, ref del3,
+                "", null, GlobalVariableClient.DBVersionStr, out sent), err);
+
+            return at;
         }
 
         [Fact]
@@ -156,31 +193,10 @@ namespace DocExchange.Tests
         [Fact]
         public void MessageWithAttachmentSentByOneAccountIsReceivedOnceByAnother()
         {
-            typeof(GlobalVariable).GetField("_PathClientRepository", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, TestFiles.NewDir() + "/");
             uint user2 = SignIn("user2"), user1 = SignIn("user1");
-            string file = Path.Combine(TestFiles.NewDir(), "a.txt"), guid = Guid.NewGuid().ToString();
-            File.WriteAllBytes(file, Enumerable.Range(0, 700000).Select(i => (byte)(i * 7)).ToArray());
-            var msg = new DSMessage();
-            msg.MesCMS.AddMesCMSRow(guid, "Тема", "Текст", 7, DateTime.Now, GlobalVariableClient.DBVersionStr, GlobalVariable.X509Certificate2Select.RawData, "ivan");
-            DSMessage.MesAttachmentsRow at = msg.MesAttachments.NewMesAttachmentsRow();
-            at.AtGuid = Guid.NewGuid().ToString();
-            at.Path = file;
-            at.NameFile = "a.txt";
-            msg.MesAttachments.AddMesAttachmentsRow(at);
-            var glob = new DSGlobal();
-            Assert.True(GlobalFunction.AddLsitSignLetters(ref err, glob, GlobalVariable.X509Certificate2Select, 1, "ivan", "user1", "1111", GlobalVariable.DeviceSelect), err);
-            Assert.True(GlobalFunction.AddMesRecievers(glob, user2, DateTime.Now, (uint)MessageStatus.NotSended, File.ReadAllBytes(MailServerFixture.Cert("user2", "sign")),
-                File.ReadAllBytes(MailServerFixture.Cert("user2", "enc")), ref err), err);
+            string guid = Guid.NewGuid().ToString();
+            DSMessage.MesAttachmentsRow at = Send("user1", user2, "user2", guid, "Тема");
             var oed = new TalvivioOperationED();
-            uint? id = null;
-            byte[] cms;
-            string status, del1 = "", del2 = "", del3 = "";
-            DateTime? sent;
-            Assert.True(oed.SaveMessageDataBase(1, GlobalVariable.X509Certificate2EncryptSelect, ref id, 4, msg, glob, DateTime.Now, 7, "Текст", "Тема", 0, 0, "buh", out err, out cms, out status,
-                ref del1, ref del2, ref del3, 1), err);
-            Assert.True(oed.SendMessageUp("3", null, out err, null, ref cms, glob, msg, ref id, null, DateTime.Now, 7, "Лист", "Текст", "Тема", 0, 0, "buh", ref del1, ref del2, ref del3,
-                "", null, GlobalVariableClient.DBVersionStr, out sent), err);
-
             Assert.Equal(user2, SignIn("user2"));
             int count;
             object total;

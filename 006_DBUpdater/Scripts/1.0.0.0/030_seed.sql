@@ -3,8 +3,8 @@ INSERT INTO dbo."StatusMessage" ("IdStatusMes", "NameStatusMes") OVERRIDING SYST
   (1, 'Не відправлено'), (2, 'Відправляється'), (3, 'Відправлено'), (4, 'Отримується'), (5, 'Отримано'), (6, 'Помилка'), (7, 'Скасовано');
 INSERT INTO dbo."TypeMessage" ("IdTypeMes", "NameTypeMes") OVERRIDING SYSTEM VALUE VALUES (7, 'Лист');
 INSERT INTO dbo."DirTree" ("IdDirTree", "NameDir", "IdGlobalRef", "IdParentRef", "LevelSheet", "IdAcc") OVERRIDING SYSTEM VALUE VALUES
-  (1, 'Вхідні', NULL, NULL, 0, NULL), (2, 'Видалені', NULL, NULL, 0, NULL), (3, 'Відправлені', NULL, NULL, 0, NULL),
-  (4, 'Вихідні', NULL, NULL, 0, NULL), (5, 'Чернетки', NULL, NULL, 0, NULL);
+  (1, 'Вхідні', NULL, NULL, 0, NULL), (2, 'Чернетки', NULL, NULL, 0, NULL), (3, 'Відправлені', NULL, NULL, 0, NULL),
+  (4, 'Вихідні', NULL, NULL, 0, NULL), (5, 'Видалені', NULL, NULL, 0, NULL);
 SELECT setval(pg_get_serial_sequence('dbo."' || t || '"', c), 100) FROM (VALUES ('StatusMessage', 'IdStatusMes'), ('TypeMessage', 'IdTypeMes'), ('DirTree', 'IdDirTree')) v(t, c);
 INSERT INTO dbo."Configuration" ("key", "value") VALUES
   ('ServerAddress', 'http://127.0.0.1:8080/'), ('AddressTimestamp', ''), ('AddressCertifStatus', ''),
