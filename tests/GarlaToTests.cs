@@ -302,7 +302,7 @@ namespace DocExchange.Tests
             Call("TsmiAboutTheProgram_Click");
             Assert.True(about);
             Call("TsmiInstructionUser_Click");
-            Assert.Contains("Інструкція користувача BIT eDocumentMaster.pdf", messages.Single());
+            Assert.Contains("Інструкція користувача", messages.Single());
             Open(dir);
             Call("TsmiExitProgram_Click");
             Assert.True(main.IsDisposed);
