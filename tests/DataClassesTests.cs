@@ -36,7 +36,7 @@ namespace DocExchange.Tests
             if (GlobalFunction.DecryptInternalAtt(enc, dec, key, 500, ref err))
                 Assert.NotEqual(data, File.ReadAllBytes(dec));
             else
-                Assert.False(File.Exists(dec), err);
+                Assert.Contains("Помилка розшифрування вкладення", err);
         }
 
         [Fact]

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using DataClasses;
@@ -64,11 +62,9 @@ namespace DocExchange.Tests
             timer.Stop();
         }
 
-        static Tuple<cDevice, X509Certificate2> MakeSigner([CallerFilePath] string src = "")
+        static Tuple<cDevice, X509Certificate2> MakeSigner()
         {
-            string pki = TestFiles.NewDir(), err;
-            Process.Start(new ProcessStartInfo("sh", $"\"{Path.Combine(Path.GetDirectoryName(src), "..", "stubs", "softtoken", "mkpki.sh")}\" \"{pki}\" 1111") { UseShellExecute = false }).WaitForExit();
-            Environment.SetEnvironmentVariable("DSLIB_TOKEN_DIR", pki);
+            string pki = CryptoServiceTests.Pki.Value, err;
             cDevice d = GlobalVariable.ICryptCSP.GetDeviceList(out err).First(x => x.DeviceName.TrimEnd() == "user1");
             d.PIN = "1111";
             return Tuple.Create(d, new X509Certificate2(Path.Combine(pki, "AvSW1CryptokiD", "user1", "sign.cer")));

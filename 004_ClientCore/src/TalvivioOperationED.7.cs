@@ -113,8 +113,8 @@ namespace ClientCore
                     return false;
                 }
 
-                // Each InsertLogHistED call overwrites VarStrErr, and its result is ignored. On
-                // success, VarStrErr may therefore hold text from the last history write.
+                // The result of each InsertLogHistED call is ignored; a failed history write leaves
+                // its text in VarStrErr.
                 if (VarLogHistED != null)
                 {
                     GlobalFunction.InsertLogHistED(DateTime.Now, "ЕД відправлено на сервер" + Environment.NewLine, VarLogHistED, ref VarStrErr);
@@ -704,8 +704,7 @@ namespace ClientCore
                         if (!String.IsNullOrWhiteSpace(StrErrorCert))
                         {
                             // The history line holds the expiry text followed by the message from
-                            // SignVerify. VarStrErr is then replaced by the result of the history
-                            // write.
+                            // SignVerify. A failed history write puts its text in VarStrErr.
                             GlobalFunction.InsertLogHistED(DateTime.Now, StrErrorCert + Environment.NewLine + VarStrErr + Environment.NewLine, VarLogHistED, ref VarStrErr);
                             return false;
                         }

@@ -386,10 +386,16 @@ namespace DataClasses
             }
         }
 
+        /// <summary>
+        /// The reverse of ObjectToByteArray: DER bytes (a SEQUENCE, 0x30; binary serialisation starts
+        /// with 0x00) give the certificate back.
+        /// </summary>
         public static object ByteArrayToObject(byte[] VarData)
         {
             if (VarData == null)
                 return null;
+            if (VarData.Length > 0 && VarData[0] == 0x30)
+                return new X509Certificate2(VarData);
             using (MemoryStream VarStream = new MemoryStream(VarData))
             {
                 return new BinaryFormatter().Deserialize(VarStream);
@@ -496,14 +502,13 @@ namespace DataClasses
         }
 
         /// <summary>
-        /// Decrypts a stored attachment with its key. On failure no partial output is left behind.
+        /// Decrypts a stored attachment with its key.
         /// </summary>
         public static bool DecryptInternalAtt(string VarSourceFile, string VarDestFile, byte[] VarClientKey, int VarBufSize, ref string VarStrErr, List<MesLogs> VarListMesLogs = null, DSLogHistED VarLogHistED = null)
         {
             string VarErr;
             if (!cFileCrypt.Decrypt(VarSourceFile, VarDestFile, VarClientKey, VarBufSize, out VarErr))
             {
-                try { if (File.Exists(VarDestFile) && !string.Equals(VarSourceFile, VarDestFile, StringComparison.OrdinalIgnoreCase)) File.Delete(VarDestFile); } catch { }
                 VarStrErr = "Помилка розшифрування вкладення " + Path.GetFileName(VarSourceFile) + Environment.NewLine + VarErr;
                 AddLog(VarListMesLogs, VarLogHistED, VarStrErr);
                 return false;

@@ -36,7 +36,7 @@ namespace MailServer
 
         static uint Acc(byte[] id) { return (uint)Session(id).AccountID; }
 
-        static T Need<T>(T value, string err) where T : class
+        internal static T Need<T>(T value, string err)
         {
             if (value == null) throw new FaultException(err);
             return value;

@@ -9,6 +9,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.Threading;
 using DataClasses;
+using static MailServer.MailService;
 
 namespace MailServer
 {
@@ -56,12 +57,6 @@ namespace MailServer
             host.AddServiceEndpoint(typeof(IMailService), bind, "");
             host.Open();
             return host;
-        }
-
-        static T Need<T>(T value, string err)
-        {
-            if (value == null) throw new Exception(err);
-            return value;
         }
 
         /// <summary>

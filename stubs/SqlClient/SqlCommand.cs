@@ -67,7 +67,6 @@ namespace System.Data.SqlClient
             new[] { @"OPTION\s*\(\s*\w+\s+join\s*\)|WITH\s*\(\s*NOLOCK\s*\)", "" },
             new[] { @";?\s*set\s+@\w+\s*=\s*SCOPE_IDENTITY\(\)\s*;?", "; SELECT lastval();" },
             new[] { @"\bSET(\s+)(?:\[?\w+\]?\.)+(\[?\w+\]?\s*=)", "SET$1$2" },
-            new[] { @"(insert\s+into\s+\[dbo\]\.\[DirTree\])\s+values", "$1 ([NameDir],[IdGlobalRef],[IdParentRef],[LevelSheet],[IdAcc]) values" },
             new[] { @"(?<=[^;\s])(\s*\n\s*)(?=(?:UPDATE|DELETE|INSERT)\s)", ";$1" } };
         private static readonly Regex Token = new Regex(@"'(?:[^']|'')*'|""[^""]*""|\[[^\]]*\]|--[^\n]*|@@?\w+|[A-Za-z_]\w*|\d+|\s+|.", RegexOptions.Singleline);
         private static readonly HashSet<string> Keywords = new HashSet<string>(("select from where and or not is null in as inner left right outer join on order by asc desc " +
