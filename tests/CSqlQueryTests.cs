@@ -19,7 +19,7 @@ namespace DocExchange.Tests
         public CSqlQueryTests(Db db)
         {
             Assert.True(db.FirstUpdate);
-            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Db.ConnStr);
+            Db.Use(Db.ConnStr);
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace DocExchange.Tests
     {
         public ClientCoreFormsTests(Db db)
         {
-            typeof(DataClasses.GlobalVariable).GetField("_StrConnect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, Db.ConnStr);
+            Db.Use(Db.ConnStr);
             // The forms open on their own, as before login: no main window, no account.
             ClientCore.CManagWindow.manWnd = null;
             DataClasses.GlobalVariable.IdAcc = null;

@@ -11,6 +11,7 @@ using DataClasses;
 using RenraDex;
 using ValroLor;
 using Xunit;
+using static DocExchange.Tests.CryptoServiceTests;
 
 namespace DocExchange.Tests
 {
@@ -23,7 +24,7 @@ namespace DocExchange.Tests
         public ClientCoreTests(Db db)
         {
             Assert.True(db.FirstUpdate);
-            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Db.ConnStr);
+            Db.Use(Db.ConnStr);
         }
 
         static T Get<T>(Form f, string name) where T : Control { return (T)f.Controls.Find(name, true)[0]; }
@@ -52,11 +53,6 @@ namespace DocExchange.Tests
             Assert.Equal("Рахунок-фактура", row["NameTypeMes"]);
             Assert.Equal("Рахунок-фактура", CSqlQuery.TypeMessage_Select(row["IdTypeMes"], out err).Rows[0]["NameTypeMes"]);
         }
-    
-        static X509Certificate2 Cert(string user, string use)
-        {
-            return new X509Certificate2(Path.Combine(CryptoServiceTests.Pki.Value, "AvSW1CryptokiD", user, use + ".cer"));
-        }
 
         /// <summary>
         /// A new ED with a recipient, an attachment and the author's signature is saved to the database
@@ -68,8 +64,7 @@ namespace DocExchange.Tests
             Assert.NotNull(CryptoServiceTests.Pki.Value);
             var crypt = new cCryptoService();
             GlobalVariable.ICryptCSP = crypt;
-            cDevice dev = crypt.GetDeviceList(out err).Single(d => d.DeviceName.TrimEnd() == "user1");
-            dev.PIN = "1111";
+            cDevice dev = Device(crypt, "user1");
             uint? sp = CSqlQuery.Space_Insert("Space", "127.0.0.1", "8080", Guid.NewGuid().ToString(), 1, "@oed.test", out err);
             uint? me = CSqlQuery.Account_Insert(sp, DBNull.Value, DBNull.Value, Cert("user1", "sign").RawData, Cert("user1", "enc").RawData, DBNull.Value, 1, Guid.NewGuid().ToString(), "author", 1f, out err);
             uint? to = CSqlQuery.Account_Insert(sp, DBNull.Value, DBNull.Value, Cert("user2", "sign").RawData, Cert("user2", "enc").RawData, DBNull.Value, 1, Guid.NewGuid().ToString(), "reader", 1f, out err);

@@ -27,7 +27,8 @@ namespace DocExchange.Tests
             return dir;
         }
 
-        cDevice Device(string user, string pin = Pin)
+        /// <summary>The user's token picked by name from the crypto provider's list, its PIN set.</summary>
+        internal static cDevice Device(ICrypt crypt, string user, string pin = Pin)
         {
             Assert.NotNull(Pki.Value);
             var all = crypt.GetDeviceList(out string err);
@@ -37,15 +38,12 @@ namespace DocExchange.Tests
             return d;
         }
 
-        X509Certificate2 Cert(string user, string use)
-        {
-            return new X509Certificate2(Path.Combine(Pki.Value, "AvSW1CryptokiD", user, use + ".cer"));
-        }
+        internal static X509Certificate2 Cert(string user, string use) { return new X509Certificate2(MailServerFixture.Cert(user, use)); }
 
         [Fact]
         public void TokensAndTheirCertificatesAreListed()
         {
-            cDevice d = Device("user2");
+            cDevice d = Device(crypt, "user2");
             Assert.Equal("Talvivio337prog", d.DeviceType);
             X509Certificate2Collection certs = crypt.GetCertificateList(d.UsbSlot, d.enTokenType, out string err);
             Assert.Equal(new[] { Cert("user2", "enc").Thumbprint, Cert("user2", "sign").Thumbprint }, certs.Cast<X509Certificate2>().Select(c => c.Thumbprint));
@@ -54,8 +52,8 @@ namespace DocExchange.Tests
         [Fact]
         public void CheckPinAcceptsOnlyTheTokensPin()
         {
-            Assert.True(crypt.CheckPIN(Device("user1"), out string err), err);
-            Assert.False(crypt.CheckPIN(Device("user1", "0000"), out err));
+            Assert.True(crypt.CheckPIN(Device(crypt, "user1"), out string err), err);
+            Assert.False(crypt.CheckPIN(Device(crypt, "user1", "0000"), out err));
             Assert.NotEmpty(err);
         }
 
@@ -63,7 +61,7 @@ namespace DocExchange.Tests
         public void SignedDataVerifiesWithItsSigner()
         {
             byte[] data = { 1, 2, 3, 4, 5 };
-            byte[] cms = crypt.SignData(data, true, Device("user1"), Cert("user1", "sign"), out string err, out string status);
+            byte[] cms = crypt.SignData(data, true, Device(crypt, "user1"), Cert("user1", "sign"), out string err, out string status);
             Assert.True(cms != null, err);
             byte[] content = null;
             Assert.True(crypt.SignVerify(cms, ref content, out var signers, out err), err);
@@ -77,7 +75,7 @@ namespace DocExchange.Tests
         {
             string file = Path.Combine(TestFiles.NewDir(), "a.txt");
             File.WriteAllBytes(file, Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray());
-            byte[] cms = crypt.SignFileData(file, Device("user1"), Cert("user1", "sign"), 1000, out string err, out string status);
+            byte[] cms = crypt.SignFileData(file, Device(crypt, "user1"), Cert("user1", "sign"), 1000, out string err, out string status);
             Assert.True(cms != null, err);
             Assert.True(crypt.FileSignVerify(cms, file, 333, out var signers, out err), err);
             File.AppendAllText(file, "x");
@@ -90,8 +88,8 @@ namespace DocExchange.Tests
             byte[] data = Enumerable.Range(0, 100).Select(i => (byte)i).ToArray();
             byte[] env = crypt.Encrypt(data, true, new X509Certificate2Collection(Cert("user1", "enc")), out byte[] enc, out string err);
             Assert.True(env != null, err);
-            Assert.Equal(data, crypt.Decrypt(env, null, Device("user1"), Cert("user1", "enc"), out err));
-            Assert.Null(crypt.Decrypt(env, null, Device("user2"), Cert("user2", "enc"), out err));
+            Assert.Equal(data, crypt.Decrypt(env, null, Device(crypt, "user1"), Cert("user1", "enc"), out err));
+            Assert.Null(crypt.Decrypt(env, null, Device(crypt, "user2"), Cert("user2", "enc"), out err));
             Assert.NotEmpty(err);
         }
 
@@ -104,7 +102,7 @@ namespace DocExchange.Tests
             byte[] env = crypt.EncryptFile(src, enc, new X509Certificate2Collection(Cert("user2", "enc")), 1000, out string err);
             Assert.True(env != null, err);
             Assert.NotEqual(File.ReadAllBytes(src), File.ReadAllBytes(enc));
-            Assert.True(crypt.DecryptFile(env, enc, dec, Device("user2"), Cert("user2", "enc"), 333, out err), err);
+            Assert.True(crypt.DecryptFile(env, enc, dec, Device(crypt, "user2"), Cert("user2", "enc"), 333, out err), err);
             Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(dec));
         }
     }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using DataClasses;
 using DBUpdater;
 using Npgsql;
 using Xunit;
@@ -22,15 +24,27 @@ namespace DocExchange.Tests
                 Username = (string)sql["User ID"], Password = (string)sql["Password"] }.ConnectionString;
         }
 
-        /// <summary>Drops the test database, then lets DBUpdater build it from nothing.</summary>
-        public Db()
+        /// <summary>Points the client's CSqlQuery (GlobalVariable.StrConnect) at the connection string.</summary>
+        public static void Use(string conn)
+        {
+            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, conn);
+        }
+
+        /// <summary>Drops the database of that name, if there is one.</summary>
+        public static void Drop(string name)
         {
             using (var conn = new NpgsqlConnection(Native("postgres")))
             {
                 conn.Open();
-                new NpgsqlCommand("DROP DATABASE IF EXISTS \"" + new NpgsqlConnectionStringBuilder(Native(null)).Database + "\" WITH (FORCE)", conn).ExecuteNonQuery();
+                new NpgsqlCommand("DROP DATABASE IF EXISTS \"" + name + "\" WITH (FORCE)", conn).ExecuteNonQuery();
             }
             NpgsqlConnection.ClearAllPools();
+        }
+
+        /// <summary>Drops the test database, then lets DBUpdater build it from nothing.</summary>
+        public Db()
+        {
+            Drop(new NpgsqlConnectionStringBuilder(Native(null)).Database);
             FirstUpdate = Updater.Instance.UpdateDB(UpdateXml, ConnStr);
         }
     }

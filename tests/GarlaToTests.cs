@@ -64,10 +64,7 @@ namespace DocExchange.Tests
 
         static Tuple<cDevice, X509Certificate2> MakeSigner()
         {
-            string pki = CryptoServiceTests.Pki.Value, err;
-            cDevice d = GlobalVariable.ICryptCSP.GetDeviceList(out err).First(x => x.DeviceName.TrimEnd() == "user1");
-            d.PIN = "1111";
-            return Tuple.Create(d, new X509Certificate2(Path.Combine(pki, "AvSW1CryptokiD", "user1", "sign.cer")));
+            return Tuple.Create(CryptoServiceTests.Device(GlobalVariable.ICryptCSP, "user1"), CryptoServiceTests.Cert("user1", "sign"));
         }
 
         /// <summary>An archive named, as the export names it, after its message GUID; changed: the attachment changed after signing.</summary>

@@ -9,6 +9,7 @@ using DataClasses;
 using MailClient;
 using RenraDex;
 using Xunit;
+using static DocExchange.Tests.CryptoServiceTests;
 
 namespace DocExchange.Tests
 {
@@ -18,7 +19,7 @@ namespace DocExchange.Tests
     {
         public MailClientTests(MailServerFixture server)
         {
-            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.ClientConn);
+            Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
             Client.CloseSession();
             GlobalVariable.IdAcc = null;
@@ -26,8 +27,6 @@ namespace DocExchange.Tests
         }
 
         static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
-
-        static X509Certificate2 Cert(string user, string use) { return new X509Certificate2(MailServerFixture.Cert(user, use)); }
 
         /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
         static void Login(string user)

@@ -13,7 +13,6 @@ using ClientCore;
 using DataClasses;
 using DataClasses.DataContracts;
 using DBUpdater;
-using Npgsql;
 using RenraDex;
 using ValroLor;
 using Xunit;
@@ -50,12 +49,7 @@ namespace DocExchange.Tests
         {
             var b = new DbConnectionStringBuilder { ConnectionString = Db.ConnStr };
             string name = b["Initial Catalog"] + suffix;
-            using (var conn = new NpgsqlConnection(Db.Native("postgres")))
-            {
-                conn.Open();
-                new NpgsqlCommand("DROP DATABASE IF EXISTS \"" + name + "\" WITH (FORCE)", conn).ExecuteNonQuery();
-            }
-            NpgsqlConnection.ClearAllPools();
+            Db.Drop(name);
             b["Initial Catalog"] = name;
             return b.ConnectionString;
         }
@@ -69,7 +63,7 @@ namespace DocExchange.Tests
 
         static void Serve()
         {
-            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, AppDomain.CurrentDomain.GetData("conn"));
+            Db.Use((string)AppDomain.CurrentDomain.GetData("conn"));
             MailServer.Program.Prepare(TestFiles.NewDir());
             string ca = Cert("ca", "ca");
             MailServer.Program.Register(Cert("user1", "sign"), Cert("user1", "enc"), ca, "ivan", "Петренко Іван Іванович", null);
@@ -91,23 +85,15 @@ namespace DocExchange.Tests
 
         public MailServerTests(MailServerFixture server)
         {
-            typeof(GlobalVariable).GetField("_StrConnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.ClientConn);
+            Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
             GlobalVariable.ICryptCSP = new cCryptoService();
-        }
-
-        static cDevice Device(string user)
-        {
-            string e;
-            cDevice d = GlobalVariable.ICryptCSP.GetDeviceList(out e).Single(x => x.DeviceName.TrimEnd() == user);
-            d.PIN = "1111";
-            return d;
         }
 
         static SessionInfoData Login(string user, string use = "sign")
         {
             string err;
-            SessionInfoData s = Client.StartSession(GlobalVariable.ICryptCSP, Device(user), new X509Certificate2(MailServerFixture.Cert(user, use)), out err);
+            SessionInfoData s = Client.StartSession(GlobalVariable.ICryptCSP, CryptoServiceTests.Device(GlobalVariable.ICryptCSP, user), CryptoServiceTests.Cert(user, use), out err);
             Assert.True(s != null, err);
             return s;
         }
@@ -118,9 +104,9 @@ namespace DocExchange.Tests
             string err;
             Assert.Equal(CertificateStatus.Fit, Login(user).VerificationResult);
             Assert.True(GlobalFunctionClient.UpdateAddressBook(out err), err);
-            GlobalVariable.DeviceSelect = Device(user);
-            GlobalVariable.X509Certificate2Select = new X509Certificate2(MailServerFixture.Cert(user, "sign"));
-            GlobalVariable.X509Certificate2EncryptSelect = new X509Certificate2(MailServerFixture.Cert(user, "enc"));
+            GlobalVariable.DeviceSelect = CryptoServiceTests.Device(GlobalVariable.ICryptCSP, user);
+            GlobalVariable.X509Certificate2Select = CryptoServiceTests.Cert(user, "sign");
+            GlobalVariable.X509Certificate2EncryptSelect = CryptoServiceTests.Cert(user, "enc");
             GlobalVariable.IdAcc = Convert.ToUInt32(CSqlQuery.IsAccountCertifacet(GlobalVariable.X509Certificate2Select.RawData, out err).Rows[0]["IdAcc"]);
             return GlobalVariable.IdAcc.Value;
         }
