@@ -17,6 +17,9 @@ namespace MailClient
         [STAThread]
         static void Main(string[] args)
         {
+            // Mono 6.8's HttpWebRequest resumes a WCF call through the UI thread's WindowsFormsSynchronizationContext
+            // while that thread waits for the call: the call then hangs until the binding's sendTimeout. Nothing here uses it.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             GlobalVariable.VarLog = LogManager.GetLogger(GlobalVariable.VarStrLoggerNameForGlobalProgram);

@@ -19,6 +19,7 @@ namespace DocExchange.Tests
     {
         public MailClientTests(MailServerFixture server)
         {
+            WindowsFormsSynchronizationContext.AutoInstall = false; // as MailClient's start (Program.Main)
             Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
             Client.CloseSession();
