@@ -105,10 +105,10 @@ namespace DocExchange.Tests
         TreeView Tree { get { return Get<TreeView>(main, "TvDirView"); } }
         string[] Topics { get { return Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Topic"].Value.ToString()).ToArray(); } }
 
-        TreeNode Open(string folder)
+        TreeNode Open(string folder, TreeNode parent = null)
         {
             var n = new TreeNode(folder) { Tag = new DirectoryInfo(folder) };
-            Tree.Nodes.Add(n);
+            (parent == null ? Tree.Nodes : parent.Nodes).Add(n);
             Tree.SelectedNode = n;
             typeof(FrmMainViewED).GetMethod("EventLoad", All).Invoke(main, new object[] { n });
             return n;
@@ -134,8 +134,15 @@ namespace DocExchange.Tests
             Select(i);
             Assert.Equal("Т2", Get<RichTextBox>(main, "RtbTopic").Text);
             Assert.Equal("Текст Т2", Get<RichTextBox>(main, "RtbPostLetters").Text);
+            string bin = TestFiles.NewDir(), opened = Path.Combine(bin, "opened");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             Call("lvAttaches_MouseDoubleClick");
-            Assert.Equal("вкладення Т2", File.ReadAllText(temp + Path.GetFileNameWithoutExtension(b) + "\\лист.txt"));
+            string att = Path.GetFullPath(temp + Path.GetFileNameWithoutExtension(b) + "\\лист.txt");
+            Assert.Equal("вкладення Т2", File.ReadAllText(att));
+            for (int t = 0; t < 50 && (File.Exists(opened) ? File.ReadAllText(opened) : "") == ""; t++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(att, File.ReadAllText(opened).Trim());
             Call("TsbUpdateMessage_Click");
             FrmViewED view = main.OwnedForms.OfType<FrmViewED>().Single();
             Application.DoEvents();
@@ -249,7 +256,7 @@ namespace DocExchange.Tests
             Assert.True(Directory.Exists(other));
 
             string a = Archive(other, "Т", "Шевчук");
-            Open(other);
+            TreeNode parent = Open(dir), d = Open(other, parent);
             Call("TsmiDeleteDir_Click");
             Assert.True(Directory.Exists(other));
             Grid.Rows[0].Selected = true;
@@ -261,6 +268,7 @@ namespace DocExchange.Tests
             Assert.False(File.Exists(a));
             Call("TsmiDeleteDir_Click");
             Assert.False(Directory.Exists(other));
+            Assert.DoesNotContain(d, parent.Nodes.Cast<TreeNode>());
         }
 
         [Fact]

@@ -144,6 +144,8 @@ namespace GarlaTo
 
             //Ікнорки с жестким диском, сидюком...
             lvAttaches.LargeImageList = DataClasses.IconHelper.IconListManager.InstanceList;
+            // Mono sizes a ToolStripTextBox by its text (empty: no width); the search box keeps its designed width.
+            TstbFiltr.TextBox.MinimumSize = TstbFiltr.TextBox.MaximumSize = new System.Drawing.Size(150, 0);
 
             //Формируем структуру даних для отображения документов на поверхности DataGridView
             #region формування структури данних (таблиці)
@@ -2212,7 +2214,7 @@ namespace GarlaTo
                 }
                 // Removing the node moves the tree selection to another node, and that node's
                 // packages are then loaded.
-                TvDirView.Nodes.Remove(TvDirView.SelectedNode);
+                TvDirView.SelectedNode.Remove();
                 EventLoad(TvDirView.SelectedNode);
             }
             catch (Exception ex)

@@ -562,7 +562,8 @@ namespace DataClasses
         }
 
         /// <summary>
-        /// Opens the file with the application the system associates with it.
+        /// Opens the file with the application the system associates with it; on Linux through xdg-open,
+        /// since Mono's shell start opens no document there ("Access denied").
         /// </summary>
         public static bool OpenFile(string VarPath, ref string VarStrErr)
         {
@@ -573,7 +574,9 @@ namespace DataClasses
                     VarStrErr = "Файл не знайдено: " + VarPath;
                     return false;
                 }
-                Process.Start(new ProcessStartInfo(VarPath) { UseShellExecute = true });
+                Process.Start(Environment.OSVersion.Platform == PlatformID.Unix ?
+                    new ProcessStartInfo("xdg-open", "\"" + Path.GetFullPath(VarPath) + "\"") { UseShellExecute = false } :
+                    new ProcessStartInfo(VarPath) { UseShellExecute = true });
                 return true;
             }
             catch (Exception e)
