@@ -8,28 +8,31 @@ namespace GarlaTo
     /// Показує дерево каталогів головної форми; каталогом призначення є вибраний вузол дерева.
     /// При закритті дерево повертається до попереднього батьківського елемента.
     /// </summary>
-    public class FrmMoveED : Form
+    public partial class FrmMoveED : Form
     {
+        TreeView VarTvDirView;
+        Control VarParent;
+
+        /// <summary>
+        /// Конструктор
+        /// </summary>
+        /// <param name="VarTvDirView">дерево каталогів головної форми</param>
         public FrmMoveED(TreeView VarTvDirView)
         {
-            Text = "Оберіть каталог";
-            Size = new System.Drawing.Size(400, 500);
-            StartPosition = FormStartPosition.CenterParent;
-            Button BtnOk = new Button();
-            Button BtnCancel = new Button();
-            BtnOk.Text = "OK";
-            BtnCancel.Text = "Відміна";
-            BtnOk.DialogResult = DialogResult.OK;
-            BtnCancel.DialogResult = DialogResult.Cancel;
-            BtnOk.Dock = BtnCancel.Dock = DockStyle.Bottom;
-            AcceptButton = BtnOk;
-            CancelButton = BtnCancel;
-            Control VarParent = VarTvDirView.Parent;
-            FormClosed += (s, e) => { if (VarParent != null) VarParent.Controls.Add(VarTvDirView); };
+            InitializeComponent();
+            this.VarTvDirView = VarTvDirView;
+            VarParent = VarTvDirView.Parent;
             VarTvDirView.Dock = DockStyle.Fill;
             Controls.Add(VarTvDirView);
-            Controls.Add(BtnOk);
-            Controls.Add(BtnCancel);
+            VarTvDirView.BringToFront();
+        }
+
+        /// <summary>
+        /// Повертає дерево каталогів до попереднього батьківського елемента
+        /// </summary>
+        private void FrmMoveED_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (VarParent != null) VarParent.Controls.Add(VarTvDirView);
         }
     }
 }

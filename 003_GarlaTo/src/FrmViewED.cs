@@ -11,15 +11,12 @@ namespace GarlaTo
     /// <summary>
     /// Форма перегляду ЕД з архіву (*.betm): реквізити, текст і вкладення; та методи роботи з архівом ЕД
     /// </summary>
-    public class FrmViewED : Form
+    public partial class FrmViewED : Form
     {
         string VarPathBetm;
         string VarDestDirED;
         bool VarIsDeleteTemp;
         DSViewED VarDSViewED;
-        TextBox TxtHead = new TextBox();
-        TextBox TxtPostLetters = new TextBox();
-        ListView LvAttaches = new ListView();
 
         /// <summary>
         /// Конструктор
@@ -30,29 +27,13 @@ namespace GarlaTo
         /// <param name="VarIsTopMost">форма поверх інших вікон</param>
         public FrmViewED(string VarPathBetm, string VarDestDir, bool VarIsDeleteTemp, bool VarIsTopMost)
         {
+            InitializeComponent();
             this.VarPathBetm = VarPathBetm;
             this.VarDestDirED = VarDestDir + Path.GetFileNameWithoutExtension(VarPathBetm) + "\\";
             this.VarIsDeleteTemp = VarIsDeleteTemp;
             TopMost = VarIsTopMost;
             Text = "Перегляд ЕД  " + Path.GetFileName(VarPathBetm);
-            Size = new System.Drawing.Size(700, 500);
-            StartPosition = FormStartPosition.CenterParent;
-            TxtHead.Multiline = TxtPostLetters.Multiline = true;
-            TxtHead.ReadOnly = TxtPostLetters.ReadOnly = true;
-            TxtHead.ScrollBars = TxtPostLetters.ScrollBars = ScrollBars.Vertical;
-            TxtHead.Dock = DockStyle.Top;
-            TxtHead.Height = 130;
-            TxtPostLetters.Dock = DockStyle.Fill;
-            LvAttaches.Dock = DockStyle.Bottom;
-            LvAttaches.Height = 110;
-            LvAttaches.MultiSelect = false;
             LvAttaches.LargeImageList = DataClasses.IconHelper.IconListManager.InstanceList;
-            LvAttaches.MouseDoubleClick += LvAttaches_MouseDoubleClick;
-            Controls.Add(TxtPostLetters);
-            Controls.Add(TxtHead);
-            Controls.Add(LvAttaches);
-            Load += FrmViewED_Load;
-            FormClosed += FrmViewED_FormClosed;
         }
 
         /// <summary>
@@ -127,6 +108,9 @@ namespace GarlaTo
             }
         }
 
+        /// <summary>
+        /// При закритті видаляє розпаковані файли ЕД, якщо так задано у конструкторі
+        /// </summary>
         private void FrmViewED_FormClosed(object sender, FormClosedEventArgs e)
         {
             try
