@@ -23,7 +23,9 @@ namespace MailClient
         public readonly DataGridView DgvMes = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false,
             AutoGenerateColumns = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false };
         readonly StatusStrip SsWindows = new StatusStrip(), SsProgress = new StatusStrip();
-        readonly System.Windows.Forms.Timer TmrGetMessage = new System.Windows.Forms.Timer();
+        readonly System.Windows.Forms.Timer TmrGetMessage = new System.Windows.Forms.Timer(), TmrMessageStatus = new System.Windows.Forms.Timer(),
+            TmrUpdateAcc = new System.Windows.Forms.Timer(), TmrUpdateViewingED = new System.Windows.Forms.Timer();
+        readonly object BusyStatus = new object(), BusyAcc = new object(), BusyViewingED = new object();
         readonly IOperationED OED;
         List<string> CutIdMesHead = new List<string>();
         int IsReceiving;
@@ -34,9 +36,11 @@ namespace MailClient
             Text = "Електронні документи: " + GlobalVariable.FullName;
             Size = new System.Drawing.Size(1000, 650);
             OED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out err);
-            foreach (var c in new[] { "DateClient:Дата", "Topic:Тема", "StrSender:Відправник", "StrReciever:Одержувачі", "NameTypeMes:Тип ЕД" })
+            foreach (var c in new[] { "DateClient:Дата", "Topic:Тема", "StrSender:Відправник", "StrReciever:Одержувачі", "NameTypeMes:Тип ЕД", "InputNumED:№ ЕД" })
                 DgvMes.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c.Split(':')[0], HeaderText = c.Split(':')[1], Width = 180 });
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 220 };
+            DgvMes.Columns[5].Visible = Configurator.GetValueConfigurationLocalAcc("IsInputNumED", GlobalVariable.IdAcc) == "1";
+            var split = new SplitContainer { Dock = DockStyle.Fill, Size = ClientSize };
+            split.SplitterDistance = 220;
             split.Panel1.Controls.Add(TvDir);
             split.Panel2.Controls.Add(DgvMes);
             var menu = new MenuStrip();
@@ -67,8 +71,17 @@ namespace MailClient
             TmrGetMessage.Interval = (int)GlobalVariableClient.TimerGetMessage.TotalMilliseconds;
             TmrGetMessage.Tick += (s, e) => new Thread(Receive) { IsBackground = true }.Start();
             TmrGetMessage.Start();
+            TmrMessageStatus.Interval = (int)GlobalVariableClient.TimerMessageStatus.TotalMilliseconds;
+            TmrMessageStatus.Tick += (s, e) => Start(BusyStatus, UpdateStatuses);
+            TmrMessageStatus.Start();
+            TmrUpdateAcc.Interval = (int)GlobalVariableClient.TimerUpdateAcc.TotalMilliseconds;
+            TmrUpdateAcc.Tick += (s, e) => Start(BusyAcc, UpdateAcc);
+            TmrUpdateAcc.Start();
+            TmrUpdateViewingED.Interval = (int)GlobalVariableClient.TimerUpdateViewingED.TotalMilliseconds;
+            TmrUpdateViewingED.Tick += (s, e) => Start(BusyViewingED, UpdateViewingED);
+            TmrUpdateViewingED.Start();
             FormClosed += (s, e) => { Cooperation.onNewOutMessage -= CoopSend; Cooperation.onResendOutMessage -= CoopResend; Client.CloseSession(); };
-            Disposed += (s, e) => TmrGetMessage.Dispose();
+            Disposed += (s, e) => { TmrGetMessage.Dispose(); TmrMessageStatus.Dispose(); TmrUpdateAcc.Dispose(); TmrUpdateViewingED.Dispose(); };
         }
 
         static ToolStripMenuItem Item(string text, EventHandler click) { return new ToolStripMenuItem(text, null, click); }
@@ -113,6 +126,79 @@ namespace MailClient
             if (!IsDisposed) BeginInvoke((Action)LoadMessages);
         }
 
+        static void Log(string err, uint? id = null, string guid = "")
+        {
+            if (GlobalVariable.VarLog != null)
+                GlobalVariable.VarLog.Log(GlobalFunction.SetLogMesDataBase(err, NLog.LogLevel.Error, GlobalVariable.VarStrLoggerNameForGlobalProgram, id, guid));
+        }
+
+        /// <summary>A timer's job on a thread of its own, skipped while its last run still works; a fault is logged.</summary>
+        static void Start(object busy, ThreadStart job)
+        {
+            new Thread(() =>
+            {
+                if (!Monitor.TryEnter(busy)) return;
+                try { job(); }
+                catch (Exception ex) { Log(ex.Message); }
+                finally { Monitor.Exit(busy); }
+            }) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// The recipients' statuses of the account's messages still "sent" (StatusMessageSender_Select), as
+        /// the server has them (Client.GetMessageStatus), written into its copies (SetMessageStatus_Update).
+        /// </summary>
+        public void UpdateStatuses()
+        {
+            string err;
+            DataTable sent = CSqlQuery.StatusMessageSender_Select(GlobalVariable.IdAcc, out err);
+            if (sent == null) Log(err);
+            if (sent == null || sent.Rows.Count == 0) return;
+            foreach (var st in Client.GetMessageStatus(sent.Rows.Cast<DataRow>().Select(r => new Guid(r["MesGuid"].ToString())).Distinct().ToList()))
+                if (st.StatusID != MessageStatus.Sended && !CSqlQuery.SetMessageStatus_Update(GlobalVariable.IdAcc, null, st.MessageGuid.ToString(), st.DateRecieve, st.StatusID, st.RecieverCertificate, out err))
+                    Log(err);
+            RefreshMessages();
+        }
+
+        /// <summary>The accounts and the address book from the server (GlobalFunctionClient.UpdateAddressBook).</summary>
+        public void UpdateAcc()
+        {
+            string err;
+            if (!GlobalFunctionClient.UpdateAddressBook(out err)) Log(err);
+        }
+
+        /// <summary>
+        /// A message opened in the view form is viewed (IsReadMes 1). For each viewed message of the inbox that asks
+        /// for a read receipt (IsReadOrder 1) the receipt goes to its sender (SendMessageReadOrder: type 5, the text
+        /// quotes "№ ЕД: " and the message's GUID) and the message is marked as answered (IsReadOrder 2); a receipt
+        /// received marks the account's own copy of the quoted message the same way: read by the recipient.
+        /// </summary>
+        public void UpdateViewingED()
+        {
+            string err, verify;
+            DataTable all = CSqlQuery.MessageHead_Select(null, null, null, out err, GlobalVariable.IdAcc);
+            if (all == null) Log(err);
+            if (all == null || OED == null) return;
+            foreach (DataRow r in all.Rows)
+            {
+                bool inbox = r["IdDirTree"].ToString() == "1" || r["IdGlobalRef"].ToString() == "1";
+                if (inbox && r["IsReadMes"].ToString() == "1" && r["IsReadOrder"].ToString() == "1")
+                {
+                    var ds = new DSMessage();
+                    ds.MesCMS.AddMesCMSRow(r["MesGuid"].ToString(), r["Topic"].ToString(), r["PostLetters"].ToString(), Convert.ToUInt32(r["IdTypeMes"]), Convert.ToDateTime(r["DateClient"]),
+                        r["DBVersion"].ToString(), (byte[])CSqlQuery.Account_Select(r["IdAccSender"], out err).Rows[0]["X509Certificate"], r["StrSender"].ToString());
+                    if (!OED.SendMessageReadOrder(ds, out err, out verify, null) || !CSqlQuery.MessageHeadIsReadOrder_Update(r["IdMesHead"], 2, out err))
+                        Log(err);
+                }
+                System.Text.RegularExpressions.Match quoted = System.Text.RegularExpressions.Regex.Match(r["PostLetters"].ToString(), "№ ЕД:\\s+(\\S+)");
+                if (inbox && r["IdTypeMes"].ToString() == "5" && quoted.Success)
+                    foreach (DataRow own in all.Select("IsReadOrder = 1 and MesGuid = '" + quoted.Groups[1].Value.Replace("'", "''") + "'"))
+                        if (!CSqlQuery.MessageHeadIsReadOrder_Update(own["IdMesHead"], 2, out err))
+                            Log(err);
+            }
+            RefreshMessages();
+        }
+
         List<DataRowView> SelectedRows()
         {
             return DgvMes.SelectedRows.Cast<DataGridViewRow>().Select(r => (DataRowView)r.DataBoundItem).ToList();
@@ -133,6 +219,9 @@ namespace MailClient
             frm.onUpdateMessage += (dir, result) => RefreshMessages();
             frm.onRefreshDir += (dir, result) => { RefreshMessages(); return true; };
             if (!frm.IsDisposed) frm.Show();
+            string err;
+            if (addSign == false && !frm.IsDisposed && !CSqlQuery.MessageHeadIsReadMes_Update(id, 1, out err))
+                Log(err);
             return frm;
         }
 
@@ -145,8 +234,8 @@ namespace MailClient
             if (OED == null || Interlocked.Exchange(ref IsReceiving, 1) == 1) return;
             try
             {
-                if (!OED.ReceivingServerED(out err, "LblReceive", "PbReceive", out count, out total) && GlobalVariable.VarLog != null)
-                    GlobalVariable.VarLog.Log(GlobalFunction.SetLogMesDataBase(err, NLog.LogLevel.Error, GlobalVariable.VarStrLoggerNameForGlobalProgram));
+                if (!OED.ReceivingServerED(out err, "LblReceive", "PbReceive", out count, out total))
+                    Log(err);
                 GlobalFunction.RemoveProgressBar(SsProgress, "LblReceive", "PbReceive");
                 RefreshMessages();
             }
@@ -230,7 +319,11 @@ namespace MailClient
         static object CoopSend(CooperationOutMessageData m)
         {
             string err = string.Empty, verify, del1 = string.Empty, del2 = string.Empty, del3 = string.Empty;
-            if (!GlobalVariable.IsAccessAccLic) return false;
+            if (!GlobalVariable.IsAccessAccLic)
+            {
+                Log(GlobalVariable.StrRez1, null, m.MesGuid);
+                return false;
+            }
             DateTime now = DateTime.Now;
             IOperationED oed = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out err);
             var dsm = new DSMessage();
@@ -270,8 +363,8 @@ namespace MailClient
                     m.IsDelivOrder, m.IsReadOrder, string.Empty, out err, out signed, out verify, ref del1, ref del2, ref del3, TypePath.VarComputer, GlobalVariable.VarLog, hist, logs, null, techInfo)
                 && oed.SendMessage(null, logs, hist, id, 3u, dsg, dsm, now, m.IdTypeMes, m.PostLetters, m.Topic, m.IsDelivOrder, m.IsReadOrder, ref signed,
                     GlobalVariableClient.DBVersionStr, out err, out dateServer, out verify);
-            if (!ok && GlobalVariable.VarLog != null)
-                GlobalVariable.VarLog.Log(GlobalFunction.SetLogMesDataBase(err, NLog.LogLevel.Error, GlobalVariable.VarStrLoggerNameForGlobalProgram, id, cms.MesGuid));
+            if (!ok)
+                Log(err, id, cms.MesGuid);
             return ok;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
@@ -31,6 +32,9 @@ namespace DocExchange.Tests
         /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
         static void Login(string user)
         {
+            Client.CloseSession();
+            GlobalVariable.IdAcc = null;
+            Configurator.ConfigurationLocalAccDS = null;
             using (var login = new FrmSelectKeyCertif(new string[0]))
             {
                 login.Show();
@@ -53,12 +57,83 @@ namespace DocExchange.Tests
         [Fact]
         public void ReceivedMessageAppearsInInboxOfTheMainWindowAndOpensInViewForm()
         {
-            // Message boxes (the licence server's refusal) are closed by a timer.
+            BoxesClosed(SendReceiveAndFile);
+        }
+
+        /// <summary>Message boxes (the licence server's refusal) are closed by a timer while the work runs.</summary>
+        static void BoxesClosed(Action work)
+        {
             var closer = new Timer { Interval = 200 };
             closer.Tick += (s, e) => { foreach (var f in Application.OpenForms.OfType<FrmMessageBoxShow>().ToList()) f.Close(); };
             closer.Start();
-            try { SendReceiveAndFile(); }
+            try { work(); }
             finally { closer.Stop(); }
+        }
+
+        /// <summary>The user logs in; the main window is open while the work runs on it.</summary>
+        static void InMain(string user, Action<FrmMain> work)
+        {
+            Login(user);
+            using (var main = new FrmMain())
+            {
+                main.Show();
+                work(main);
+                main.Close();
+            }
+            CManagWindow.manWnd = null;
+            GlobalVariable.ListEDProgressBar = null;
+        }
+
+        /// <summary>user1 sends user2 a message (topic = GUID) through TalvivioOperationED, behind the licence; user2 receives it in the main window.</summary>
+        static string SendToUser2AndReceive(short readOrder)
+        {
+            string guid = Guid.NewGuid().ToString();
+            Login("user2");
+            MailServerTests.Send("user1", GlobalVariable.IdAcc.Value, "user2", guid, guid, readOrder);
+            InMain("user2", main =>
+            {
+                main.TvDir.SelectedNode = main.TvDir.Nodes["1"];
+                main.Receive();
+                Application.DoEvents();
+                main.DgvMes.ClearSelection();
+                main.DgvMes.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == guid).Selected = true;
+                // Viewed: the view form marks the message read (IsReadMes), and the viewing timer's work sends the receipt it asks for.
+                main.OpenMessage(false).Dispose();
+                main.UpdateViewingED();
+            });
+            return guid;
+        }
+
+        /// <summary>The recipient's receipt (status Recieved on the server) reaches user1's copy by the main window's status timer work.</summary>
+        [Fact]
+        public void SentMessageTakesTheRecipientsStatusFromTheServer()
+        {
+            BoxesClosed(() =>
+            {
+                string err, guid = SendToUser2AndReceive(0);
+                InMain("user1", main => main.UpdateStatuses());
+                DataRow copy = CSqlQuery.FindMessageMesGuid(guid, GlobalVariable.IdAcc, out err).Rows.Cast<DataRow>().Single();
+                Assert.Equal(MessageStatus.Recieved, Convert.ToInt32(CSqlQuery.MesRecievers_Select(copy["IdMesHead"], out err).Rows.Cast<DataRow>().Single()["IdStatusMes"]));
+            });
+        }
+
+        /// <summary>
+        /// user2 views a message that asks for a read receipt; the receipt user2's viewing timer work sends is received by
+        /// user1 and marks user1's copy read (IsReadOrder 2) by user1's viewing timer work; both copies end up at 2.
+        /// </summary>
+        [Fact]
+        public void ViewedMessageAskingForAReadReceiptIsReadInTheSendersCopy()
+        {
+            BoxesClosed(() =>
+            {
+                string err, guid = SendToUser2AndReceive(1);
+                InMain("user1", main =>
+                {
+                    main.Receive();
+                    main.UpdateViewingED();
+                });
+                Assert.Equal(new[] { "2", "2" }, CSqlQuery.FindMessageMesGuid(guid, DBNull.Value, out err).Rows.Cast<DataRow>().Select(r => r["IsReadOrder"].ToString()));
+            });
         }
 
         static void SendReceiveAndFile()
@@ -75,9 +150,6 @@ namespace DocExchange.Tests
             uint user1 = Convert.ToUInt32(CSqlQuery.IsAccountCertifacet(Cert("user1", "sign").RawData, out err).Rows[0]["IdAcc"]);
             MailServerTests.Send("user2", user1, "user1", Guid.NewGuid().ToString(), message.Topic);
 
-            Client.CloseSession();
-            GlobalVariable.IdAcc = null;
-            Configurator.ConfigurationLocalAccDS = null;
             Login("user1");
             using (var main = new FrmMain())
             {

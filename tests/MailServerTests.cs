@@ -113,9 +113,9 @@ namespace DocExchange.Tests
 
         /// <summary>
         /// Signed in as sender, saves a signed message with a 700 KB attachment to the recipient (its account id in
-        /// the client database) and sends it through TalvivioOperationED; returns the attachment row.
+        /// the client database), asking for a read receipt when readOrder is 1, and sends it through TalvivioOperationED; returns the attachment row.
         /// </summary>
-        internal static DSMessage.MesAttachmentsRow Send(string sender, uint recipient, string recipientUser, string guid, string topic)
+        internal static DSMessage.MesAttachmentsRow Send(string sender, uint recipient, string recipientUser, string guid, string topic, short readOrder = 0)
         {
             string err = null, senderAlias = sender == "user1" ? "ivan" : "buh", alias = recipientUser == "user1" ? "ivan" : "buh";
             SignIn(sender);
@@ -138,9 +138,9 @@ namespace DocExchange.Tests
             byte[] cms;
             string status, del1 = "", del2 = "", del3 = "";
             DateTime? sent;
-            Assert.True(oed.SaveMessageDataBase(1, GlobalVariable.X509Certificate2EncryptSelect, ref id, 4, msg, glob, DateTime.Now, 7, "Текст", topic, 0, 0, alias, out err, out cms, out status,
+            Assert.True(oed.SaveMessageDataBase(1, GlobalVariable.X509Certificate2EncryptSelect, ref id, 4, msg, glob, DateTime.Now, 7, "Текст", topic, 0, readOrder, alias, out err, out cms, out status,
                 ref del1, ref del2, ref del3, 1), err);
-            Assert.True(oed.SendMessageUp("3", null, out err, null, ref cms, glob, msg, ref id, null, DateTime.Now, 7, "Лист", "Текст", topic, 0, 0, alias, ref del1, ref del2, ref del3,
+            Assert.True(oed.SendMessageUp("3", null, out err, null, ref cms, glob, msg, ref id, null, DateTime.Now, 7, "Лист", "Текст", topic, 0, readOrder, alias, ref del1, ref del2, ref del3,
                 "", null, GlobalVariableClient.DBVersionStr, out sent), err);
 
             return at;

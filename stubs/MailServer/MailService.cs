@@ -269,6 +269,26 @@ namespace MailServer
             return CSqlQuery.DBUpdateMessageLog(Acc(SessionID), messageGuid.ToString(), log == null ? null : log.SelectMany(x => x).ToArray(), out err);
         }
 
+        /// <summary>The recipients' statuses of the account's sent message.</summary>
+        public List<MessageStatusData> GetMessageStatus(byte[] SessionID, Guid messageGuid, Version clientVersion)
+        {
+            string err;
+            return Statuses(Need(CSqlQuery.DBGetMesRecieversStatus(Acc(SessionID), messageGuid.ToString(), out err), err), messageGuid);
+        }
+
+        /// <summary>The recipients' statuses of the account's sent messages.</summary>
+        public List<MessageStatusData> GetMessagesStatus(byte[] SessionID, List<Guid> messageGuid, Version clientVersion)
+        {
+            string err;
+            return Statuses(Need(CSqlQuery.DBGetMessagesRecieversStatus(Acc(SessionID), messageGuid.ConvertAll(g => g.ToString()), out err), err), null);
+        }
+
+        static List<MessageStatusData> Statuses(DataTable t, Guid? guid)
+        {
+            return t.Rows.Cast<DataRow>().Select(r => new MessageStatusData { MessageGuid = guid ?? new Guid(r["MesGuid"].ToString()),
+                RecieverCertificate = r["X509Certificate"] as byte[], StatusID = Convert.ToInt32(r["IdStatusMes"]), DateRecieve = r["DateRecieve"] as DateTime? }).ToList();
+        }
+
         public List<OnlineAccountData> GetOnlineAccounts(byte[] SessionID, Version clientVersion)
         {
             Session(SessionID);
@@ -285,8 +305,6 @@ namespace MailServer
         public DateTime GetServerTime(byte[] SessionID, Version clientVersion) { throw NotServed(); }
         public AttachmentStateData GetAttachmentState(byte[] SessionID, Guid AttachmentGuid, Version clientVersion) { throw NotServed(); }
         public ResultData SendAttachment(byte[] SessionID, Guid AttachmentGuid, List<byte[]> data, long bytePosition, long bytesTotal, Version clientVersion) { throw NotServed(); }
-        public List<MessageStatusData> GetMessageStatus(byte[] SessionID, Guid messageGuid, Version clientVersion) { throw NotServed(); }
-        public List<MessageStatusData> GetMessagesStatus(byte[] SessionID, List<Guid> messageGuid, Version clientVersion) { throw NotServed(); }
         public bool CancelMessageSending(byte[] SessionID, Guid messageGuid, Version clientVersion) { throw NotServed(); }
     }
 }
