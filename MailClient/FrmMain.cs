@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using ClientCore;
@@ -14,17 +15,12 @@ namespace MailClient
     /// <summary>
     /// The main window after login: what ClientCore asks of its host. The message folders
     /// (DirTree, node Name = IdDirTree, Tag = InformationNode), the folder's messages, the strips
-    /// of CManagWindow and of the progress bars, receiving every TimerGetMessage, the file exchange
-    /// (Cooperation) and a menu of the forms nothing else opens.
+    /// of CManagWindow and of the progress bars, the timers of the settings (receiving, the statuses of
+    /// the sent messages, the address book, the read receipts), the file exchange (Cooperation) and a
+    /// menu of the forms nothing else opens.
     /// </summary>
-    public class FrmMain : Form
+    public partial class FrmMain : Form
     {
-        public readonly TreeView TvDir = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
-        public readonly DataGridView DgvMes = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false,
-            AutoGenerateColumns = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false };
-        readonly StatusStrip SsWindows = new StatusStrip(), SsProgress = new StatusStrip();
-        readonly System.Windows.Forms.Timer TmrGetMessage = new System.Windows.Forms.Timer(), TmrMessageStatus = new System.Windows.Forms.Timer(),
-            TmrUpdateAcc = new System.Windows.Forms.Timer(), TmrUpdateViewingED = new System.Windows.Forms.Timer();
         readonly object BusyStatus = new object(), BusyAcc = new object(), BusyViewingED = new object();
         readonly IOperationED OED;
         List<string> CutIdMesHead = new List<string>();
@@ -32,93 +28,134 @@ namespace MailClient
 
         public FrmMain()
         {
-            string err;
+            string VarStrErr;
+            InitializeComponent();
             Text = "Електронні документи: " + GlobalVariable.FullName;
-            Size = new System.Drawing.Size(1000, 650);
-            OED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out err);
-            foreach (var c in new[] { "DateClient:Дата", "Topic:Тема", "StrSender:Відправник", "StrReciever:Одержувачі", "NameTypeMes:Тип ЕД", "InputNumED:№ ЕД" })
-                DgvMes.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c.Split(':')[0], HeaderText = c.Split(':')[1], Width = 180 });
-            DgvMes.Columns[5].Visible = Configurator.GetValueConfigurationLocalAcc("IsInputNumED", GlobalVariable.IdAcc) == "1";
-            var split = new SplitContainer { Dock = DockStyle.Fill, Size = ClientSize };
-            split.SplitterDistance = 220;
-            split.Panel1.Controls.Add(TvDir);
-            split.Panel2.Controls.Add(DgvMes);
-            var menu = new MenuStrip();
-            Menu(menu, "Документ", Item("Створити", (s, e) => OpenMessage(null)), Item("Відкрити", (s, e) => OpenMessage(false)),
-                Item("Додати ЕЦП", (s, e) => OpenMessage(true)), Item("Переслати вибрані…", (s, e) => ForwardSelected()),
-                Item("Отримати", (s, e) => Receive()), Item("Вирізати", (s, e) => CutMessages()),
-                Item("Вставити в папку", (s, e) => PasteMessages()));
-            Menu(menu, "Папка", Item("Створити", (s, e) => NewDir(Ask("Нова папка", ""))),
-                Item("Перейменувати", (s, e) => RenameDir(TvDir.SelectedNode == null ? null : Ask("Перейменувати папку", TvDir.SelectedNode.Text))), Item("Видалити", (s, e) => DeleteDir()));
-            Menu(menu, "Довідники", Item("Адресна книга", (s, e) => new FrmAccount(true, false).Show()), Item("Центри сертифікації", (s, e) => new FrmCA().Show()),
-                Item("Простір", (s, e) => new FrmSpace().Show()), Item("Юридичні особи", (s, e) => new FrmLegalEntity().Show()),
-                Item("Фізичні особи", (s, e) => new FrmPersonPhysical().Show()), Item("Тип ЕД", (s, e) => new FrmTypeMessage().Show()),
-                Item("Статус листа", (s, e) => new FrmStatusMessage().Show()), Item("Шаблони", (s, e) => new FrmPattern().Show()),
-                Item("Групи акаунтів", (s, e) => new FrmAccGroup().Show()), Item("Сертифікати печаток", (s, e) => new FrmAccListSignet().Show()));
-            Menu(menu, "Налаштування", Item("Налаштування програми", (s, e) => new frmSettings().Show()), Item("Налаштування профілю", (s, e) => new FrmLocalSetting().ShowDialog(this)));
-            Controls.AddRange(new Control[] { split, SsProgress, SsWindows, menu });
-            MainMenuStrip = menu;
+            OED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out VarStrErr);
+            DgcInputNumED.Visible = Configurator.GetValueConfigurationLocalAcc("IsInputNumED", GlobalVariable.IdAcc) == "1";
 
             CManagWindow.manWnd = new CManagWindow(this, SsWindows);
             GlobalVariable.ListEDProgressBar = SsProgress;
-            TvDir.AfterSelect += (s, e) => LoadMessages();
-            DgvMes.CellDoubleClick += (s, e) => OpenMessage(false);
             LoadDirs();
 
             Cooperation.onNewOutMessage += CoopSend;
             Cooperation.onResendOutMessage += CoopResend;
             Cooperation.Initialize();
             TmrGetMessage.Interval = (int)GlobalVariableClient.TimerGetMessage.TotalMilliseconds;
-            TmrGetMessage.Tick += (s, e) => new Thread(Receive) { IsBackground = true }.Start();
             TmrGetMessage.Start();
             TmrMessageStatus.Interval = (int)GlobalVariableClient.TimerMessageStatus.TotalMilliseconds;
-            TmrMessageStatus.Tick += (s, e) => Start(BusyStatus, UpdateStatuses);
             TmrMessageStatus.Start();
             TmrUpdateAcc.Interval = (int)GlobalVariableClient.TimerUpdateAcc.TotalMilliseconds;
-            TmrUpdateAcc.Tick += (s, e) => Start(BusyAcc, UpdateAcc);
             TmrUpdateAcc.Start();
             TmrUpdateViewingED.Interval = (int)GlobalVariableClient.TimerUpdateViewingED.TotalMilliseconds;
-            TmrUpdateViewingED.Tick += (s, e) => Start(BusyViewingED, UpdateViewingED);
             TmrUpdateViewingED.Start();
-            FormClosed += (s, e) => { Cooperation.onNewOutMessage -= CoopSend; Cooperation.onResendOutMessage -= CoopResend; Client.CloseSession(); };
-            Disposed += (s, e) => { TmrGetMessage.Dispose(); TmrMessageStatus.Dispose(); TmrUpdateAcc.Dispose(); TmrUpdateViewingED.Dispose(); };
         }
 
-        static ToolStripMenuItem Item(string text, EventHandler click) { return new ToolStripMenuItem(text, null, click); }
-
-        static void Menu(MenuStrip menu, string text, params ToolStripItem[] items) { menu.Items.Add(new ToolStripMenuItem(text, null, items)); }
-
-        bool Check(bool ok, string err)
+        private void FrmMain_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (!ok) GlobalFunction.MessageBoxShow(this, err, 300);
-            return ok;
+            Cooperation.onNewOutMessage -= CoopSend;
+            Cooperation.onResendOutMessage -= CoopResend;
+            Client.CloseSession();
+        }
+
+        private void TvDir_AfterSelect(object sender, TreeViewEventArgs e) { LoadMessages(); }
+
+        private void DgvMes_CellDoubleClick(object sender, DataGridViewCellEventArgs e) { OpenMessage(false); }
+
+        private void TsmiCreate_Click(object sender, EventArgs e) { OpenMessage(null); }
+
+        private void TsmiOpen_Click(object sender, EventArgs e) { OpenMessage(false); }
+
+        private void TsmiAddSign_Click(object sender, EventArgs e) { OpenMessage(true); }
+
+        private void TsmiForward_Click(object sender, EventArgs e) { ForwardSelected(); }
+
+        private void TsmiReceive_Click(object sender, EventArgs e) { Receive(); }
+
+        private void TsmiCut_Click(object sender, EventArgs e) { CutMessages(); }
+
+        private void TsmiPaste_Click(object sender, EventArgs e) { PasteMessages(); }
+
+        private void TsmiNewDir_Click(object sender, EventArgs e) { NewDir(AskNameDir("Нова папка", string.Empty)); }
+
+        private void TsmiRenameDir_Click(object sender, EventArgs e)
+        {
+            RenameDir(TvDir.SelectedNode == null ? null : AskNameDir("Перейменувати папку", TvDir.SelectedNode.Text));
+        }
+
+        private void TsmiDeleteDir_Click(object sender, EventArgs e) { DeleteDir(); }
+
+        private void TsmiAccount_Click(object sender, EventArgs e) { new FrmAccount(true, false).Show(); }
+
+        private void TsmiCA_Click(object sender, EventArgs e) { new FrmCA().Show(); }
+
+        private void TsmiSpace_Click(object sender, EventArgs e) { new FrmSpace().Show(); }
+
+        private void TsmiLegalEntity_Click(object sender, EventArgs e) { new FrmLegalEntity().Show(); }
+
+        private void TsmiPersonPhysical_Click(object sender, EventArgs e) { new FrmPersonPhysical().Show(); }
+
+        private void TsmiTypeMessage_Click(object sender, EventArgs e) { new FrmTypeMessage().Show(); }
+
+        private void TsmiStatusMessage_Click(object sender, EventArgs e) { new FrmStatusMessage().Show(); }
+
+        private void TsmiPattern_Click(object sender, EventArgs e) { new FrmPattern().Show(); }
+
+        private void TsmiAccGroup_Click(object sender, EventArgs e) { new FrmAccGroup().Show(); }
+
+        private void TsmiAccListSignet_Click(object sender, EventArgs e) { new FrmAccListSignet().Show(); }
+
+        private void TsmiSettings_Click(object sender, EventArgs e) { new frmSettings().Show(); }
+
+        private void TsmiLocalSetting_Click(object sender, EventArgs e) { new FrmLocalSetting().ShowDialog(this); }
+
+        private void TmrGetMessage_Tick(object sender, EventArgs e) { new Thread(Receive) { IsBackground = true }.Start(); }
+
+        private void TmrMessageStatus_Tick(object sender, EventArgs e) { Start(BusyStatus, UpdateStatuses); }
+
+        private void TmrUpdateAcc_Tick(object sender, EventArgs e) { Start(BusyAcc, UpdateAcc); }
+
+        private void TmrUpdateViewingED_Tick(object sender, EventArgs e) { Start(BusyViewingED, UpdateViewingED); }
+
+        private void FrmCreateViewMessage_UpdateMessage(string VarIdDirTree, DialogResult VarDialogResult) { RefreshMessages(); }
+
+        private bool FrmCreateViewMessage_RefreshDir(string VarIdDirTree, DialogResult VarDialogResult)
+        {
+            RefreshMessages();
+            return true;
+        }
+
+        bool Check(bool VarIsOk, string VarStrErr)
+        {
+            if (!VarIsOk) GlobalFunction.MessageBoxShow(this, VarStrErr, 300);
+            return VarIsOk;
         }
 
         /// <summary>The folders of DirTree_Select as a tree: each under its IdParentRef.</summary>
         public void LoadDirs()
         {
-            string err, selected = TvDir.SelectedNode == null ? "1" : TvDir.SelectedNode.Name;
-            DataRow[] rows = CSqlQuery.DirTree_Select(null, GlobalVariable.IdAcc, out err).Select(null, "IdDirTree");
-            Check(err == string.Empty, err);
-            var nodes = rows.ToDictionary(r => r["IdDirTree"].ToString(), r => new TreeNode(r["NameDir"].ToString()) { Name = r["IdDirTree"].ToString(),
+            string VarStrErr, VarSelected = TvDir.SelectedNode == null ? "1" : TvDir.SelectedNode.Name;
+            DataRow[] VarRows = CSqlQuery.DirTree_Select(null, GlobalVariable.IdAcc, out VarStrErr).Select(null, "IdDirTree");
+            Check(VarStrErr == string.Empty, VarStrErr);
+            var VarNodes = VarRows.ToDictionary(r => r["IdDirTree"].ToString(), r => new TreeNode(r["NameDir"].ToString()) { Name = r["IdDirTree"].ToString(),
                 Tag = new InformationNode(r["IdGlobalRef"], r["IdParentRef"], r["LevelSheet"], null, r["NameDir"], null, null, null, null, null, null, null) });
             TvDir.Nodes.Clear();
-            foreach (DataRow r in rows)
+            foreach (DataRow VarRow in VarRows)
             {
-                TreeNode parent;
-                (nodes.TryGetValue(r["IdParentRef"].ToString(), out parent) ? parent.Nodes : TvDir.Nodes).Add(nodes[r["IdDirTree"].ToString()]);
+                TreeNode VarParent;
+                (VarNodes.TryGetValue(VarRow["IdParentRef"].ToString(), out VarParent) ? VarParent.Nodes : TvDir.Nodes).Add(VarNodes[VarRow["IdDirTree"].ToString()]);
             }
             TvDir.ExpandAll();
-            TvDir.SelectedNode = TvDir.Nodes.Find(selected, true).FirstOrDefault() ?? (TvDir.Nodes.Count > 0 ? TvDir.Nodes[0] : null);
+            TvDir.SelectedNode = TvDir.Nodes.Find(VarSelected, true).FirstOrDefault() ?? (TvDir.Nodes.Count > 0 ? TvDir.Nodes[0] : null);
         }
 
         /// <summary>The selected folder's messages (MessageHead_Select).</summary>
         public void LoadMessages()
         {
-            string err;
+            string VarStrErr;
             if (TvDir.SelectedNode == null) return;
-            DgvMes.DataSource = CSqlQuery.MessageHead_Select(TvDir.SelectedNode.Name, null, null, out err, GlobalVariable.IdAcc);
-            Check(err == string.Empty, err);
+            DgvMes.DataSource = CSqlQuery.MessageHead_Select(TvDir.SelectedNode.Name, null, null, out VarStrErr, GlobalVariable.IdAcc);
+            Check(VarStrErr == string.Empty, VarStrErr);
         }
 
         void RefreshMessages()
@@ -126,21 +163,21 @@ namespace MailClient
             if (!IsDisposed) BeginInvoke((Action)LoadMessages);
         }
 
-        static void Log(string err, uint? id = null, string guid = "")
+        static void Log(string VarStrErr, uint? VarIdMesHead = null, string VarMesGuid = "")
         {
             if (GlobalVariable.VarLog != null)
-                GlobalVariable.VarLog.Log(GlobalFunction.SetLogMesDataBase(err, NLog.LogLevel.Error, GlobalVariable.VarStrLoggerNameForGlobalProgram, id, guid));
+                GlobalVariable.VarLog.Log(GlobalFunction.SetLogMesDataBase(VarStrErr, NLog.LogLevel.Error, GlobalVariable.VarStrLoggerNameForGlobalProgram, VarIdMesHead, VarMesGuid));
         }
 
         /// <summary>A timer's job on a thread of its own, skipped while its last run still works; a fault is logged.</summary>
-        static void Start(object busy, ThreadStart job)
+        static void Start(object VarBusy, ThreadStart VarJob)
         {
             new Thread(() =>
             {
-                if (!Monitor.TryEnter(busy)) return;
-                try { job(); }
+                if (!Monitor.TryEnter(VarBusy)) return;
+                try { VarJob(); }
                 catch (Exception ex) { Log(ex.Message); }
-                finally { Monitor.Exit(busy); }
+                finally { Monitor.Exit(VarBusy); }
             }) { IsBackground = true }.Start();
         }
 
@@ -150,21 +187,22 @@ namespace MailClient
         /// </summary>
         public void UpdateStatuses()
         {
-            string err;
-            DataTable sent = CSqlQuery.StatusMessageSender_Select(GlobalVariable.IdAcc, out err);
-            if (sent == null) Log(err);
-            if (sent == null || sent.Rows.Count == 0) return;
-            foreach (var st in Client.GetMessageStatus(sent.Rows.Cast<DataRow>().Select(r => new Guid(r["MesGuid"].ToString())).Distinct().ToList()))
-                if (st.StatusID != MessageStatus.Sended && !CSqlQuery.SetMessageStatus_Update(GlobalVariable.IdAcc, null, st.MessageGuid.ToString(), st.DateRecieve, st.StatusID, st.RecieverCertificate, out err))
-                    Log(err);
+            string VarStrErr;
+            DataTable VarSent = CSqlQuery.StatusMessageSender_Select(GlobalVariable.IdAcc, out VarStrErr);
+            if (VarSent == null) Log(VarStrErr);
+            if (VarSent == null || VarSent.Rows.Count == 0) return;
+            foreach (var VarStatus in Client.GetMessageStatus(VarSent.Rows.Cast<DataRow>().Select(r => new Guid(r["MesGuid"].ToString())).Distinct().ToList()))
+                if (VarStatus.StatusID != MessageStatus.Sended && !CSqlQuery.SetMessageStatus_Update(GlobalVariable.IdAcc, null, VarStatus.MessageGuid.ToString(), VarStatus.DateRecieve,
+                    VarStatus.StatusID, VarStatus.RecieverCertificate, out VarStrErr))
+                    Log(VarStrErr);
             RefreshMessages();
         }
 
         /// <summary>The accounts and the address book from the server (GlobalFunctionClient.UpdateAddressBook).</summary>
         public void UpdateAcc()
         {
-            string err;
-            if (!GlobalFunctionClient.UpdateAddressBook(out err)) Log(err);
+            string VarStrErr;
+            if (!GlobalFunctionClient.UpdateAddressBook(out VarStrErr)) Log(VarStrErr);
         }
 
         /// <summary>
@@ -175,26 +213,27 @@ namespace MailClient
         /// </summary>
         public void UpdateViewingED()
         {
-            string err, verify;
-            DataTable all = CSqlQuery.MessageHead_Select(null, null, null, out err, GlobalVariable.IdAcc);
-            if (all == null) Log(err);
-            if (all == null || OED == null) return;
-            foreach (DataRow r in all.Rows)
+            string VarStrErr, VarVerify;
+            DataTable VarAll = CSqlQuery.MessageHead_Select(null, null, null, out VarStrErr, GlobalVariable.IdAcc);
+            if (VarAll == null) Log(VarStrErr);
+            if (VarAll == null || OED == null) return;
+            foreach (DataRow VarRow in VarAll.Rows)
             {
-                bool inbox = r["IdDirTree"].ToString() == "1" || r["IdGlobalRef"].ToString() == "1";
-                if (inbox && r["IsReadMes"].ToString() == "1" && r["IsReadOrder"].ToString() == "1")
+                bool VarIsInbox = VarRow["IdDirTree"].ToString() == "1" || VarRow["IdGlobalRef"].ToString() == "1";
+                if (VarIsInbox && VarRow["IsReadMes"].ToString() == "1" && VarRow["IsReadOrder"].ToString() == "1")
                 {
-                    var ds = new DSMessage();
-                    ds.MesCMS.AddMesCMSRow(r["MesGuid"].ToString(), r["Topic"].ToString(), r["PostLetters"].ToString(), Convert.ToUInt32(r["IdTypeMes"]), Convert.ToDateTime(r["DateClient"]),
-                        r["DBVersion"].ToString(), (byte[])CSqlQuery.Account_Select(r["IdAccSender"], out err).Rows[0]["X509Certificate"], r["StrSender"].ToString());
-                    if (!OED.SendMessageReadOrder(ds, out err, out verify, null) || !CSqlQuery.MessageHeadIsReadOrder_Update(r["IdMesHead"], 2, out err))
-                        Log(err);
+                    var VarDSMessage = new DSMessage();
+                    VarDSMessage.MesCMS.AddMesCMSRow(VarRow["MesGuid"].ToString(), VarRow["Topic"].ToString(), VarRow["PostLetters"].ToString(), Convert.ToUInt32(VarRow["IdTypeMes"]),
+                        Convert.ToDateTime(VarRow["DateClient"]), VarRow["DBVersion"].ToString(),
+                        (byte[])CSqlQuery.Account_Select(VarRow["IdAccSender"], out VarStrErr).Rows[0]["X509Certificate"], VarRow["StrSender"].ToString());
+                    if (!OED.SendMessageReadOrder(VarDSMessage, out VarStrErr, out VarVerify, null) || !CSqlQuery.MessageHeadIsReadOrder_Update(VarRow["IdMesHead"], 2, out VarStrErr))
+                        Log(VarStrErr);
                 }
-                System.Text.RegularExpressions.Match quoted = System.Text.RegularExpressions.Regex.Match(r["PostLetters"].ToString(), "№ ЕД:\\s+(\\S+)");
-                if (inbox && r["IdTypeMes"].ToString() == "5" && quoted.Success)
-                    foreach (DataRow own in all.Select("IsReadOrder = 1 and MesGuid = '" + quoted.Groups[1].Value.Replace("'", "''") + "'"))
-                        if (!CSqlQuery.MessageHeadIsReadOrder_Update(own["IdMesHead"], 2, out err))
-                            Log(err);
+                Match VarQuoted = Regex.Match(VarRow["PostLetters"].ToString(), "№ ЕД:\\s+(\\S+)");
+                if (VarIsInbox && VarRow["IdTypeMes"].ToString() == "5" && VarQuoted.Success)
+                    foreach (DataRow VarOwn in VarAll.Select("IsReadOrder = 1 and MesGuid = '" + VarQuoted.Groups[1].Value.Replace("'", "''") + "'"))
+                        if (!CSqlQuery.MessageHeadIsReadOrder_Update(VarOwn["IdMesHead"], 2, out VarStrErr))
+                            Log(VarStrErr);
             }
             RefreshMessages();
         }
@@ -206,36 +245,36 @@ namespace MailClient
 
         /// <summary>
         /// A new document (saved into the drafts folder "2"), or the selected message in the view
-        /// form, or in the view form that adds signatures.
+        /// form (which marks it viewed), or in the view form that adds signatures.
         /// </summary>
-        public FrmCreateViewMessage OpenMessage(bool? addSign)
+        public FrmCreateViewMessage OpenMessage(bool? VarIsAddSign)
         {
-            DataRowView row = SelectedRows().FirstOrDefault();
-            if (addSign.HasValue && row == null) return null;
-            TreeNode node = addSign.HasValue ? TvDir.SelectedNode : TvDir.Nodes.Find("2", true).First();
-            uint? id = row == null ? null : (uint?)Convert.ToUInt32(row["IdMesHead"]);
-            var frm = addSign == null ? new FrmCreateViewMessage(node) : addSign.Value ? new FrmCreateViewMessage(id, node, null)
-                : new FrmCreateViewMessage(id, node, node.Text, null);
-            frm.onUpdateMessage += (dir, result) => RefreshMessages();
-            frm.onRefreshDir += (dir, result) => { RefreshMessages(); return true; };
-            if (!frm.IsDisposed) frm.Show();
-            string err;
-            if (addSign == false && !frm.IsDisposed && !CSqlQuery.MessageHeadIsReadMes_Update(id, 1, out err))
-                Log(err);
-            return frm;
+            string VarStrErr;
+            DataRowView VarRow = SelectedRows().FirstOrDefault();
+            if (VarIsAddSign.HasValue && VarRow == null) return null;
+            TreeNode VarNode = VarIsAddSign.HasValue ? TvDir.SelectedNode : TvDir.Nodes.Find("2", true).First();
+            uint? VarIdMesHead = VarRow == null ? null : (uint?)Convert.ToUInt32(VarRow["IdMesHead"]);
+            var VarFrm = VarIsAddSign == null ? new FrmCreateViewMessage(VarNode) : VarIsAddSign.Value ? new FrmCreateViewMessage(VarIdMesHead, VarNode, null)
+                : new FrmCreateViewMessage(VarIdMesHead, VarNode, VarNode.Text, null);
+            VarFrm.onUpdateMessage += FrmCreateViewMessage_UpdateMessage;
+            VarFrm.onRefreshDir += FrmCreateViewMessage_RefreshDir;
+            if (!VarFrm.IsDisposed) VarFrm.Show();
+            if (VarIsAddSign == false && !VarFrm.IsDisposed && !CSqlQuery.MessageHeadIsReadMes_Update(VarIdMesHead, 1, out VarStrErr))
+                Log(VarStrErr);
+            return VarFrm;
         }
 
         /// <summary>Receives the inbox (IOperationED.ReceivingServerED), then shows the folder again.</summary>
         public void Receive()
         {
-            string err;
-            int count;
-            object total;
+            string VarStrErr;
+            int VarCount;
+            object VarTotal;
             if (OED == null || Interlocked.Exchange(ref IsReceiving, 1) == 1) return;
             try
             {
-                if (!OED.ReceivingServerED(out err, "LblReceive", "PbReceive", out count, out total))
-                    Log(err);
+                if (!OED.ReceivingServerED(out VarStrErr, "LblReceive", "PbReceive", out VarCount, out VarTotal))
+                    Log(VarStrErr);
                 GlobalFunction.RemoveProgressBar(SsProgress, "LblReceive", "PbReceive");
                 RefreshMessages();
             }
@@ -245,16 +284,17 @@ namespace MailClient
         /// <summary>Forwards the selected messages to the recipients and with the signatures FrmAddSignReceiver collects.</summary>
         void ForwardSelected()
         {
-            string err;
-            List<DataRowView> rows = SelectedRows();
-            if (rows.Count == 0 || !GlobalVariable.IsAccessAccLic) return;
-            var hist = new DSLogHistED();
-            using (var frm = new FrmAddSignReceiver(hist))
+            string VarStrErr;
+            List<DataRowView> VarRows = SelectedRows();
+            if (VarRows.Count == 0 || !GlobalVariable.IsAccessAccLic) return;
+            var VarLogHistED = new DSLogHistED();
+            using (var VarFrm = new FrmAddSignReceiver(VarLogHistED))
             {
-                if (frm.ShowDialog(this) != DialogResult.OK) return;
-                Func<string, int> flag = name => ((CheckBox)frm.Controls.Find(name, true)[0]).Checked ? 1 : 0;
-                Check(OED.ReplySelectED(rows.Select(r => new SelectED(Convert.ToUInt32(r["IdMesHead"]), r["LogHistED"], r["TechInfo"])).ToList(), frm.DSGlobalAddSR,
-                    1, 1, flag("CbIsDelivOrder"), flag("CbIsReadOrder"), hist, frm.ListReciever, 0, out err), err);
+                if (VarFrm.ShowDialog(this) != DialogResult.OK) return;
+                int VarIsDelivOrder = ((CheckBox)VarFrm.Controls.Find("CbIsDelivOrder", true)[0]).Checked ? 1 : 0;
+                int VarIsReadOrder = ((CheckBox)VarFrm.Controls.Find("CbIsReadOrder", true)[0]).Checked ? 1 : 0;
+                Check(OED.ReplySelectED(VarRows.Select(r => new SelectED(Convert.ToUInt32(r["IdMesHead"]), r["LogHistED"], r["TechInfo"])).ToList(), VarFrm.DSGlobalAddSR,
+                    1, 1, VarIsDelivOrder, VarIsReadOrder, VarLogHistED, VarFrm.ListReciever, 0, out VarStrErr), VarStrErr);
             }
             LoadMessages();
         }
@@ -263,118 +303,116 @@ namespace MailClient
 
         public void PasteMessages()
         {
-            string err;
-            if (CutIdMesHead.Count > 0 && TvDir.SelectedNode != null && Check(CSqlQuery.MoveED_Update(Convert.ToUInt32(TvDir.SelectedNode.Name), string.Join(",", CutIdMesHead), out err), err))
+            string VarStrErr;
+            if (CutIdMesHead.Count > 0 && TvDir.SelectedNode != null
+                && Check(CSqlQuery.MoveED_Update(Convert.ToUInt32(TvDir.SelectedNode.Name), string.Join(",", CutIdMesHead), out VarStrErr), VarStrErr))
                 CutIdMesHead.Clear();
             LoadMessages();
         }
 
         /// <summary>A subfolder of the selected folder: same top folder (IdGlobalRef), one level deeper.</summary>
-        public void NewDir(string name)
+        public void NewDir(string VarNameDir)
         {
-            string err;
-            if (TvDir.SelectedNode == null || string.IsNullOrWhiteSpace(name)) return;
-            var info = (InformationNode)TvDir.SelectedNode.Tag;
-            Check(CSqlQuery.DirTree_Insert(name, info.VarIdGlobalRef ?? Convert.ToUInt32(TvDir.SelectedNode.Name), TvDir.SelectedNode.Name,
-                (info.VarLevelSheet ?? 0) + 1, GlobalVariable.IdAcc, out err).HasValue, err);
+            string VarStrErr;
+            if (TvDir.SelectedNode == null || string.IsNullOrWhiteSpace(VarNameDir)) return;
+            var VarInfo = (InformationNode)TvDir.SelectedNode.Tag;
+            Check(CSqlQuery.DirTree_Insert(VarNameDir, VarInfo.VarIdGlobalRef ?? Convert.ToUInt32(TvDir.SelectedNode.Name), TvDir.SelectedNode.Name,
+                (VarInfo.VarLevelSheet ?? 0) + 1, GlobalVariable.IdAcc, out VarStrErr).HasValue, VarStrErr);
             LoadDirs();
         }
 
         /// <summary>Only the user's own folders (not the top ones) are renamed or deleted; a folder that holds messages stays.</summary>
-        public void RenameDir(string name)
+        public void RenameDir(string VarNameDir)
         {
-            string err;
-            if (TvDir.SelectedNode == null || TvDir.SelectedNode.Parent == null || string.IsNullOrWhiteSpace(name)) return;
-            Check(CSqlQuery.ReNameDir_Update(Convert.ToUInt32(TvDir.SelectedNode.Name), name, out err), err);
+            string VarStrErr;
+            if (TvDir.SelectedNode == null || TvDir.SelectedNode.Parent == null || string.IsNullOrWhiteSpace(VarNameDir)) return;
+            Check(CSqlQuery.ReNameDir_Update(Convert.ToUInt32(TvDir.SelectedNode.Name), VarNameDir, out VarStrErr), VarStrErr);
             LoadDirs();
         }
 
         public void DeleteDir()
         {
-            string err;
-            TreeNode node = TvDir.SelectedNode;
-            if (node == null || node.Parent == null || node.Nodes.Count > 0) return;
-            DataTable mes = CSqlQuery.IsMessageDirTree(node.Name, GlobalVariable.IdAcc, out err);
-            if (Check(mes != null, err) && Check(mes.Rows.Count == 0, "Папка містить ЕД") && Check(CSqlQuery.DirTree_Delete(node.Name, out err), err))
-                TvDir.SelectedNode = node.Parent;
+            string VarStrErr;
+            TreeNode VarNode = TvDir.SelectedNode;
+            if (VarNode == null || VarNode.Parent == null || VarNode.Nodes.Count > 0) return;
+            DataTable VarMes = CSqlQuery.IsMessageDirTree(VarNode.Name, GlobalVariable.IdAcc, out VarStrErr);
+            if (Check(VarMes != null, VarStrErr) && Check(VarMes.Rows.Count == 0, "Папка містить ЕД") && Check(CSqlQuery.DirTree_Delete(VarNode.Name, out VarStrErr), VarStrErr))
+                TvDir.SelectedNode = VarNode.Parent;
             LoadDirs();
         }
 
-        string Ask(string caption, string text)
+        /// <summary>The folder name the user enters in FrmNameDir, or null when the dialog is closed.</summary>
+        string AskNameDir(string VarCaption, string VarNameDir)
         {
-            var box = new TextBox { Text = text, Dock = DockStyle.Top };
-            var ok = new Button { Text = "Ок", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-            using (var frm = new Form { Text = caption, Size = new System.Drawing.Size(320, 110), AcceptButton = ok, StartPosition = FormStartPosition.CenterParent })
-            {
-                frm.Controls.AddRange(new Control[] { box, ok });
-                return frm.ShowDialog(this) == DialogResult.OK ? box.Text.Trim() : null;
-            }
+            using (var VarFrm = new FrmNameDir(VarCaption, VarNameDir))
+                return VarFrm.ShowDialog(this) == DialogResult.OK ? VarFrm.NameDir : null;
         }
 
         /// <summary>
         /// A message from other software (Cooperation, OUT folder): saved as the logged-in account's
         /// signed document, then sent like the documents the client sends on its own (drafts, then sent).
-        /// Like the send button, only with the licence's access.
+        /// Like the send button, only with the licence's access; a refusal is logged like the other failures.
         /// </summary>
-        static object CoopSend(CooperationOutMessageData m)
+        static object CoopSend(CooperationOutMessageData VarMessage)
         {
-            string err = string.Empty, verify, del1 = string.Empty, del2 = string.Empty, del3 = string.Empty;
+            string VarStrErr = string.Empty, VarVerify, VarDel1 = string.Empty, VarDel2 = string.Empty, VarDel3 = string.Empty;
             if (!GlobalVariable.IsAccessAccLic)
             {
-                Log(GlobalVariable.StrRez1, null, m.MesGuid);
+                Log(GlobalVariable.StrRez1, null, VarMessage.MesGuid);
                 return false;
             }
-            DateTime now = DateTime.Now;
-            IOperationED oed = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out err);
-            var dsm = new DSMessage();
-            var dsg = new DSGlobal();
-            DSMessage.MesCMSRow cms = dsm.MesCMS.NewMesCMSRow();
-            cms.IdTypeMes = m.IdTypeMes;
-            cms.Topic = m.Topic;
-            cms.PostLetters = m.PostLetters;
-            cms.MesGuid = string.IsNullOrWhiteSpace(m.MesGuid) ? Guid.NewGuid().ToString() : m.MesGuid;
-            cms.DateClient = now;
-            cms.SenderCertificate = GlobalFunction.ObjectToByteArray(GlobalVariable.X509Certificate2Select);
-            cms.SenderName = GlobalFunction.ReturnFullNameAcc(GlobalVariable.EDRPOU, GlobalVariable.FullName, null, GlobalVariable.FamilyName, GlobalVariable.Name, GlobalVariable.Patronymic, "; ", null, null);
-            cms.DBVersion = GlobalVariableClient.DBVersionStr;
-            dsm.MesCMS.AddMesCMSRow(cms);
-            foreach (AttachData a in m.attachments ?? new List<AttachData>())
+            DateTime VarNow = DateTime.Now;
+            IOperationED VarOED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out VarStrErr);
+            var VarDSMessage = new DSMessage();
+            var VarDSGlobal = new DSGlobal();
+            DSMessage.MesCMSRow VarCMS = VarDSMessage.MesCMS.NewMesCMSRow();
+            VarCMS.IdTypeMes = VarMessage.IdTypeMes;
+            VarCMS.Topic = VarMessage.Topic;
+            VarCMS.PostLetters = VarMessage.PostLetters;
+            VarCMS.MesGuid = string.IsNullOrWhiteSpace(VarMessage.MesGuid) ? Guid.NewGuid().ToString() : VarMessage.MesGuid;
+            VarCMS.DateClient = VarNow;
+            VarCMS.SenderCertificate = GlobalFunction.ObjectToByteArray(GlobalVariable.X509Certificate2Select);
+            VarCMS.SenderName = GlobalFunction.ReturnFullNameAcc(GlobalVariable.EDRPOU, GlobalVariable.FullName, null, GlobalVariable.FamilyName, GlobalVariable.Name, GlobalVariable.Patronymic, "; ", null, null);
+            VarCMS.DBVersion = GlobalVariableClient.DBVersionStr;
+            VarDSMessage.MesCMS.AddMesCMSRow(VarCMS);
+            foreach (AttachData VarAttach in VarMessage.attachments ?? new List<AttachData>())
             {
-                DSMessage.MesAttachmentsRow att = dsm.MesAttachments.NewMesAttachmentsRow();
-                att.Path = a.Path;
-                att.NameFile = a.FileName;
-                att.AtGuid = a.attGuid.ToString();
-                dsm.MesAttachments.AddMesAttachmentsRow(att);
+                DSMessage.MesAttachmentsRow VarAtt = VarDSMessage.MesAttachments.NewMesAttachmentsRow();
+                VarAtt.Path = VarAttach.Path;
+                VarAtt.NameFile = VarAttach.FileName;
+                VarAtt.AtGuid = VarAttach.attGuid.ToString();
+                VarDSMessage.MesAttachments.AddMesAttachmentsRow(VarAtt);
             }
-            GlobalFunction.AddLsitSignLetters(ref err, dsg, GlobalVariable.X509Certificate2Select, 1, GlobalFunction.ParseString("CN", GlobalVariable.X509Certificate2Select.Subject),
+            GlobalFunction.AddLsitSignLetters(ref VarStrErr, VarDSGlobal, GlobalVariable.X509Certificate2Select, 1, GlobalFunction.ParseString("CN", GlobalVariable.X509Certificate2Select.Subject),
                 GlobalVariable.X509Certificate2Select.SerialNumber, GlobalVariable.DevicePIN, GlobalVariable.DeviceSelect);
-            foreach (var cert in m.RecieversCertificate ?? new List<System.Security.Cryptography.X509Certificates.X509Certificate2>())
+            foreach (var VarCert in VarMessage.RecieversCertificate ?? new List<System.Security.Cryptography.X509Certificates.X509Certificate2>())
             {
-                DataRow acc = CSqlQuery.AccountCertifacet_Select(GlobalFunction.CertificateToByteArray(cert), out err).Rows[0];
-                GlobalFunction.AddMesRecievers(dsg, Convert.ToUInt32(acc["IdAcc"]), now, (uint)MessageStatus.NotSended, acc["X509Certificate"], acc["X509CertificateEncrypt"], ref err);
+                DataRow VarAcc = CSqlQuery.AccountCertifacet_Select(GlobalFunction.CertificateToByteArray(VarCert), out VarStrErr).Rows[0];
+                GlobalFunction.AddMesRecievers(VarDSGlobal, Convert.ToUInt32(VarAcc["IdAcc"]), VarNow, (uint)MessageStatus.NotSended, VarAcc["X509Certificate"], VarAcc["X509CertificateEncrypt"], ref VarStrErr);
             }
-            uint? id = null;
-            byte[] signed;
-            DateTime? dateServer;
-            var hist = new DSLogHistED();
-            var logs = new List<MesLogs>();
-            byte[] techInfo = m.TechInfo == null ? null : GlobalFunction.ObjectToByteArray(string.Join(Environment.NewLine, m.TechInfo));
-            bool ok = oed != null && oed.SaveMessageDataBase(1, GlobalVariable.X509Certificate2EncryptSelect, ref id, 2u, dsm, dsg, now, m.IdTypeMes, m.PostLetters, m.Topic,
-                    m.IsDelivOrder, m.IsReadOrder, string.Empty, out err, out signed, out verify, ref del1, ref del2, ref del3, TypePath.VarComputer, GlobalVariable.VarLog, hist, logs, null, techInfo)
-                && oed.SendMessage(null, logs, hist, id, 3u, dsg, dsm, now, m.IdTypeMes, m.PostLetters, m.Topic, m.IsDelivOrder, m.IsReadOrder, ref signed,
-                    GlobalVariableClient.DBVersionStr, out err, out dateServer, out verify);
-            if (!ok)
-                Log(err, id, cms.MesGuid);
-            return ok;
+            uint? VarIdMesHead = null;
+            byte[] VarSigned;
+            DateTime? VarDateServer;
+            var VarLogHistED = new DSLogHistED();
+            var VarMesLogs = new List<MesLogs>();
+            byte[] VarTechInfo = VarMessage.TechInfo == null ? null : GlobalFunction.ObjectToByteArray(string.Join(Environment.NewLine, VarMessage.TechInfo));
+            bool VarIsOk = VarOED != null && VarOED.SaveMessageDataBase(1, GlobalVariable.X509Certificate2EncryptSelect, ref VarIdMesHead, 2u, VarDSMessage, VarDSGlobal, VarNow,
+                    VarMessage.IdTypeMes, VarMessage.PostLetters, VarMessage.Topic, VarMessage.IsDelivOrder, VarMessage.IsReadOrder, string.Empty, out VarStrErr, out VarSigned, out VarVerify,
+                    ref VarDel1, ref VarDel2, ref VarDel3, TypePath.VarComputer, GlobalVariable.VarLog, VarLogHistED, VarMesLogs, null, VarTechInfo)
+                && VarOED.SendMessage(null, VarMesLogs, VarLogHistED, VarIdMesHead, 3u, VarDSGlobal, VarDSMessage, VarNow, VarMessage.IdTypeMes, VarMessage.PostLetters, VarMessage.Topic,
+                    VarMessage.IsDelivOrder, VarMessage.IsReadOrder, ref VarSigned, GlobalVariableClient.DBVersionStr, out VarStrErr, out VarDateServer, out VarVerify);
+            if (!VarIsOk)
+                Log(VarStrErr, VarIdMesHead, VarCMS.MesGuid);
+            return VarIsOk;
         }
 
         /// <summary>A resend request from other software: the message (by its GUID) again to the recipients of the given certificates.</summary>
-        static object CoopResend(CooperationOutMessageData m)
+        static object CoopResend(CooperationOutMessageData VarMessage)
         {
-            string err;
-            var guids = m.RecieversCertificate.Select(c => Guid.Parse(CSqlQuery.AccountCertifacet_Select(GlobalFunction.CertificateToByteArray(c), out err).Rows[0]["GuidAcc"].ToString())).ToList();
-            return Client.ResendMessage(Guid.Parse(m.MesGuid), guids)
-                && guids.All(g => CSqlQuery.SetMessageStatusResendMessage_Update(GlobalVariable.IdAcc, m.MesGuid, null, g.ToString(), MessageStatus.Sended, out err));
+            string VarStrErr;
+            var VarGuids = VarMessage.RecieversCertificate.Select(c => Guid.Parse(CSqlQuery.AccountCertifacet_Select(GlobalFunction.CertificateToByteArray(c), out VarStrErr).Rows[0]["GuidAcc"].ToString())).ToList();
+            return Client.ResendMessage(Guid.Parse(VarMessage.MesGuid), VarGuids)
+                && VarGuids.All(g => CSqlQuery.SetMessageStatusResendMessage_Update(GlobalVariable.IdAcc, VarMessage.MesGuid, null, g.ToString(), MessageStatus.Sended, out VarStrErr));
         }
     }
 }
