@@ -97,14 +97,14 @@ namespace DocExchange.Tests
                 Application.DoEvents();
                 main.DgvMes.ClearSelection();
                 main.DgvMes.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == guid).Selected = true;
-                // Viewed: the view form marks the message read (IsReadMes), and the viewing timer's work sends the receipt it asks for.
+                // Opened in the view form, the message is viewed (IsReadMes); the viewing timer's work sends the receipt it asks for.
                 main.OpenMessage(false).Dispose();
                 main.UpdateViewingED();
             });
             return guid;
         }
 
-        /// <summary>The recipient's receipt (status Recieved on the server) reaches user1's copy by the main window's status timer work.</summary>
+        /// <summary>user2's receiving (status Recieved on the server) reaches user1's copy by the main window's status timer work.</summary>
         [Fact]
         public void SentMessageTakesTheRecipientsStatusFromTheServer()
         {
