@@ -40,6 +40,16 @@ namespace DocExchange.Tests
 
         internal static X509Certificate2 Cert(string user, string use) { return new X509Certificate2(MailServerFixture.Cert(user, use)); }
 
+        /// <summary>The certification authority's stand-in (stubs/MailServer/CertAuthority.cs) over the test PKI, on a free port.</summary>
+        internal static readonly Lazy<string> Ca = new Lazy<string>(() =>
+        {
+            int port = MailServerFixture.FreePort();
+            new MailServer.CertAuthority(Path.Combine(Pki.Value, "ca"), port);
+            return "http://127.0.0.1:" + port + "/";
+        });
+
+        internal static string Trusted { get { return Path.Combine(Pki.Value, "Certificates", "trusted"); } }
+
         [Fact]
         public void TokensAndTheirCertificatesAreListed()
         {
@@ -80,6 +90,19 @@ namespace DocExchange.Tests
             Assert.True(crypt.FileSignVerify(cms, file, 333, out var signers, out err), err);
             File.AppendAllText(file, "x");
             Assert.False(crypt.FileSignVerify(cms, file, 333, out signers, out err));
+        }
+
+        /// <summary>user1's certificate is good; user3's signing one, in the test CA's revoked list, is refused and signs nothing.</summary>
+        [Fact]
+        public void OcspCheckPassesAGoodCertificateAndRefusesARevokedOne()
+        {
+            crypt.setOCSPServer(new Uri(Ca.Value + "ocsp/"));
+            crypt.setTRUSTED_CERTS_DIR(Trusted);
+            Assert.True(crypt.VerifyOcspCertStatus(Cert("user1", "sign"), out byte[] ocsp, out string status), status);
+            Assert.Contains("OK", status);
+            Assert.False(crypt.VerifyOcspCertStatus(Cert("user3", "sign"), out ocsp, out status));
+            Assert.Contains("статус=1", status);
+            Assert.Null(crypt.SignData(new byte[] { 1 }, true, Device(crypt, "user3"), Cert("user3", "sign"), out string err, out status));
         }
 
         [Fact]

@@ -21,6 +21,7 @@ namespace DocExchange.Tests
         {
             Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
+            GlobalVariable.ICryptCSP = MailServerTests.CaCrypt();
             Client.CloseSession();
             GlobalVariable.IdAcc = null;
             Configurator.ConfigurationLocalAccDS = null;

@@ -33,15 +33,21 @@ namespace DocExchange.Tests
         {
             Assert.NotNull(CryptoServiceTests.Pki.Value);
             Assert.True(Updater.Instance.UpdateDB(Db.UpdateXml, ClientConn));
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = FreePort();
             server.SetData("conn", NewDb("Server"));
             server.SetData("port", port);
             server.SetData("pki", CryptoServiceTests.Pki.Value);
             server.DoCallBack(Serve);
             Address = "http://127.0.0.1:" + port + "/";
+        }
+
+        public static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         /// <summary>Drops the test database's namesake with the suffix; its connection string in SqlClient's form.</summary>
@@ -146,6 +152,17 @@ namespace DocExchange.Tests
             return at;
         }
 
+        /// <summary>The provider the login makes (Select_CSP), with the settings' OCSP and time-stamp addresses at the CA's stand-in, the test CA trusted.</summary>
+        internal static ICrypt CaCrypt()
+        {
+            string err;
+            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("AddressCertifStatus", CryptoServiceTests.Ca.Value + "ocsp/"));
+            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("AddressTimestamp", CryptoServiceTests.Ca.Value + "tsp/"));
+            ICrypt crypt = GlobalFunction.Select_CSP(EnumerationCSP.TalvivioCSP, out err);
+            crypt.setTRUSTED_CERTS_DIR(CryptoServiceTests.Trusted);
+            return crypt;
+        }
+
         [Fact]
         public void SessionOpensForARegisteredCertificateOnly()
         {
@@ -197,6 +214,22 @@ namespace DocExchange.Tests
                 Assert.Equal(File.ReadAllBytes(MailServerFixture.Cert("user1", "sign")), signer.X509Cert.RawData);
             Assert.True(oed.ReceivingServerED(out err, null, null, out count, out total), err);
             Assert.Equal(0, count);
+        }
+
+        /// <summary>With the server time asked first (as the compose form does), a sent message's signature carries a time stamp and its signer's OCSP answer.</summary>
+        [Fact]
+        public void SentMessagesSignatureCarriesATimeStampAndTheSignersOcspStatus()
+        {
+            GlobalVariable.ICryptCSP = CaCrypt();
+            uint user1 = SignIn("user1");
+            Assert.NotNull(GlobalFunction.GetTimeStampServer(ref err, false));
+            string guid = Guid.NewGuid().ToString();
+            Send("user2", user1, "user1", guid, "Тема");
+            DataRow sent = CSqlQuery.FindMessageMesGuid(guid, GlobalVariable.IdAcc.Value, out err).Rows.Cast<DataRow>().Single();
+            List<cSignerInfo> signers;
+            Assert.True(new TalvivioOperationED().SignVerifyData(Convert.ToUInt32(sent["IdMesHead"]), out signers, out err), err);
+            Assert.True(signers.Single().IsValidTimeStamp == true, signers.Single().strTimeStampResponse);
+            Assert.True(signers.Single().IsValidOCSPResponse == true, signers.Single().strOCSPResponse);
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for the exchange server. `mono MailServer.exe` serves IMailService on http://127.0.0.1:<Port>/ (App.config);
 // `mono MailServer.exe register <sign.cer> <enc.cer> <ca.cer> <alias> <name> [<EDRPOU>]` registers an account.
+// With it runs the certification authority's stand-in (CertAuthority.cs) on http://127.0.0.1:<CaPort>/ over CaDir (else $DSLIB_TOKEN_DIR/ca).
 using System;
 using System.Configuration;
 using System.Data;
@@ -26,9 +27,12 @@ namespace MailServer
                     Console.WriteLine("IdAcc " + Register(args[1], args[2], args[3], args[4], args[5], args.Length > 6 ? args[6] : null));
                     return 0;
                 }
+                string caDir = ConfigurationManager.AppSettings["CaDir"], caPort = ConfigurationManager.AppSettings["CaPort"];
                 using (ServiceHost host = Start(int.Parse(ConfigurationManager.AppSettings["Port"])))
+                using (new CertAuthority(string.IsNullOrEmpty(caDir) ? Path.Combine(Environment.GetEnvironmentVariable("DSLIB_TOKEN_DIR") ?? "", "ca") : caDir, int.Parse(caPort)))
                 {
                     Console.WriteLine("IMailService on " + host.BaseAddresses[0]);
+                    Console.WriteLine("OCSP and time stamps on http://127.0.0.1:" + caPort + "/ocsp/ and /tsp/");
                     Thread.Sleep(Timeout.Infinite);
                 }
             }

@@ -1,7 +1,9 @@
 #!/bin/sh
 # Makes a test PKI for the DsLib stand-in: a test CA (OUT/Certificates/trusted/ca.cer), a time-stamp
-# and an OCSP-responder certificate (OUT/ca/), and software tokens OUT/AvSW1CryptokiD/user1 and
-# user2, each with a signing and an encryption certificate (*.cer) and key (*.p12, password = PIN).
+# and an OCSP-responder certificate (OUT/ca/), and software tokens OUT/AvSW1CryptokiD/user1, user2
+# and user3, each with a signing and an encryption certificate (*.cer) and key (*.p12, password = PIN).
+# user3's signing certificate is revoked: OUT/ca/revoked is the CA's list of revoked serials, a line
+# "SERIAL-IN-HEX YYYYMMDDHHMMSSZ" (revocation time, UTC) each, read by the OCSP stand-in (stubs/MailServer).
 # Usage: mkpki.sh OUT [PIN]   then   export DSLIB_TOKEN_DIR=OUT
 set -e
 out=$1; pin=${2:-12345}
@@ -21,7 +23,7 @@ cert() {
 }
 cert tsa "/CN=Test TSA" "extendedKeyUsage=critical,timeStamping"
 cert ocsp "/CN=Test OCSP" "extendedKeyUsage=OCSPSigning"
-for u in user1 user2; do
+for u in user1 user2 user3; do
   d="../AvSW1CryptokiD/$u"; mkdir -p "$d"
   for use in sign enc; do
     [ $use = sign ] && ku=digitalSignature,nonRepudiation || ku=keyEncipherment,dataEncipherment
@@ -30,4 +32,5 @@ for u in user1 user2; do
     openssl pkcs12 -export -in "$u-$use.crt" -inkey "$u-$use.key" -passout "pass:$pin" -out "$d/$use.p12"
   done
 done
+echo "$(openssl x509 -in user3-sign.crt -noout -serial | cut -d= -f2) $(date -u +%Y%m%d%H%M%SZ)" >> revoked
 rm -f *.csr *.ext

@@ -7,7 +7,7 @@ INSERT INTO dbo."DirTree" ("IdDirTree", "NameDir", "IdGlobalRef", "IdParentRef",
   (4, 'Вихідні', NULL, NULL, 0, NULL), (5, 'Видалені', NULL, NULL, 0, NULL);
 SELECT setval(pg_get_serial_sequence('dbo."' || t || '"', c), 100) FROM (VALUES ('StatusMessage', 'IdStatusMes'), ('TypeMessage', 'IdTypeMes'), ('DirTree', 'IdDirTree')) v(t, c);
 INSERT INTO dbo."Configuration" ("key", "value") VALUES
-  ('ServerAddress', 'http://127.0.0.1:8080/'), ('AddressTimestamp', ''), ('AddressCertifStatus', ''),
+  ('ServerAddress', 'http://127.0.0.1:8080/'), ('AddressTimestamp', 'http://127.0.0.1:8081/tsp/'), ('AddressCertifStatus', 'http://127.0.0.1:8081/ocsp/'),
   ('TemplateReplyTopic', 'Re:'), ('TemplateForwardTopic', 'Fw:'), ('TemplateRedirectTopic', 'Redirect:'),
   ('ReadOrderTopic', 'Прочитано:'), ('ReadOrderPostLetters', 'Повідомлення прочитано'),
   ('DelivOrderTopic', 'Доставлено:'), ('DelivOrderPostLetters', 'Повідомлення доставлено'),
