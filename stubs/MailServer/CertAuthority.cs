@@ -60,6 +60,7 @@ namespace MailServer
                     c.Request.InputStream.CopyTo(body);
                     string path = c.Request.Url.AbsolutePath.Trim('/');
                     byte[] answer = path == "ocsp" ? Ocsp(body.ToArray()) : path == "tsp" ? Tsp(body.ToArray()) : null;
+                    c.Response.KeepAlive = false;
                     c.Response.StatusCode = answer == null ? 404 : 200;
                     c.Response.ContentType = path == "ocsp" ? "application/ocsp-response" : "application/timestamp-reply";
                     if (answer != null) c.Response.OutputStream.Write(answer, 0, answer.Length);
