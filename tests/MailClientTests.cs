@@ -23,6 +23,7 @@ namespace DocExchange.Tests
             WindowsFormsSynchronizationContext.AutoInstall = false; // as MailClient's start (Program.Main)
             Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
+            GlobalVariable.ICryptCSP = MailServerTests.CaCrypt();
             Client.CloseSession();
             GlobalVariable.IdAcc = null;
             Configurator.ConfigurationLocalAccDS = null;
