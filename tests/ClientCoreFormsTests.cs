@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DataClasses;
 using Xunit;
 
 namespace DocExchange.Tests
@@ -33,6 +35,32 @@ namespace DocExchange.Tests
             var failed = types.Select(t => Open(t)).Where(m => m != null).ToList();
             closer.Stop();
             Assert.True(failed.Count == 0, string.Join(Environment.NewLine, failed));
+        }
+
+        /// <summary>The program settings' Ок on a new database, with no local settings file yet, saves them.</summary>
+        [Fact]
+        public void SettingsOkSavesOnANewDatabase()
+        {
+            string path = GlobalVariable.PathIndividualUserSettings;
+            GlobalVariable.PathIndividualUserSettings = TestFiles.NewDir() + "/";
+            Configurator.ConfigurationLocalAllAccDS = null;
+            try
+            {
+                using (var frm = new ClientCore.frmSettings())
+                {
+                    frm.Show();
+                    Application.DoEvents();
+                    typeof(ClientCore.frmSettings).GetMethod("BtnOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, null });
+                    Assert.Equal(DialogResult.OK, frm.DialogResult);
+                }
+                Configurator.ConfigurationLocalAllAccDS = null;
+                Assert.Equal("None", Configurator.GetValueConfigurationLocalAllAcc("TypeAuthorProxy"));
+            }
+            finally
+            {
+                GlobalVariable.PathIndividualUserSettings = path;
+                Configurator.ConfigurationLocalAllAccDS = null;
+            }
         }
 
         static string Open(Type t)

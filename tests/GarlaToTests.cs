@@ -67,7 +67,7 @@ namespace DocExchange.Tests
             return Tuple.Create(CryptoServiceTests.Device(GlobalVariable.ICryptCSP, "user1"), CryptoServiceTests.Cert("user1", "sign"));
         }
 
-        /// <summary>An archive named, as the export names it, after its message GUID; changed: the attachment changed after signing.</summary>
+        /// <summary>An archive named, as the export names it, after its message GUID, to two accounts; changed: the attachment changed after signing.</summary>
         static string Archive(string folder, string topic, string sender, uint status = 2, bool changed = false)
         {
             string guid = Guid.NewGuid().ToString(), work = TestFiles.NewDir(), att = Path.Combine(work, "лист.txt"), err, st;
@@ -79,6 +79,7 @@ namespace DocExchange.Tests
             Row(ds.MessageHead, "IdMesHead", 7u, "MesGuid", guid, "Topic", topic, "PostLetters", "Текст " + topic, "IdTypeMes", 1u, "IdAcc", 1u, "IdAccSender", 2u);
             Row(ds.TypeMessage, "IdTypeMes", 1u, "NameTypeMes", "Лист");
             Row(ds.MesRecievers, "IdMesHead", 7u, "IdAccReciever", 1u, "IdStatusMes", status);
+            Row(ds.MesRecievers, "IdMesHead", 7u, "IdAccReciever", 2u, "IdStatusMes", status);
             Row(ds.Account, "IdAcc", 1u, "IdPer", 1u, "GuidAcc", "acc1");
             Row(ds.Account, "IdAcc", 2u, "IdPer", 2u, "GuidAcc", "acc2");
             Row(ds.Persons, "IdPer", 1u, "FamilyName", "Коваль", "GuidPer", "p1");
@@ -130,7 +131,8 @@ namespace DocExchange.Tests
             Open(dir);
             Assert.Equal(new[] { "Т1", "Т2" }, Topics.OrderBy(t => t));
             int i = Array.IndexOf(Topics, "Т2");
-            Assert.Equal("Бондар", Grid.Rows[i].Cells["StrSender"].Value);
+            Assert.Equal("Бондар; ", Grid.Rows[i].Cells["StrSender"].Value);
+            Assert.Equal("Коваль; Бондар; ", Grid.Rows[i].Cells["StrReciever"].Value);
             Select(i);
             Assert.Equal("Т2", Get<RichTextBox>(main, "RtbTopic").Text);
             Assert.Equal("Текст Т2", Get<RichTextBox>(main, "RtbPostLetters").Text);
@@ -140,7 +142,7 @@ namespace DocExchange.Tests
             FrmViewED view = main.OwnedForms.OfType<FrmViewED>().Single();
             Application.DoEvents();
             Assert.Contains("Тема: Т2", Get<TextBox>(view, "TxtHead").Text);
-            Assert.Contains("Бондар", Get<TextBox>(view, "TxtHead").Text);
+            Assert.Contains("Одержувачі: Коваль; Бондар; " + Environment.NewLine, Get<TextBox>(view, "TxtHead").Text);
         }
 
         [Fact]

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
@@ -7,6 +10,7 @@ using System.Windows.Forms;
 using ClientCore;
 using DataClasses;
 using MailClient;
+using Npgsql;
 using RenraDex;
 using Xunit;
 using static DocExchange.Tests.CryptoServiceTests;
@@ -17,8 +21,11 @@ namespace DocExchange.Tests
     [Collection("Database")]
     public class MailClientTests : IClassFixture<MailServerFixture>
     {
+        readonly string clientDb;
+
         public MailClientTests(MailServerFixture server)
         {
+            clientDb = (string)new DbConnectionStringBuilder { ConnectionString = server.ClientConn }["Initial Catalog"];
             Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
             Client.CloseSession();
@@ -27,6 +34,7 @@ namespace DocExchange.Tests
         }
 
         static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
+        static object Call(Form f, string name, params object[] args) { return f.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, args); }
 
         /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
         static void Login(string user)
@@ -35,14 +43,20 @@ namespace DocExchange.Tests
             {
                 login.Show();
                 Application.DoEvents();
-                var token = Get<ComboBox>(login, "CbTokenSelect");
-                token.SelectedItem = token.Items.Cast<cDevice>().Single(d => d.DeviceName.TrimEnd() == user);
-                var cert = Get<ComboBox>(login, "CbCertificate");
-                cert.SelectedItem = cert.Items.Cast<TalvivioLocalCertif>().Single(c => c.Certificate.Thumbprint == Cert(user, "sign").Thumbprint);
-                Get<TextBox>(login, "TxtPIN").Text = "1111";
-                Get<Button>(login, "BtnOk").PerformClick();
+                Pick(login, user);
                 Assert.Equal(DialogResult.OK, login.DialogResult);
             }
+        }
+
+        /// <summary>The user's token, signing certificate and PIN picked in the key dialog, then its OK.</summary>
+        static void Pick(FrmSelectKeyCertif login, string user)
+        {
+            var token = Get<ComboBox>(login, "CbTokenSelect");
+            token.SelectedItem = token.Items.Cast<cDevice>().Single(d => d.DeviceName.TrimEnd() == user);
+            var cert = Get<ComboBox>(login, "CbCertificate");
+            cert.SelectedItem = cert.Items.Cast<TalvivioLocalCertif>().Single(c => c.Certificate.Thumbprint == Cert(user, "sign").Thumbprint);
+            Get<TextBox>(login, "TxtPIN").Text = "1111";
+            Get<Button>(login, "BtnOk").PerformClick();
         }
 
         /// <summary>
@@ -59,6 +73,161 @@ namespace DocExchange.Tests
             closer.Start();
             try { SendReceiveAndFile(); }
             finally { closer.Stop(); }
+        }
+
+        /// <summary>
+        /// user1 picks user2 in the recipient picker, signs and saves a draft with two attachments, reopens it from Чернетки and
+        /// sends it (the form's own save and send, behind the licence check that disables their buttons), and user2
+        /// receives it; the sent message opens from Відправлені with its recipient and its log tab, and its recipient
+        /// menu resends it, so that user2 receives it again.
+        /// </summary>
+        [Fact]
+        public void DraftIsReopenedSentViewedAndResentToItsRecipient()
+        {
+            var messages = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var f in Application.OpenForms.OfType<FrmMessageBoxShow>().ToList()) { messages.Add(Get<RichTextBox>(f, "RtbMessageErr").Text); f.Close(); }
+                foreach (var f in Application.OpenForms.OfType<FrmAccount>().Where(f => f.Modal).ToList())
+                {
+                    foreach (DataRowView r in Get<BindingSource>(f, "BdsAccount")) r["IsCheckAcc"] = (string)r["AliasFull"] == "buh@mailserver";
+                    Call(f, "BtnOk_MouseClick", null, null);
+                }
+                foreach (var f in Application.OpenForms.OfType<FrmSelectKeyCertif>().Where(f => f.Modal).ToList()) Pick(f, "user1");
+            };
+            timer.Start();
+            try
+            {
+                Login("user1");
+                string topic = "Акт " + Guid.NewGuid(), dir = TestFiles.NewDir();
+                using (var main = new FrmMain())
+                {
+                    main.Show();
+                    FrmCreateViewMessage view = main.OpenMessage(null);
+                    Call(view, "TsbAddMesReciever_Click", null, EventArgs.Empty);
+                    Call(view, "TsbAddSignLetters_Click", null, EventArgs.Empty);
+                    foreach (string name in new[] { "акт.txt", "рахунок.txt" })
+                    {
+                        File.WriteAllText(Path.Combine(dir, name), name);
+                        object[] args = { Guid.NewGuid().ToString(), Path.Combine(dir, name), null };
+                        Assert.True((bool)Call(view, "AddFile", args), (string)args[2]);
+                    }
+                    Get<TextBox>(view, "TxtTopic").Text = topic;
+                    Call(view, "AddToLetterAndSave");
+                    Assert.True(view.IsDisposed, string.Join("|", messages));
+
+                    view = Open(main, "2", topic);
+                    Assert.Equal("12345678; ТОВ Тест; ", Get<TreeView>(view, "TvReciever").Nodes.Cast<TreeNode>().Single().ToolTipText);
+                    Assert.Equal(2, Get<ListView>(view, "lvAttach").Items.Count);
+                    Call(view, "AddSenderED");
+                    Assert.True(view.IsDisposed, string.Join("|", messages));
+                    Assert.Equal(1, Receive("user2"));
+
+                    MailServerTests.SignIn("user1");
+                    view = Open(main, "3", topic);
+                    TreeView recipients = Get<TreeView>(view, "TvReciever");
+                    recipients.SelectedNode = recipients.Nodes.Cast<TreeNode>().Single();
+                    Call(view, "TsmiResendMessage_Click", null, EventArgs.Empty);
+                    Log(Get<uint?>(view, "VarIdMesHead").Value, "Відправлено");
+                    TabControl tabs = Get<TabControl>(view, "TcView");
+                    tabs.SelectedTab = Get<TabPage>(view, "TpMesLogs");
+                    Assert.Equal("Відправлено", Get<DataGridView>(view, "DgvMesLogs").Rows.Cast<DataGridViewRow>().Single().Cells["Message"].Value);
+                    view.Close();
+                    Assert.Equal(1, Receive("user2"));
+                    main.Close();
+                }
+            }
+            finally
+            {
+                foreach (var f in Application.OpenForms.OfType<FrmCreateViewMessage>().ToList()) f.Dispose();
+                timer.Stop();
+                CManagWindow.manWnd = null;
+            }
+        }
+
+        /// <summary>The selected folder's message of that topic, opened in the view form.</summary>
+        static FrmCreateViewMessage Open(FrmMain main, string folder, string topic)
+        {
+            main.TvDir.SelectedNode = main.TvDir.Nodes[folder];
+            main.LoadMessages();
+            main.DgvMes.ClearSelection();
+            main.DgvMes.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == topic).Selected = true;
+            FrmCreateViewMessage view = main.OpenMessage(false);
+            Assert.False(view.IsDisposed);
+            return view;
+        }
+
+        /// <summary>Signed in as the user, receives its inbox; the count of messages received.</summary>
+        static int Receive(string user)
+        {
+            string err;
+            int count;
+            object total;
+            MailServerTests.SignIn(user);
+            Assert.True(new TalvivioOperationED().ReceivingServerED(out err, null, null, out count, out total), err);
+            return count;
+        }
+
+        /// <summary>A row of the message's log, as the client's LoggerMesLogs writes it.</summary>
+        void Log(uint id, string text)
+        {
+            using (var conn = new NpgsqlConnection(Db.Native(clientDb)))
+            {
+                conn.Open();
+                var cmd = new NpgsqlCommand("INSERT INTO dbo.\"MesLogs\" (\"Date\", \"Level\", \"Message\", \"IdMesHead\") VALUES (now(), 'Info', @message, @id)", conn);
+                cmd.Parameters.AddWithValue("message", text);
+                cmd.Parameters.AddWithValue("id", (long)id);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// The address book in browse mode lists both accounts; a click on user2's favourites cell marks it, and the
+        /// recipient picker's "Тільки обрані" then lists user2 alone; user2's card opens from the book and saves.
+        /// </summary>
+        [Fact]
+        public void AddressBookListsEveryAccount_TheFavouriteFiltersThePicker_TheCardSaves()
+        {
+            string err, alias = null;
+            object buh;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var f in Application.OpenForms.OfType<FrmMessageBoxShow>().ToList()) f.Close();
+                foreach (var f in Application.OpenForms.OfType<FrmAddUpdateAccount>().Where(f => f.Modal).ToList())
+                {
+                    alias = Get<TextBox>(f, "TxtAlias").Text;
+                    Get<NumericUpDown>(f, "NudAccLevel").Value = 2;
+                    Call(f, "BtnSave_Click", null, EventArgs.Empty);
+                }
+            };
+            timer.Start();
+            Login("user1");
+            using (var book = new FrmAccount(true, false))
+            {
+                book.Show();
+                Application.DoEvents();
+                DataGridView grid = Get<DataGridView>(book, "DgvView1");
+                Assert.Equal(new[] { "buh@mailserver", "ivan@mailserver" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["AliasFull"].FormattedValue).OrderBy(a => a));
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["AliasFull"].Value == "buh@mailserver");
+                buh = row.Cells["IdAcc"].Value;
+                grid.CurrentCell = row.Cells["IsAccChosen"];
+                Call(book, "DgvView1_MouseClick", null, null);
+                Call(book, "TsbMainUpdate_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal("buh", alias);
+            Assert.Equal(2.0, Convert.ToDouble(CSqlQuery.Account_Select(buh, out err).Rows[0]["AccLevel"]));
+            using (var picker = new FrmAccount(false, true))
+            {
+                picker.Show();
+                Application.DoEvents();
+                CheckBox chosen = Get<CheckBox>(picker, "CbIsAccChosen");
+                chosen.Checked = true;
+                Assert.Equal("buh@mailserver", Get<DataGridView>(picker, "DgvView1").Rows.Cast<DataGridViewRow>().Single().Cells["AliasFull"].Value);
+                chosen.Checked = false;
+            }
+            timer.Stop();
         }
 
         static void SendReceiveAndFile()

@@ -104,10 +104,10 @@ namespace GarlaTo
                 if (VarAcc.IsIdAccNull() || VarAcc.IdAcc != VarIdAcc) continue;
                 foreach (DSViewED.PersonsRow VarPer in VarDSViewED.Persons)
                     if (!VarAcc.IsIdPerNull() && !VarPer.IsIdPerNull() && VarPer.IdPer == VarAcc.IdPer)
-                        return GlobalFunction.ReturnFullNameAcc(null, null, null, VarPer["FamilyName"], VarPer["Name"], VarPer["Patronymic"]) + "; ";
+                        return GlobalFunction.ReturnFullNameAcc(null, null, null, VarPer["FamilyName"], VarPer["Name"], VarPer["Patronymic"]);
                 foreach (DSViewED.AgentRow VarAg in VarDSViewED.Agent)
                     if (!VarAcc.IsIdAgNull() && !VarAg.IsIdAgNull() && VarAg.IdAg == VarAcc.IdAg)
-                        return GlobalFunction.ReturnFullNameAcc(VarAg["EDRPOU"], VarAg["FullName"], VarAg["ShortName"], null, null, null) + "; ";
+                        return GlobalFunction.ReturnFullNameAcc(VarAg["EDRPOU"], VarAg["FullName"], VarAg["ShortName"], null, null, null);
                 return (VarAcc.IsAliasAccNull() ? VarAcc.GuidAcc : VarAcc.AliasAcc) + "; ";
             }
             return string.Empty;

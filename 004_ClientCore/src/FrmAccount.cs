@@ -211,7 +211,6 @@ namespace ClientCore
             // Columns are mapped by name to table fields; the grid column MyName binds to the
             // field Name.
             DgvView1.AutoGenerateColumns = false;
-            DgvView1.DataSource = BdsAccount; // устанавливаем связь
             DgvView1.Columns["IsCheckAcc"].DataPropertyName = "IsCheckAcc";
             DgvView1.Columns["IdAcc"].DataPropertyName = "IdAcc";
             DgvView1.Columns["IdSp"].DataPropertyName = "IdSp";
@@ -232,6 +231,7 @@ namespace ClientCore
             DgvView1.Columns["ImageConnectStatus"].DataPropertyName = "ImageConnectStatus";
             DgvView1.Columns["ImageConnectStatusString"].DataPropertyName = "ImageConnectStatusString";
             DgvView1.Columns["IsAccChosen"].DataPropertyName = "IsAccChosen";
+            DgvView1.DataSource = BdsAccount; // устанавливаем связь
         }
 
         private void FrmAccount_Shown(object sender, EventArgs e)

@@ -142,7 +142,7 @@ namespace ClientCore
 
             // Logs
             Grid(DgvMesLogs, id, Date, Level, Message, CallSite, MesGuid, IdMesHead); DgvMesLogs.DataSource = BdsMesLogs;
-            TpMesLogs.Text = "Журнал ЕД"; TpMesLogs.Controls.Add(DgvMesLogs);
+            TpMesLogs.Name = "TpMesLogs"; TpMesLogs.Text = "Журнал ЕД"; TpMesLogs.Controls.Add(DgvMesLogs);
             Grid(DgvHistoryED, DateLogED, MessageLogED);
             TpHistoryED.Text = "Історія ЕД"; TpHistoryED.Controls.Add(DgvHistoryED);
 
@@ -159,7 +159,7 @@ namespace ClientCore
             ClientSize = new Size(900, 640);
             Controls.AddRange(new Control[] { ScView, TsMainMenu });
             Icon = (Icon)resources.GetObject("$this.Icon");
-            Text = "Електронний документ";
+            Text = "Електронний документ"; Name = "FrmCreateViewMessage";
             FormClosing += FrmCreateViewMessage_FormClosing;
             Load += FrmCreateViewMessage_Load;
             Shown += FrmCreateViewMessage_Shown;

@@ -466,13 +466,14 @@ namespace DataClasses
 
         /// <summary>
         /// Display name of an account: EDRPOU, company name, short name, the person's name and s2,
-        /// the non-empty ones joined by s1, with the characters of Symb (quotes) removed.
+        /// each non-empty one followed by s1, so that names added one after another stay apart, with the
+        /// characters of Symb (quotes) removed.
         /// </summary>
         public static string ReturnFullNameAcc(object EDRPOU, object FullName, object shortName, object FamilyName, object Name, object Patronymic,
             string s1 = "; ", string s2 = null, List<string> Symb = null)
         {
             string VarPerson = string.Join(" ", new[] { FamilyName, Name, Patronymic }.Select(x => IsValue(x, string.Empty).ToString().Trim()).Where(x => x.Length > 0));
-            string VarRes = string.Join(s1, new[] { EDRPOU, FullName, shortName, VarPerson, s2 }.Select(x => IsValue(x, string.Empty).ToString().Trim()).Where(x => x.Length > 0));
+            string VarRes = string.Concat(new[] { EDRPOU, FullName, shortName, VarPerson, s2 }.Select(x => IsValue(x, string.Empty).ToString().Trim()).Where(x => x.Length > 0).Select(x => x + s1));
             foreach (string VarSymb in Symb ?? new List<string>())
                 if (!string.IsNullOrEmpty(VarSymb))
                     VarRes = VarRes.Replace(VarSymb, string.Empty);
@@ -717,8 +718,8 @@ namespace DataClasses
         }
 
         /// <summary>
-        /// Loads the recipients of a message (MesRecievers_Select: the MesRecievers columns and the
-        /// recipient's names) into VarDSGlobal and VarRecievers, and lists their names, one a line.
+        /// Loads the recipients of a message (MesRecievers_Select: the MesRecievers columns, the
+        /// recipient's names and certificates) into VarDSGlobal and VarRecievers, and lists their names, one a line.
         /// </summary>
         public static bool MesRecievers_Select(ref string VarStrErr, ref DataTable VarRecievers, ref string VarListReciever, uint? VarIdMesHead, DSGlobal VarDSGlobal)
         {

@@ -106,7 +106,7 @@ CREATE FUNCTION dbo."Account_Select"("VarIdAcc" bigint) RETURNS SETOF dbo."Accou
   SELECT * FROM dbo."AccountInfo" WHERE ("VarIdAcc" IS NULL OR "IdAcc" = "VarIdAcc")$$;
 CREATE VIEW dbo."GroupAccount" AS SELECT *, false AS "IsCheckAcc", NULL::text AS "ImageConnectStatus", NULL::text AS "ImageConnectStatusString" FROM dbo."AccountInfo";
 CREATE FUNCTION dbo."GroupAccount_Select"("VarIdAcc" bigint, "VarIsAccChosen" boolean) RETURNS SETOF dbo."GroupAccount" LANGUAGE sql AS $$
-  SELECT * FROM dbo."GroupAccount" WHERE ("VarIdAcc" IS NULL OR "IdAcc" = "VarIdAcc") AND ("VarIsAccChosen" IS NULL OR "IsAccChosen" = "VarIsAccChosen")$$;
+  SELECT * FROM dbo."GroupAccount" WHERE "VarIsAccChosen" IS NULL OR "IsAccChosen" = "VarIsAccChosen"$$;
 CREATE FUNCTION dbo."Account_Insert"("VarIdSp" bigint, "VarIdAg" bigint, "VarIdPer" bigint, "VarX509Certificate" bytea, "VarX509CertificateEncrypt" bytea, "VarIdCA" bigint, "VarVerAcc" bigint, "VarGuidAcc" text, "VarAliasAcc" text, "VarAccLevel" double precision, OUT "VarReturnId" bigint) LANGUAGE sql AS $$
   INSERT INTO dbo."Account" ("IdSp", "IdAg", "IdPer", "X509Certificate", "X509CertificateEncrypt", "IdCA", "VerAcc", "GuidAcc", "AliasAcc", "AccLevel") VALUES ("VarIdSp", "VarIdAg", "VarIdPer", "VarX509Certificate", "VarX509CertificateEncrypt", "VarIdCA", "VarVerAcc", "VarGuidAcc", "VarAliasAcc", "VarAccLevel") RETURNING "IdAcc"$$;
 CREATE FUNCTION dbo."Account_Update"("VarIdAcc" bigint, "VarIdSp" bigint, "VarIdAg" bigint, "VarIdPer" bigint, "VarX509Certificate" bytea, "VarX509CertificateEncrypt" bytea, "VarIdCA" bigint, "VarVerAcc" bigint, "VarAliasAcc" text, OUT "VarIsUpdate" integer, "VarAccLevel" double precision) LANGUAGE sql AS $$
@@ -183,7 +183,8 @@ CREATE FUNCTION dbo."Attachments_Find"("VarIdMesHead" bigint, "VarAtGuid" text) 
   SELECT * FROM dbo."Attachments" WHERE "IdMesHead" = "VarIdMesHead" AND "AtGuid" = "VarAtGuid"$$;
 CREATE FUNCTION dbo."SignLetters_Select"("VarIdMesHead" bigint) RETURNS SETOF dbo."SignLetters" LANGUAGE sql AS $$
   SELECT * FROM dbo."SignLetters" WHERE "IdMesHead" = "VarIdMesHead"$$;
-CREATE VIEW dbo."MesRecieversInfo" AS SELECT r.*, s."NameStatusMes", a."AliasFull", a."GuidAcc" FROM dbo."MesRecievers" r LEFT JOIN dbo."StatusMessage" s ON s."IdStatusMes" = r."IdStatusMes" LEFT JOIN dbo."AccountInfo" a ON a."IdAcc" = r."IdAccReciever";
+CREATE VIEW dbo."MesRecieversInfo" AS SELECT r.*, s."NameStatusMes", a."AliasFull", a."GuidAcc", a."EDRPOU", a."FullName", a."FamilyName", a."Name", a."Patronymic", a."AliasAcc",
+  a."X509Certificate" AS "RecieverSignCertificate", a."X509CertificateEncrypt" AS "RecieverEncriptedCertificate" FROM dbo."MesRecievers" r LEFT JOIN dbo."StatusMessage" s ON s."IdStatusMes" = r."IdStatusMes" LEFT JOIN dbo."AccountInfo" a ON a."IdAcc" = r."IdAccReciever";
 CREATE FUNCTION dbo."MesRecievers_Select"("VarIdMesHead" bigint) RETURNS SETOF dbo."MesRecieversInfo" LANGUAGE sql AS $$
   SELECT * FROM dbo."MesRecieversInfo" WHERE "IdMesHead" = "VarIdMesHead"$$;
 CREATE FUNCTION dbo."MesRecievers_Delete"("VarIdMes" bigint) RETURNS void LANGUAGE sql AS $$
