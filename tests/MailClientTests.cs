@@ -124,7 +124,7 @@ namespace DocExchange.Tests
                     Assert.True(view.IsDisposed, string.Join("|", messages));
                     Assert.Equal(1, Receive("user2"));
 
-                    MailServerTests.SignIn("user1");
+                    SignIn("user1");
                     view = Open(main, "3", topic);
                     TreeView recipients = Get<TreeView>(view, "TvReciever");
                     recipients.SelectedNode = recipients.Nodes.Cast<TreeNode>().Single();
@@ -158,13 +158,20 @@ namespace DocExchange.Tests
             return view;
         }
 
+        /// <summary>Signs in as the user, with that account's own local settings.</summary>
+        static void SignIn(string user)
+        {
+            MailServerTests.SignIn(user);
+            Configurator.ConfigurationLocalAccDS = null;
+        }
+
         /// <summary>Signed in as the user, receives its inbox; the count of messages received.</summary>
         static int Receive(string user)
         {
             string err;
             int count;
             object total;
-            MailServerTests.SignIn(user);
+            SignIn(user);
             Assert.True(new TalvivioOperationED().ReceivingServerED(out err, null, null, out count, out total), err);
             return count;
         }

@@ -33,6 +33,8 @@ namespace DocExchange.Tests
         {
             Assert.NotNull(CryptoServiceTests.Pki.Value);
             Assert.True(Updater.Instance.UpdateDB(Db.UpdateXml, ClientConn));
+            // The client and the host share this process: two connections to a host (the default) are not enough.
+            ServicePointManager.DefaultConnectionLimit = 64;
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port;

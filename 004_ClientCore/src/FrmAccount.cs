@@ -231,6 +231,8 @@ namespace ClientCore
             DgvView1.Columns["ImageConnectStatus"].DataPropertyName = "ImageConnectStatus";
             DgvView1.Columns["ImageConnectStatusString"].DataPropertyName = "ImageConnectStatusString";
             DgvView1.Columns["IsAccChosen"].DataPropertyName = "IsAccChosen";
+            // The grid is bound to BdsAccount anew, so that its columns map to the new table's fields.
+            DgvView1.DataSource = null;
             DgvView1.DataSource = BdsAccount; // устанавливаем связь
         }
 
