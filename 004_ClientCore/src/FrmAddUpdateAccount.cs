@@ -8,72 +8,43 @@ using DataClasses;
 namespace ClientCore
 {
     /// <summary>
-    /// Картка акаунта (written anew: FrmAccount opens it, the form was missing). Space, legal entity,
-    /// person, CA, alias, level and the two certificates of the account; saved through
-    /// CSqlQuery.Account_Insert/Account_Update. The account's licences (FrmAddUpdateAccLic) are
-    /// listed and added here.
+    /// Картка акаунта: простір, юридична особа, фізична особа, центр сертифікації, псевдонім, рівень і
+    /// два сертифікати акаунта; зберігається через CSqlQuery.Account_Insert/Account_Update. Ліцензії
+    /// акаунта (FrmAddUpdateAccLic) тут перелічуються і додаються.
     /// </summary>
-    public class FrmAddUpdateAccount : Form
+    public partial class FrmAddUpdateAccount : Form
     {
-        readonly BindingSource TempBdsData;
-        readonly bool IsUpdate;
-        string VarStrErr = string.Empty;
-        object VarIdAcc = DBNull.Value;
-        byte[] VarCertificate, VarCertificateEncrypt;
-
-        internal readonly ComboBox CbSpace = Combo(), CbAgent = Combo(), CbPerson = Combo(), CbCA = Combo();
-        internal readonly TextBox TxtAlias = new TextBox(), TxtGuidAcc = new TextBox { ReadOnly = true };
-        internal readonly NumericUpDown NudAccLevel = new NumericUpDown { DecimalPlaces = 2, Maximum = 1000 };
-        readonly TextBox TxtCertificate = new TextBox { ReadOnly = true }, TxtCertificateEncrypt = new TextBox { ReadOnly = true };
-        readonly Button BtnCertificate = new Button { Text = "Сертифікат підпису..." }, BtnCertificateEncrypt = new Button { Text = "Сертифікат шифрування..." };
-        readonly DataGridView DgvLic = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
-        readonly Button BtnAddLic = new Button { Text = "Додати ліцензію", Dock = DockStyle.Bottom };
-        internal readonly Button BtnSave = new Button { Text = "Зберегти" };
-        readonly Button BtnClose = new Button { Text = "Закрити", DialogResult = DialogResult.Cancel };
+        private readonly BindingSource TempBdsData;
+        private readonly bool IsUpdate;
+        private string VarStrErr = string.Empty;
+        private object VarIdAcc = DBNull.Value;
+        private byte[] VarCertificate, VarCertificateEncrypt;
 
         public FrmAddUpdateAccount(BindingSource VarData, bool VarIsUpdate)
         {
+            InitializeComponent();
             TempBdsData = VarData;
             IsUpdate = VarIsUpdate;
-            Text = "Картка акаунта";
-            Width = 640; Height = 520; StartPosition = FormStartPosition.CenterParent;
-            var tbl = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 3, AutoSize = true };
-            tbl.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 170));
-            tbl.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            tbl.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            Action<string, Control, Control> row = (t, c, b) =>
-            {
-                tbl.Controls.Add(new Label { Text = t, AutoSize = true, Anchor = AnchorStyles.Left });
-                c.Dock = DockStyle.Fill; tbl.Controls.Add(c);
-                if (b != null) { b.AutoSize = true; tbl.Controls.Add(b); } else tbl.Controls.Add(new Label());
-            };
-            row("Простір", CbSpace, null); row("Юридична особа", CbAgent, null); row("Фізична особа", CbPerson, null);
-            row("Центр сертифікації", CbCA, null); row("Псевдонім (alias)", TxtAlias, null); row("Рівень", NudAccLevel, null);
-            row("GUID", TxtGuidAcc, null); row("Сертифікат підпису", TxtCertificate, BtnCertificate);
-            row("Сертифікат шифрування", TxtCertificateEncrypt, BtnCertificateEncrypt);
-            var gbLic = new GroupBox { Text = "Ліцензії", Dock = DockStyle.Fill };
-            gbLic.Controls.AddRange(new Control[] { DgvLic, BtnAddLic });
-            var pnl = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            pnl.Controls.AddRange(new Control[] { BtnClose, BtnSave });
-            Controls.AddRange(new Control[] { gbLic, pnl, tbl });
-            CancelButton = BtnClose;
-            BtnCertificate.Click += (s, e) => LoadCertificate(ref VarCertificate, TxtCertificate);
-            BtnCertificateEncrypt.Click += (s, e) => LoadCertificate(ref VarCertificateEncrypt, TxtCertificateEncrypt);
-            BtnSave.Click += BtnSave_Click;
-            BtnAddLic.Click += BtnAddLic_Click;
-            Shown += FrmAddUpdateAccount_Shown;
         }
 
-        static ComboBox Combo() { return new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }; }
-
-        static void Bind(ComboBox cb, DataTable dt, string id, string text)
+        private void BtnCertificate_Click(object sender, EventArgs e)
         {
-            if (dt == null) return;
-            cb.DisplayMember = text; cb.ValueMember = id; cb.DataSource = dt;
-            cb.SelectedIndex = -1;
+            LoadCertificate(ref VarCertificate, TxtCertificate);
         }
 
-        void FrmAddUpdateAccount_Shown(object sender, EventArgs e)
+        private void BtnCertificateEncrypt_Click(object sender, EventArgs e)
+        {
+            LoadCertificate(ref VarCertificateEncrypt, TxtCertificateEncrypt);
+        }
+
+        private static void Bind(ComboBox VarCb, DataTable VarDt, string VarId, string VarText)
+        {
+            if (VarDt == null) return;
+            VarCb.DisplayMember = VarText; VarCb.ValueMember = VarId; VarCb.DataSource = VarDt;
+            VarCb.SelectedIndex = -1;
+        }
+
+        private void FrmAddUpdateAccount_Shown(object sender, EventArgs e)
         {
             Bind(CbSpace, CSqlQuery.Space_Select(DBNull.Value, out VarStrErr), "IdSp", "SpName");
             Bind(CbAgent, CSqlQuery.Agent_Select(DBNull.Value, out VarStrErr), "IdAg", "FullName");
@@ -83,16 +54,16 @@ namespace ClientCore
             if (IsUpdate && TempBdsData != null && TempBdsData.Count > 0)
             {
                 VarIdAcc = ((DataRowView)TempBdsData.Current)["IdAcc"];
-                DataTable dt = CSqlQuery.Account_Select(VarIdAcc, out VarStrErr);
-                if (dt != null && dt.Rows.Count > 0)
+                DataTable VarDt = CSqlQuery.Account_Select(VarIdAcc, out VarStrErr);
+                if (VarDt != null && VarDt.Rows.Count > 0)
                 {
-                    DataRow r = dt.Rows[0];
-                    CbSpace.SelectedValue = r["IdSp"]; CbAgent.SelectedValue = r["IdAg"];
-                    CbPerson.SelectedValue = r["IdPer"]; CbCA.SelectedValue = r["IdCA"];
-                    TxtAlias.Text = GlobalFunction.IsValue(r["AliasAcc"], "").ToString();
-                    NudAccLevel.Value = Convert.ToDecimal(GlobalFunction.IsValue(r["AccLevel"], 0));
-                    TxtGuidAcc.Text = GlobalFunction.IsValue(r["GuidAcc"], "").ToString();
-                    VarCertificate = r["X509Certificate"] as byte[]; VarCertificateEncrypt = r["X509CertificateEncrypt"] as byte[];
+                    DataRow VarRow = VarDt.Rows[0];
+                    CbSpace.SelectedValue = VarRow["IdSp"]; CbAgent.SelectedValue = VarRow["IdAg"];
+                    CbPerson.SelectedValue = VarRow["IdPer"]; CbCA.SelectedValue = VarRow["IdCA"];
+                    TxtAlias.Text = GlobalFunction.IsValue(VarRow["AliasAcc"], "").ToString();
+                    NudAccLevel.Value = Convert.ToDecimal(GlobalFunction.IsValue(VarRow["AccLevel"], 0));
+                    TxtGuidAcc.Text = GlobalFunction.IsValue(VarRow["GuidAcc"], "").ToString();
+                    VarCertificate = VarRow["X509Certificate"] as byte[]; VarCertificateEncrypt = VarRow["X509CertificateEncrypt"] as byte[];
                     TxtCertificate.Text = CertText(VarCertificate); TxtCertificateEncrypt.Text = CertText(VarCertificateEncrypt);
                 }
                 Text = "Картка акаунта " + TxtAlias.Text;
@@ -104,68 +75,68 @@ namespace ClientCore
             CManagWindow.InitForm(this, 1);
         }
 
-        static string CertText(byte[] cert)
+        private static string CertText(byte[] VarCert)
         {
-            return cert == null ? string.Empty : GlobalFunction.ByteArrayToCertificate(cert).Subject;
+            return VarCert == null ? string.Empty : GlobalFunction.ByteArrayToCertificate(VarCert).Subject;
         }
 
-        void LoadCertificate(ref byte[] target, TextBox txt)
+        private void LoadCertificate(ref byte[] VarTarget, TextBox VarTxt)
         {
-            using (var ofd = new OpenFileDialog { Filter = "Сертифікат (*.cer;*.crt)|*.cer;*.crt|Усі файли|*.*" })
+            using (var VarOfd = new OpenFileDialog { Filter = "Сертифікат (*.cer;*.crt)|*.cer;*.crt|Усі файли|*.*" })
             {
-                if (ofd.ShowDialog(this) != DialogResult.OK) return;
-                try { var b = File.ReadAllBytes(ofd.FileName); txt.Text = CertText(b); target = b; }
+                if (VarOfd.ShowDialog(this) != DialogResult.OK) return;
+                try { var VarBytes = File.ReadAllBytes(VarOfd.FileName); VarTxt.Text = CertText(VarBytes); VarTarget = VarBytes; }
                 catch (Exception ex) { GlobalFunction.MessageBoxShow(this, ex.Message, 300); }
             }
         }
 
-        void LoadLic()
+        private void LoadLic()
         {
             DgvLic.DataSource = CSqlQuery.AccLicen_Select(VarIdAcc, out VarStrErr);
         }
 
-        void BtnAddLic_Click(object sender, EventArgs e)
+        private void BtnAddLic_Click(object sender, EventArgs e)
         {
-            using (var frm = new FrmAddUpdateAccLic())
+            using (var VarFrm = new FrmAddUpdateAccLic())
             {
-                if (frm.ShowDialog(this) != DialogResult.OK) return;
-                uint? ver = CSqlQuery.AccLicen_ReturnNewVer(out VarStrErr);
-                if (CSqlQuery.AccLicen_Insert(GlobalFunction.IsValue(frm.DateLicBeg, DBNull.Value), GlobalFunction.IsValue(frm.DateLicEnd, DBNull.Value),
-                        VarIdAcc, frm.GuidLic, GlobalFunction.IsValue(ver, DBNull.Value), frm.Licen, frm.NoteLic, out VarStrErr) == null)
+                if (VarFrm.ShowDialog(this) != DialogResult.OK) return;
+                uint? VarVer = CSqlQuery.AccLicen_ReturnNewVer(out VarStrErr);
+                if (CSqlQuery.AccLicen_Insert(GlobalFunction.IsValue(VarFrm.DateLicBeg, DBNull.Value), GlobalFunction.IsValue(VarFrm.DateLicEnd, DBNull.Value),
+                        VarIdAcc, VarFrm.GuidLic, GlobalFunction.IsValue(VarVer, DBNull.Value), VarFrm.Licen, VarFrm.NoteLic, out VarStrErr) == null)
                     GlobalFunction.MessageBoxShow(this, VarStrErr, 300);
                 LoadLic();
             }
         }
 
-        internal void BtnSave_Click(object sender, EventArgs e)
+        private void BtnSave_Click(object sender, EventArgs e)
         {
             if (CbSpace.SelectedValue == null || VarCertificate == null)
             {
                 GlobalFunction.MessageBoxShow(this, "Необхідно вибрати простір і сертифікат підпису", 300);
                 return;
             }
-            object sp = CbSpace.SelectedValue, ag = CbAgent.SelectedValue ?? DBNull.Value, per = CbPerson.SelectedValue ?? DBNull.Value,
-                ca = CbCA.SelectedValue ?? DBNull.Value, enc = (object)VarCertificateEncrypt ?? DBNull.Value,
-                alias = GlobalFunction.IsValue(TxtAlias.Text.Trim(), DBNull.Value);
-            uint ver = CSqlQuery.Account_ReturnNewVer(out VarStrErr) ?? 1;
+            object VarSp = CbSpace.SelectedValue, VarAg = CbAgent.SelectedValue ?? DBNull.Value, VarPer = CbPerson.SelectedValue ?? DBNull.Value,
+                VarCA = CbCA.SelectedValue ?? DBNull.Value, VarEnc = (object)VarCertificateEncrypt ?? DBNull.Value,
+                VarAlias = GlobalFunction.IsValue(TxtAlias.Text.Trim(), DBNull.Value);
+            uint VarVer = CSqlQuery.Account_ReturnNewVer(out VarStrErr) ?? 1;
             if (!IsUpdate)
             {
-                uint? id = CSqlQuery.Account_Insert(sp, ag, per, VarCertificate, enc, ca, ver, TxtGuidAcc.Text, alias, (float)NudAccLevel.Value, out VarStrErr);
-                if (id == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
-                VarIdAcc = id;
+                uint? VarId = CSqlQuery.Account_Insert(VarSp, VarAg, VarPer, VarCertificate, VarEnc, VarCA, VarVer, TxtGuidAcc.Text, VarAlias, (float)NudAccLevel.Value, out VarStrErr);
+                if (VarId == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
+                VarIdAcc = VarId;
             }
-            else if (CSqlQuery.Account_Update(VarIdAcc, sp, ag, per, VarCertificate, enc, ca, ver, alias, (float)NudAccLevel.Value, out VarStrErr) < 1)
+            else if (CSqlQuery.Account_Update(VarIdAcc, VarSp, VarAg, VarPer, VarCertificate, VarEnc, VarCA, VarVer, VarAlias, (float)NudAccLevel.Value, out VarStrErr) < 1)
             {
                 GlobalFunction.MessageBoxShow(this, VarStrErr, 300);
                 return;
             }
             // Рядок списку FrmAccount оновлюється з бази, щоб мати всі його стовпці.
-            DataTable dt = CSqlQuery.Account_Select(VarIdAcc, out VarStrErr);
-            if (TempBdsData != null && dt != null && dt.Rows.Count > 0)
+            DataTable VarDt = CSqlQuery.Account_Select(VarIdAcc, out VarStrErr);
+            if (TempBdsData != null && VarDt != null && VarDt.Rows.Count > 0)
             {
-                DataRowView r = IsUpdate ? (DataRowView)TempBdsData.Current : (DataRowView)TempBdsData.AddNew();
-                foreach (DataColumn c in dt.Columns)
-                    if (r.Row.Table.Columns.Contains(c.ColumnName) && !r.Row.Table.Columns[c.ColumnName].ReadOnly) r[c.ColumnName] = dt.Rows[0][c];
+                DataRowView VarRow = IsUpdate ? (DataRowView)TempBdsData.Current : (DataRowView)TempBdsData.AddNew();
+                foreach (DataColumn VarColumn in VarDt.Columns)
+                    if (VarRow.Row.Table.Columns.Contains(VarColumn.ColumnName) && !VarRow.Row.Table.Columns[VarColumn.ColumnName].ReadOnly) VarRow[VarColumn.ColumnName] = VarDt.Rows[0][VarColumn];
                 TempBdsData.EndEdit();
             }
             DialogResult = DialogResult.OK;
