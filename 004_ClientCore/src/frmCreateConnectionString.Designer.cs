@@ -57,11 +57,12 @@ namespace ClientCore
 			this.TlpFields.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.TlpFields.Location = new System.Drawing.Point(0, 0);
 			this.TlpFields.Name = "TlpFields";
-			this.TlpFields.RowCount = 4;
+			this.TlpFields.RowCount = 5;
 			this.TlpFields.RowStyles.Add(new System.Windows.Forms.RowStyle());
 			this.TlpFields.RowStyles.Add(new System.Windows.Forms.RowStyle());
 			this.TlpFields.RowStyles.Add(new System.Windows.Forms.RowStyle());
 			this.TlpFields.RowStyles.Add(new System.Windows.Forms.RowStyle());
+			this.TlpFields.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
 			this.TlpFields.Size = new System.Drawing.Size(444, 187);
 			this.TlpFields.TabIndex = 0;
 			// 
