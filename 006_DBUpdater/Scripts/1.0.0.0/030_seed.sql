@@ -13,7 +13,7 @@ INSERT INTO dbo."Configuration" ("key", "value") VALUES
   ('DelivOrderTopic', 'Доставлено:'), ('DelivOrderPostLetters', 'Повідомлення доставлено'),
   ('PathClientRepository', ''), ('DefaultPathSave', ''), ('IsVisibleLogProgram', '0'), ('IsViewGUID', '0'), ('IsReadOrder', '0'),
   ('IsDelivOrder', '0'), ('IsInputNumED', '0'), ('IsNotifyIcon', '0'), ('IsAccListSignet', 'false'), ('IsAccChosen', 'False'),
-  ('IsDocumView', 'false'), ('BypassOnLocal', 'True'), ('UseDefaultWebProxy', 'False'), ('TypeAuthorProxy', ''), ('ProxyMailIP', ''),
+  ('IsDocumView', 'false'), ('BypassOnLocal', 'True'), ('UseDefaultWebProxy', 'False'), ('TypeAuthorProxy', 'None'), ('ProxyMailIP', ''),
   ('ProxyMailPort', ''), ('ProxyMailLogin', ''), ('ProxyMailPass', ''), ('ProxyMailNameDomen', ''), ('TimerUpdateViewingED', '00:01:00'),
   ('TimerUpdateAcc', '01:00:00'), ('TimerMessageStatus', '00:05:00'), ('TimerGetMessage', '00:05:00'), ('Coop_Enabled', 'False'),
   ('Coop_IN', ''), ('Coop_OUT', ''), ('Coop_TimeOut', '00:01:00');
