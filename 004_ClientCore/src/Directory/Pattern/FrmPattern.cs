@@ -42,7 +42,7 @@ namespace ClientCore.Directory.Pattern
                 BdsPattern.DataSource = CSqlQuery.Pattern_Select(System.DBNull.Value,GlobalVariable.IdAcc, out VarMessage);
                 // A message from the query is shown only as a warning. Binding still goes ahead
                 // with whatever data came back.
-                if (GlobalFunction.IsValue(VarMessage) != null)
+                if (!string.IsNullOrEmpty(VarMessage))
                 {
                     GlobalFunction.MessageBoxShow(this, VarMessage, 300, "", string.Empty, null, MessageBoxButtons.OK, MessageBoxIcon.Warning, true, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly, string.Empty, HelpNavigator.TableOfContents, null);
                 }
