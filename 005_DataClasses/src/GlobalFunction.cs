@@ -139,7 +139,7 @@ namespace DataClasses
         /// <summary>
         /// The program's own config file (its AppDomain's), or that of the program VarExePath.
         /// </summary>
-        private static Configuration OpenAppConfig(string VarExePath = "")
+        internal static Configuration OpenAppConfig(string VarExePath = "")
         {
             return string.IsNullOrWhiteSpace(VarExePath)
                 ? ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None)

@@ -319,8 +319,8 @@ namespace DataClasses
 
         private static string _StrConnect = string.Empty;
         /// <summary>
-        /// The connection string is cached after the first non-empty read from the executable's
-        /// config file; a missing entry gives an empty string.
+        /// The connection string is cached after the first non-empty read from the program's own
+        /// config file (its AppDomain's); a missing entry gives an empty string.
         /// </summary>
         public static string StrConnect
         {
@@ -330,7 +330,7 @@ namespace DataClasses
                 {
                     if (string.IsNullOrEmpty(_StrConnect))
                     {
-                        _StrConnect = ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath).ConnectionStrings.ConnectionStrings["BITeTradeMail.Properties.Settings.StrConnecteTradeMail"].ConnectionString;
+                        _StrConnect = GlobalFunction.OpenAppConfig().ConnectionStrings.ConnectionStrings["BITeTradeMail.Properties.Settings.StrConnecteTradeMail"].ConnectionString;
                     }
                 }
                 catch
@@ -340,12 +340,12 @@ namespace DataClasses
 
                 return _StrConnect;
             }
-            // Writes straight to the executable's config file and refreshes the section; unlike
+            // Writes straight to the program's config file and refreshes the section; unlike
             // the getter, a missing entry or save failure throws to the caller.
             set
             {
                 _StrConnect = value;
-                Configuration Conf = ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath);
+                Configuration Conf = GlobalFunction.OpenAppConfig();
                 Conf.ConnectionStrings.ConnectionStrings["BITeTradeMail.Properties.Settings.StrConnecteTradeMail"].ConnectionString = _StrConnect;
                 Conf.Save();
                 ConfigurationManager.RefreshSection("connectionStrings");
