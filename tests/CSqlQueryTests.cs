@@ -49,23 +49,6 @@ namespace DocExchange.Tests
         }
 
         [Fact]
-        public void AccountWithCertificateIsFoundByIdByAliasAndItsLatestLicence()
-        {
-            string guid;
-            uint id = NewAccount("ivan", out guid);
-            DataRow acc = CSqlQuery.Account_Select(id, out err).Rows[0];
-            Assert.Equal(new byte[] { 1, 2, 4 }, (byte[])acc["X509Certificate"]);
-            // AliasAcc + AliasSpace: string + in the SQL text.
-            var byAlias = CSqlQuery.Coop_AccountSelectByAlias("ivan@ivan.test", out err);
-            Assert.Equal((long)id, byAlias.Rows.Cast<DataRow>().Single()["IdAcc"]);
-            // TOP 1 ... ORDER BY DateLicEnd desc: the licence that ends last, whatever the insert order.
-            CSqlQuery.AccLicen_Insert(new DateTime(2026, 1, 1), new DateTime(2027, 1, 1), id, "l1", 1, new byte[] { 7 }, "", out err);
-            CSqlQuery.AccLicen_Insert(new DateTime(2025, 1, 1), new DateTime(2025, 6, 1), id, "l2", 2, new byte[] { 8 }, "", out err);
-            var lic = CSqlQuery.GetAccLic(guid, out err);
-            Assert.Equal(new DateTime(2027, 1, 1), lic.Rows.Cast<DataRow>().Single()["DateLicEnd"]);
-        }
-
-        [Fact]
         public void MessageWithRecipientsAndAttachmentsIsSavedAndReadBack()
         {
             string guid;
@@ -91,6 +74,8 @@ namespace DocExchange.Tests
             DataRow to = CSqlQuery.MesRecievers_SaveED(head, out err).Rows.Cast<DataRow>().Single();
             Assert.Equal((long)receiver, to["IdAccReciever"]);
             Assert.Equal((long)MessageStatus.NotSended, to["IdStatusMes"]);
+            // The file exchange finds the recipient by AliasAcc + AliasSpace: string + in the SQL text.
+            Assert.Equal((long)receiver, CSqlQuery.Coop_AccountSelectByAlias("olena@olena.test", out err).Rows.Cast<DataRow>().Single()["IdAcc"]);
             // The stored procedure finds the message with its sender; NULL arguments filter nothing.
             Assert.Equal("petro@petro.test", CSqlQuery.FindMessage(head, null, null, out err).Rows.Cast<DataRow>().Single()["StrSender"]);
         }

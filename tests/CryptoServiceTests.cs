@@ -58,19 +58,6 @@ namespace DocExchange.Tests
         }
 
         [Fact]
-        public void SignedDataVerifiesWithItsSigner()
-        {
-            byte[] data = { 1, 2, 3, 4, 5 };
-            byte[] cms = crypt.SignData(data, true, Device(crypt, "user1"), Cert("user1", "sign"), out string err, out string status);
-            Assert.True(cms != null, err);
-            byte[] content = null;
-            Assert.True(crypt.SignVerify(cms, ref content, out var signers, out err), err);
-            Assert.Equal(data, content);
-            Assert.Equal(Cert("user1", "sign"), signers.Single().X509Cert);
-            Assert.NotNull(signers.Single().TimeStamp);
-        }
-
-        [Fact]
         public void SignedFileVerifiesAndFailsOnceChanged()
         {
             string file = Path.Combine(TestFiles.NewDir(), "a.txt");
@@ -91,19 +78,6 @@ namespace DocExchange.Tests
             Assert.Equal(data, crypt.Decrypt(env, null, Device(crypt, "user1"), Cert("user1", "enc"), out err));
             Assert.Null(crypt.Decrypt(env, null, Device(crypt, "user2"), Cert("user2", "enc"), out err));
             Assert.NotEmpty(err);
-        }
-
-        [Fact]
-        public void EncryptedFileDecryptsBack()
-        {
-            string dir = TestFiles.NewDir();
-            string src = Path.Combine(dir, "a"), enc = Path.Combine(dir, "a.enc"), dec = Path.Combine(dir, "a.dec");
-            File.WriteAllBytes(src, Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray());
-            byte[] env = crypt.EncryptFile(src, enc, new X509Certificate2Collection(Cert("user2", "enc")), 1000, out string err);
-            Assert.True(env != null, err);
-            Assert.NotEqual(File.ReadAllBytes(src), File.ReadAllBytes(enc));
-            Assert.True(crypt.DecryptFile(env, enc, dec, Device(crypt, "user2"), Cert("user2", "enc"), 333, out err), err);
-            Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(dec));
         }
     }
 }

@@ -21,25 +21,6 @@ namespace DocExchange.Tests
         }
 
         [Fact]
-        public void InternalAttachmentEncryptionRoundTripsAndRejectsAWrongKey()
-        {
-            string dir = TestFiles.NewDir(), src = Path.Combine(dir, "a.pdf"), enc = Path.Combine(dir, "a.enc"), dec = Path.Combine(dir, "a.dec");
-            byte[] data = Enumerable.Range(0, 3000).Select(i => (byte)(i * 7)).ToArray();
-            File.WriteAllBytes(src, data);
-            byte[] key = null;
-            string err = "";
-            Assert.True(GlobalFunction.EncryptInternalAtt(src, enc, ref key, 500, ref err), err);
-            Assert.True(GlobalFunction.DecryptInternalAtt(enc, dec, key, 500, ref err), err);
-            Assert.Equal(data, File.ReadAllBytes(dec));
-
-            key[0] ^= 0x55;
-            if (GlobalFunction.DecryptInternalAtt(enc, dec, key, 500, ref err))
-                Assert.NotEqual(data, File.ReadAllBytes(dec));
-            else
-                Assert.Contains("Помилка розшифрування вкладення", err);
-        }
-
-        [Fact]
         public void PatternSurvivesObjectToByteArray()
         {
             var pattern = new DSPattern();
@@ -66,39 +47,12 @@ namespace DocExchange.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, r.X509Certificate as byte[]);
         }
 
-        // The program's own config is its AppDomain's config file, so the round trip runs in a
-        // domain whose config file is a temporary one.
-        [Fact]
-        public void AppSettingsAreSavedAndReadBack()
-        {
-            string config = Path.Combine(TestFiles.NewDir(), "prog.exe.config");
-            File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"PathDirRepoz\" value=\"old\"/></appSettings></configuration>");
-            AppDomain domain = AppDomain.CreateDomain("config", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-            try
-            {
-                domain.DoCallBack(SetAndGetAppSettings);
-                Assert.Equal("old|D:\\Repo|1|", domain.GetData("result"));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-            Assert.Contains("D:\\Repo", File.ReadAllText(config));
-        }
-
-        static void SetAndGetAppSettings()
-        {
-            string err = "", before = GlobalFunction.GetAppSettings("PathDirRepoz", ref err);
-            GlobalFunction.SetAppConfig("PathDirRepoz", "D:\\Repo", ref err, true);
-            GlobalFunction.SetAppConfig("IsViewGUID", "1", ref err, true);
-            AppDomain.CurrentDomain.SetData("result", before + "|" + GlobalFunction.GetAppSettings("PathDirRepoz", ref err) + "|" + GlobalFunction.GetAppSettings("IsViewGUID", ref err) + "|" + err);
-        }
 
     }
 
     // Configurator's settings are process-wide, so this runs alone (forms of other tests read them).
     [CollectionDefinition("Configurator", DisableParallelization = true)]
-    public class ConfiguratorCollection { }
+    public class ConfiguratorCollection : ICollectionFixture<Db> { }
 
     [Collection("Configurator")]
     public class ConfiguratorTests

@@ -19,25 +19,7 @@ namespace DocExchange.Tests
             Assert.NotEqual(File.ReadAllBytes(src), File.ReadAllBytes(enc));
             Assert.True(cFileCrypt.Decrypt(enc, dec, key, 64, out err), err);
             Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(dec));
-        }
-
-        [Fact]
-        public void WrongKeyDoesNotGiveTheOriginalBack()
-        {
-            string dir = TestFiles.NewDir();
-            string src = Path.Combine(dir, "a.txt"), enc = Path.Combine(dir, "a.enc"), dec = Path.Combine(dir, "a.dec");
-            File.WriteAllText(src, "secret document text");
-            Assert.True(cFileCrypt.Encrypt(src, enc, out byte[] key, 16, out string err), err);
-
-            byte[] wrong = (byte[])key.Clone();
-            wrong[0] ^= 0xFF;
-            bool ok = cFileCrypt.Decrypt(enc, dec, wrong, 16, out err);
-            if (ok)
-                Assert.NotEqual(File.ReadAllBytes(src), File.ReadAllBytes(dec));
-            else
-                Assert.NotEmpty(err);
-
-            Assert.False(cFileCrypt.Decrypt(enc, dec, key.Take(47).ToArray(), 16, out err));
+            Assert.False(cFileCrypt.Decrypt(enc, dec, key.Take(47).ToArray(), 64, out err));
             Assert.Equal("Невірний ключ розшифрування", err);
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
@@ -9,6 +10,9 @@ using DataClasses;
 using MailClient;
 using RenraDex;
 using Xunit;
+using ClientCore.Directory.AccListSignet;
+using ClientCore.Directory.Pattern;
+using static DocExchange.Tests.ClientCoreFormsTests;
 using static DocExchange.Tests.CryptoServiceTests;
 
 namespace DocExchange.Tests
@@ -26,7 +30,7 @@ namespace DocExchange.Tests
             Configurator.ConfigurationLocalAccDS = null;
         }
 
-        static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
+        internal static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
 
         /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
         static void Login(string user)
@@ -35,13 +39,69 @@ namespace DocExchange.Tests
             {
                 login.Show();
                 Application.DoEvents();
-                var token = Get<ComboBox>(login, "CbTokenSelect");
-                token.SelectedItem = token.Items.Cast<cDevice>().Single(d => d.DeviceName.TrimEnd() == user);
-                var cert = Get<ComboBox>(login, "CbCertificate");
-                cert.SelectedItem = cert.Items.Cast<TalvivioLocalCertif>().Single(c => c.Certificate.Thumbprint == Cert(user, "sign").Thumbprint);
-                Get<TextBox>(login, "TxtPIN").Text = "1111";
-                Get<Button>(login, "BtnOk").PerformClick();
+                Pick(login, user);
                 Assert.Equal(DialogResult.OK, login.DialogResult);
+            }
+        }
+
+        /// <summary>Picks the user's token and signing certificate in the login form or the token picker, enters the PIN, presses Ok.</summary>
+        static void Pick(Form login, string user)
+        {
+            var token = Get<ComboBox>(login, "CbTokenSelect");
+            token.SelectedItem = token.Items.Cast<cDevice>().Single(d => d.DeviceName.TrimEnd() == user);
+            var cert = Get<ComboBox>(login, "CbCertificate");
+            cert.SelectedItem = cert.Items.Cast<TalvivioLocalCertif>().Single(c => c.Certificate.Thumbprint == Cert(user, "sign").Thumbprint);
+            Get<TextBox>(login, "TxtPIN").Text = "1111";
+            Get<Button>(login, "BtnOk").PerformClick();
+        }
+
+        /// <summary>
+        /// The directories a client edits, as user1: a template added, edited and deleted in FrmPattern, and once left
+        /// without its name; a seal certificate (user2's, picked on the token) added in FrmAccListSignet, taken with its
+        /// PIN decrypted back, deleted, and once saved with no certificate.
+        /// </summary>
+        [Fact]
+        public void TemplatesAndSealCertificatesAreAddedEditedAndDeleted()
+        {
+            // The licence server's refusal at login is answered.
+            Answering(() => Login("user1"), f => { });
+            string err, name = "Рахунок " + Guid.NewGuid();
+            Action<Form> fill = f => { Get<TextBox>(f, "TxtNamePtr").Text = name; Get<TextBox>(f, "TxtTopic").Text = "Тема"; Save(f, "BtnOk_MouseClick"); };
+            Func<DataRow[]> saved = () => CSqlQuery.Pattern_Select(DBNull.Value, GlobalVariable.IdAcc, out err).Select("NamePtr = '" + name + "'");
+            using (var list = new FrmPattern(false))
+            {
+                Assert.Empty(Answering(() => { list.Show(); Application.DoEvents(); }, f => { }));
+                var rows = Get<BindingSource>(list, "BdsPattern");
+                Assert.Empty(Answering(Get<ToolStripButton>(list, "TsbMainAdd").PerformClick, fill));
+                rows.Position = rows.Find("IdPtr", saved().Single()["IdPtr"]);
+                name += " 2";
+                Assert.Empty(Answering(Get<ToolStripButton>(list, "TsbMainUpdate").PerformClick, fill));
+                Assert.Equal("Тема", ((DSPattern)GlobalFunction.ByteArrayToObject((byte[])saved().Single()["DataPtr"])).Topic[0].Topic);
+                rows.Position = rows.Find("IdPtr", saved().Single()["IdPtr"]);
+                Assert.Equal(new[] { "Ви впевнені ?" }, Answering(Get<ToolStripButton>(list, "TsbMainDelete").PerformClick, f => { }));
+                Assert.Empty(saved());
+                name = " ";
+                Assert.Equal(new[] { "Відсутня назва шаблону" }, Answering(Get<ToolStripButton>(list, "TsbMainAdd").PerformClick, fill));
+                Assert.Empty(saved());
+            }
+            using (var seals = new FrmAccListSignet())
+            {
+                Answering(() => { seals.Show(); Application.DoEvents(); }, f => { });
+                var add = Get<ToolStripButton>(seals, "TsbAddView5");
+                Assert.Equal(new[] { "Не визначено сертифікат для збереження" }, Answering(add.PerformClick, f => Save(f, "BtnSave_MouseClick")));
+                Answering(add.PerformClick, f =>
+                {
+                    if (f is FrmSelectKeyCertif) Pick(f, "user2");
+                    else { Call(f, "TsbAddTokenMain_Click"); Save(f, "BtnSave_MouseClick"); }
+                });
+                Call(seals, "BtnOk_MouseClick");
+                Assert.Equal(Cert("user2", "sign"), seals.X509CertSignet);
+                Assert.Equal("1111", seals.PinToken);
+            }
+            using (var seals = new FrmAccListSignet())
+            {
+                Answering(() => { seals.Show(); Application.DoEvents(); Get<ToolStripButton>(seals, "TsbDeleteView5").PerformClick(); }, f => { });
+                Assert.Empty(CSqlQuery.AccListSignet_Select(GlobalVariable.IdAcc, out err).Rows);
             }
         }
 

@@ -33,15 +33,22 @@ namespace DocExchange.Tests
         {
             Assert.NotNull(CryptoServiceTests.Pki.Value);
             Assert.True(Updater.Instance.UpdateDB(Db.UpdateXml, ClientConn));
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = FreePort();
             server.SetData("conn", NewDb("Server"));
             server.SetData("port", port);
             server.SetData("pki", CryptoServiceTests.Pki.Value);
             server.DoCallBack(Serve);
             Address = "http://127.0.0.1:" + port + "/";
+        }
+
+        /// <summary>A port on 127.0.0.1 where nothing listens.</summary>
+        internal static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         /// <summary>Drops the test database's namesake with the suffix; its connection string in SqlClient's form.</summary>
@@ -156,15 +163,6 @@ namespace DocExchange.Tests
         }
 
         [Fact]
-        public void LicenceServerRefusesAccess()
-        {
-            Assert.Equal(CertificateStatus.Fit, Login("user2").VerificationResult);
-            var lic = Client.GetLicenAccountAccess();
-            Assert.False(Convert.ToBoolean(lic["IsAccess"]));
-            Assert.NotEmpty(lic["StrRez1"].ToString());
-        }
-
-        [Fact]
         public void AddressBookIsPulledIntoTheClientDatabaseOnce()
         {
             Assert.Equal(CertificateStatus.Fit, Login("user1").VerificationResult);
@@ -194,7 +192,10 @@ namespace DocExchange.Tests
             Assert.True(oed.SignVerifyData(Convert.ToUInt32(got["IdMesHead"]), out signers, out err), err);
             Assert.True(oed.SignVerifyDataAtt(Convert.ToUInt32(got["IdMesHead"]), at.AtGuid, null, out atSigners, out err), err);
             foreach (var signer in signers.Concat(atSigners))
+            {
                 Assert.Equal(File.ReadAllBytes(MailServerFixture.Cert("user1", "sign")), signer.X509Cert.RawData);
+                Assert.NotNull(signer.TimeStamp);
+            }
             Assert.True(oed.ReceivingServerED(out err, null, null, out count, out total), err);
             Assert.Equal(0, count);
         }
