@@ -13,6 +13,9 @@ using MailClient;
 using Npgsql;
 using RenraDex;
 using Xunit;
+using ClientCore.Directory.AccListSignet;
+using ClientCore.Directory.Pattern;
+using static DocExchange.Tests.ClientCoreFormsTests;
 using static DocExchange.Tests.CryptoServiceTests;
 
 namespace DocExchange.Tests
@@ -35,8 +38,8 @@ namespace DocExchange.Tests
             Configurator.ConfigurationLocalAccDS = null;
         }
 
-        static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
-        static object Call(Form f, string name, params object[] args) { return f.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, args); }
+        internal static object Call(Form f, string name, params object[] args) { return f.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, args); }
+        internal static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
 
         /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
         static void Login(string user)
@@ -53,8 +56,8 @@ namespace DocExchange.Tests
             }
         }
 
-        /// <summary>The user's token, signing certificate and PIN picked in the key dialog, then its OK.</summary>
-        static void Pick(FrmSelectKeyCertif login, string user)
+        /// <summary>Picks the user's token and signing certificate in the login form or the token picker, enters the PIN, presses Ok.</summary>
+        static void Pick(Form login, string user)
         {
             var token = Get<ComboBox>(login, "CbTokenSelect");
             token.SelectedItem = token.Items.Cast<cDevice>().Single(d => d.DeviceName.TrimEnd() == user);
@@ -62,6 +65,56 @@ namespace DocExchange.Tests
             cert.SelectedItem = cert.Items.Cast<TalvivioLocalCertif>().Single(c => c.Certificate.Thumbprint == Cert(user, "sign").Thumbprint);
             Get<TextBox>(login, "TxtPIN").Text = "1111";
             Get<Button>(login, "BtnOk").PerformClick();
+        }
+
+        /// <summary>
+        /// The directories a client edits, as user1: a template added, edited and deleted in FrmPattern, and once left
+        /// without its name; a seal certificate (user2's, picked on the token) added in FrmAccListSignet, taken with its
+        /// PIN decrypted back, deleted, and once saved with no certificate.
+        /// </summary>
+        [Fact]
+        public void TemplatesAndSealCertificatesAreAddedEditedAndDeleted()
+        {
+            // The licence server's refusal at login is answered.
+            Answering(() => Login("user1"), f => { });
+            string err, name = "Рахунок " + Guid.NewGuid();
+            Action<Form> fill = f => { Get<TextBox>(f, "TxtNamePtr").Text = name; Get<TextBox>(f, "TxtTopic").Text = "Тема"; Save(f, "BtnOk_MouseClick"); };
+            Func<DataRow[]> saved = () => CSqlQuery.Pattern_Select(DBNull.Value, GlobalVariable.IdAcc, out err).Select("NamePtr = '" + name + "'");
+            using (var list = new FrmPattern(false))
+            {
+                Assert.Empty(Answering(() => { list.Show(); Application.DoEvents(); }, f => { }));
+                var rows = Get<BindingSource>(list, "BdsPattern");
+                Assert.Empty(Answering(Get<ToolStripButton>(list, "TsbMainAdd").PerformClick, fill));
+                rows.Position = rows.Find("IdPtr", saved().Single()["IdPtr"]);
+                name += " 2";
+                Assert.Empty(Answering(Get<ToolStripButton>(list, "TsbMainUpdate").PerformClick, fill));
+                Assert.Equal("Тема", ((DSPattern)GlobalFunction.ByteArrayToObject((byte[])saved().Single()["DataPtr"])).Topic[0].Topic);
+                rows.Position = rows.Find("IdPtr", saved().Single()["IdPtr"]);
+                Assert.Equal(new[] { "Ви впевнені ?" }, Answering(Get<ToolStripButton>(list, "TsbMainDelete").PerformClick, f => { }));
+                Assert.Empty(saved());
+                name = " ";
+                Assert.Equal(new[] { "Відсутня назва шаблону" }, Answering(Get<ToolStripButton>(list, "TsbMainAdd").PerformClick, fill));
+                Assert.Empty(saved());
+            }
+            using (var seals = new FrmAccListSignet())
+            {
+                Answering(() => { seals.Show(); Application.DoEvents(); }, f => { });
+                var add = Get<ToolStripButton>(seals, "TsbAddView5");
+                Assert.Equal(new[] { "Не визначено сертифікат для збереження" }, Answering(add.PerformClick, f => Save(f, "BtnSave_MouseClick")));
+                Answering(add.PerformClick, f =>
+                {
+                    if (f is FrmSelectKeyCertif) Pick(f, "user2");
+                    else { Call(f, "TsbAddTokenMain_Click", null, null); Save(f, "BtnSave_MouseClick"); }
+                });
+                Call(seals, "BtnOk_MouseClick", null, null);
+                Assert.Equal(Cert("user2", "sign"), seals.X509CertSignet);
+                Assert.Equal("1111", seals.PinToken);
+            }
+            using (var seals = new FrmAccListSignet())
+            {
+                Answering(() => { seals.Show(); Application.DoEvents(); Get<ToolStripButton>(seals, "TsbDeleteView5").PerformClick(); }, f => { });
+                Assert.Empty(CSqlQuery.AccListSignet_Select(GlobalVariable.IdAcc, out err).Rows);
+            }
         }
 
         /// <summary>

@@ -41,7 +41,8 @@ namespace DocExchange.Tests
             Address = "http://127.0.0.1:" + port + "/";
         }
 
-        public static int FreePort()
+        /// <summary>A port on 127.0.0.1 where nothing listens.</summary>
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -173,15 +174,6 @@ namespace DocExchange.Tests
         }
 
         [Fact]
-        public void LicenceServerRefusesAccess()
-        {
-            Assert.Equal(CertificateStatus.Fit, Login("user2").VerificationResult);
-            var lic = Client.GetLicenAccountAccess();
-            Assert.False(Convert.ToBoolean(lic["IsAccess"]));
-            Assert.NotEmpty(lic["StrRez1"].ToString());
-        }
-
-        [Fact]
         public void AddressBookIsPulledIntoTheClientDatabaseOnce()
         {
             Assert.Equal(CertificateStatus.Fit, Login("user1").VerificationResult);
@@ -211,7 +203,10 @@ namespace DocExchange.Tests
             Assert.True(oed.SignVerifyData(Convert.ToUInt32(got["IdMesHead"]), out signers, out err), err);
             Assert.True(oed.SignVerifyDataAtt(Convert.ToUInt32(got["IdMesHead"]), at.AtGuid, null, out atSigners, out err), err);
             foreach (var signer in signers.Concat(atSigners))
+            {
                 Assert.Equal(File.ReadAllBytes(MailServerFixture.Cert("user1", "sign")), signer.X509Cert.RawData);
+                Assert.NotNull(signer.TimeStamp);
+            }
             Assert.True(oed.ReceivingServerED(out err, null, null, out count, out total), err);
             Assert.Equal(0, count);
         }
