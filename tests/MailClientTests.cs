@@ -26,10 +26,10 @@ namespace DocExchange.Tests
             Configurator.ConfigurationLocalAccDS = null;
         }
 
-        static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
+        internal static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
 
         /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
-        static void Login(string user)
+        internal static void Login(string user)
         {
             using (var login = new FrmSelectKeyCertif(new string[0]))
             {
