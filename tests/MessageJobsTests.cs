@@ -167,7 +167,7 @@ namespace DocExchange.Tests
             Run(() =>
             {
                 string outDir = TestFiles.NewDir(), folder = Path.Combine(outDir, "m1"), attGuid = Guid.NewGuid().ToString();
-                user2 = MailServerTests.SignIn("user2");
+                MailServerTests.SignIn("user2");
                 Cooperate(true, TestFiles.NewDir(), outDir);
                 Directory.CreateDirectory(Path.Combine(folder, attGuid));
                 File.WriteAllText(Path.Combine(folder, attGuid, "b.txt"), "Рахунок");
