@@ -9,6 +9,7 @@ using DataClasses;
 using Xunit;
 using static DocExchange.Tests.ClientCoreFormsTests;
 using static DocExchange.Tests.MailClientTests;
+using static DocExchange.Tests.MessageJobsTests;
 
 namespace DocExchange.Tests
 {

@@ -17,6 +17,7 @@ using ClientCore.Directory.AccListSignet;
 using ClientCore.Directory.Pattern;
 using static DocExchange.Tests.ClientCoreFormsTests;
 using static DocExchange.Tests.CryptoServiceTests;
+using static DocExchange.Tests.MessageJobsTests;
 
 namespace DocExchange.Tests
 {
@@ -38,11 +39,10 @@ namespace DocExchange.Tests
             Configurator.ConfigurationLocalAccDS = null;
         }
 
-        internal static object Call(Form f, string name, params object[] args) { return f.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, args); }
         internal static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }
 
         /// <summary>The launcher-start login with the user's token, certificate and PIN.</summary>
-        static void Login(string user)
+        internal static void Login(string user)
         {
             Client.CloseSession();
             GlobalVariable.IdAcc = null;
