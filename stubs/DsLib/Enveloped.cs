@@ -12,6 +12,7 @@ using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Encodings;
 using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Modes;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Security;
 using BcCert = Org.BouncyCastle.X509.X509Certificate;
@@ -114,24 +115,30 @@ namespace DsLib
         }
     }
 
-    /// <summary>AES-256 in 128-bit cipher-feedback mode, byte by byte so that chunks of any size follow on.</summary>
+    /// <summary>
+    /// AES-256 in 128-bit cipher-feedback mode (BouncyCastle's CfbBlockCipher). A block that a chunk ends inside
+    /// is run again from its start, on the same feedback register, once the next chunk brings more of it.
+    /// </summary>
     sealed class AesCfb : ContentEncryptionAlg
     {
-        readonly IBlockCipher aes = new AesEngine();
-        readonly byte[] reg, ks = new byte[16];
+        readonly CfbBlockCipher cfb = new CfbBlockCipher(new AesEngine(), 128);
+        readonly byte[] reg, blk = new byte[16], res = new byte[16];
         int pos;
-        internal AesCfb(byte[] key, byte[] iv) { aes.Init(true, new KeyParameter(key)); reg = (byte[])iv.Clone(); }
+        internal AesCfb(byte[] key, byte[] iv) { cfb.Init(true, new KeyParameter(key)); reg = (byte[])iv.Clone(); }
         public override void encrypt(byte[] buf, int off, int len, ref int state) { Run(buf, off, len, ref state, true); }
         public override void decrypt(byte[] buf, int off, int len, ref int state) { Run(buf, off, len, ref state, false); }
         void Run(byte[] b, int off, int len, ref int state, bool enc)
         {
-            for (int i = off; i < off + len; i++)
+            for (int i = off, n; i < off + len; i += n)
             {
-                if (pos == 0) aes.ProcessBlock(reg, 0, ks, 0);
-                byte c = enc ? (byte)(b[i] ^ ks[pos]) : b[i];
-                b[i] ^= ks[pos];
-                reg[pos] = c;
-                pos = (pos + 1) & 15;
+                n = Math.Min(16 - pos, off + len - i);
+                Array.Copy(b, i, blk, pos, n);
+                // A null key keeps the one set in the constructor; the IV is the feedback register.
+                cfb.Init(enc, new ParametersWithIV(null, reg));
+                cfb.ProcessBlock(blk, 0, res, 0);
+                Array.Copy(res, pos, b, i, n);
+                pos += n;
+                if (pos == 16) { Array.Copy(enc ? res : blk, reg, 16); pos = 0; }
             }
             state += len;
         }
