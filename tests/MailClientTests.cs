@@ -29,7 +29,6 @@ namespace DocExchange.Tests
 
         public MailClientTests(MailServerFixture server)
         {
-            WindowsFormsSynchronizationContext.AutoInstall = false; // as MailClient's start (Program.Main)
             clientDb = (string)new DbConnectionStringBuilder { ConnectionString = server.ClientConn }["Initial Catalog"];
             Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
@@ -288,14 +287,14 @@ namespace DocExchange.Tests
         }
 
         /// <summary>Signs in as the user, with that account's own local settings.</summary>
-        static void SignIn(string user)
+        internal static void SignIn(string user)
         {
             MailServerTests.SignIn(user);
             Configurator.ConfigurationLocalAccDS = null;
         }
 
         /// <summary>Signed in as the user, receives its inbox; the count of messages received.</summary>
-        static int Receive(string user)
+        internal static int Receive(string user)
         {
             string err;
             int count;

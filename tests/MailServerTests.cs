@@ -31,6 +31,7 @@ namespace DocExchange.Tests
 
         public MailServerFixture()
         {
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false; // as MailClient's start (Program.Main)
             Assert.NotNull(CryptoServiceTests.Pki.Value);
             Assert.True(Updater.Instance.UpdateDB(Db.UpdateXml, ClientConn));
             int port = FreePort();

@@ -159,7 +159,7 @@ namespace DocExchange.Tests
         /// <summary>
         /// A message folder in OUT is picked up and handed to the main window's send (onNewOutMessage), which refuses
         /// without the licence; the folder is then removed. A folder whose messageInfoCMS.xml is malformed is
-        /// reported in a message box and left in place.
+        /// reported in a message box and left in place; a resend request hands a sent message to its recipient again.
         /// </summary>
         [Fact]
         public void CooperationHandsAnOutFolderToTheSendAndReportsAMalformedOne()
@@ -179,6 +179,7 @@ namespace DocExchange.Tests
                 CooperationOutMessageData got = null;
                 object sent = null;
                 SendCooperationMessageDelegate send = m => { got = m; return sent = Call(typeof(FrmMain), "CoopSend", m); };
+                var resend = (SendCooperationMessageDelegate)Delegate.CreateDelegate(typeof(SendCooperationMessageDelegate), typeof(FrmMain).GetMethod("CoopResend", Any));
                 Cooperation.onNewOutMessage += send;
                 try
                 {
@@ -195,8 +196,23 @@ namespace DocExchange.Tests
                     Assert.False((bool)Call(typeof(Cooperation), "ProcessOutboxMessage"));
                     Assert.Contains("a:w:19 err:100", boxes.Single());
                     Assert.True(Directory.Exists(folder));
+
+                    // A resend request (ResendMessageOUT) goes to the main window's resend (onResendOutMessage): user1 gets user2's message again.
+                    string guid = Guid.NewGuid().ToString();
+                    MailServerTests.Send("user2", MailServerTests.SignIn("user1"), "user1", guid, guid);
+                    Assert.Equal(1, Receive("user1"));
+                    MailClientTests.SignIn("user2");
+                    Cooperate(true, TestFiles.NewDir(), outDir);
+                    ds = new DSMessage();
+                    ds.ResendMessageOUT.AddResendMessageOUTRow(guid);
+                    ds.RecieversOUT.AddRecieversOUTRow(guid, "ivan@mailserver", null);
+                    ds.WriteXml(Path.Combine(folder, "messageInfoCMS.xml"));
+                    File.WriteAllText(Path.Combine(folder, "semafore.txt"), "complete");
+                    Cooperation.onResendOutMessage += resend;
+                    Assert.True((bool)Call(typeof(Cooperation), "ProcessOutboxMessage"));
+                    Assert.Equal(1, Receive("user1"));
                 }
-                finally { Cooperation.onNewOutMessage -= send; Cooperate(false); }
+                finally { Cooperation.onNewOutMessage -= send; Cooperation.onResendOutMessage -= resend; Cooperate(false); }
             });
         }
     }
