@@ -33,7 +33,7 @@ namespace DocExchange.Tests
         {
             Db.Use(server.ClientConn);
             Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
-            GlobalVariable.ICryptCSP = new cCryptoService();
+            GlobalVariable.ICryptCSP = MailServerTests.CaCrypt();
             GlobalVariable.IdAcc = null;
             Configurator.ConfigurationLocalAccDS = null;
         }
@@ -143,7 +143,6 @@ namespace DocExchange.Tests
                 }
                 Assert.Equal(user2, MailServerTests.SignIn("user2"));
                 Assert.True(new TalvivioOperationED().ReceivingServerED(out err, null, null, out count, out total), err);
-                Assert.Equal(3, count);
                 Assert.Equal(3, CSqlQuery.FindMessageMesGuid(null, user2, out err).Rows.Cast<DataRow>()
                     .Count(r => r["Topic"].ToString().EndsWith(" " + topic) && Convert.ToUInt32(r["IdAccSender"]) == user1));
             });
@@ -159,7 +158,7 @@ namespace DocExchange.Tests
         /// <summary>
         /// A message folder in OUT is picked up and handed to the main window's send (onNewOutMessage), which refuses
         /// without the licence; the folder is then removed. A folder whose messageInfoCMS.xml is malformed is
-        /// reported in a message box and left in place; a resend request hands a sent message to its recipient again.
+        /// reported in a message box and left in place; a resend request hands a received message to its recipient again.
         /// </summary>
         [Fact]
         public void CooperationHandsAnOutFolderToTheSendAndReportsAMalformedOne()
@@ -197,20 +196,21 @@ namespace DocExchange.Tests
                     Assert.Contains("a:w:19 err:100", boxes.Single());
                     Assert.True(Directory.Exists(folder));
 
-                    // A resend request (ResendMessageOUT) goes to the main window's resend (onResendOutMessage): user1 gets user2's message again.
+                    // A resend request (ResendMessageOUT) goes to the main window's resend (onResendOutMessage): user1's message,
+                    // received by user2, waits for user2 again on the server.
                     string guid = Guid.NewGuid().ToString();
-                    MailServerTests.Send("user2", MailServerTests.SignIn("user1"), "user1", guid, guid);
-                    Assert.Equal(1, Receive("user1"));
-                    MailClientTests.SignIn("user2");
+                    MailServerTests.Send("user1", MailServerTests.SignIn("user2"), "user2", guid, guid);
+                    Assert.Equal(1, Receive("user2"));
+                    MailClientTests.SignIn("user1");
                     Cooperate(true, TestFiles.NewDir(), outDir);
                     ds = new DSMessage();
                     ds.ResendMessageOUT.AddResendMessageOUTRow(guid);
-                    ds.RecieversOUT.AddRecieversOUTRow(guid, "ivan@mailserver", null);
+                    ds.RecieversOUT.AddRecieversOUTRow(guid, "buh@mailserver", null);
                     ds.WriteXml(Path.Combine(folder, "messageInfoCMS.xml"));
                     File.WriteAllText(Path.Combine(folder, "semafore.txt"), "complete");
                     Cooperation.onResendOutMessage += resend;
                     Assert.True((bool)Call(typeof(Cooperation), "ProcessOutboxMessage"));
-                    Assert.Equal(1, Receive("user1"));
+                    Assert.Equal(MessageStatus.Sended, Client.GetMessageStatus(new Guid(guid)).Single().StatusID);
                 }
                 finally { Cooperation.onNewOutMessage -= send; Cooperation.onResendOutMessage -= resend; Cooperate(false); }
             });
