@@ -30,7 +30,7 @@ namespace MailClient
         {
             string VarStrErr;
             InitializeComponent();
-            Text = "Електронні документи: " + GlobalVariable.FullName;
+            Text = "Електронні документи: " + GlobalFunction.ReturnFullNameAcc(null, GlobalVariable.FullName, null, GlobalVariable.FamilyName, GlobalVariable.Name, GlobalVariable.Patronymic, " ").Trim();
             OED = GlobalFunctionClient.CreateCSP(GlobalVariable.SelectCSP, out VarStrErr);
             DgcInputNumED.Visible = Configurator.GetValueConfigurationLocalAcc("IsInputNumED", GlobalVariable.IdAcc) == "1";
 
