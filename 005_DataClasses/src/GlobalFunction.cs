@@ -88,7 +88,8 @@ namespace DataClasses
         }
 
         /// <summary>
-        /// Writes each entry of the message processing log to the LoggerMesLogs logger (MesLogs table).
+        /// Writes each entry of the message processing log to the LoggerMesLogs logger (MesLogs table) and empties the
+        /// list, so that a later call for the same message writes only the entries added since.
         /// </summary>
         public static bool SaveMesLogs(uint VarIdMesHead, string VarMesGuid, List<MesLogs> VarListMesLogs, ref string VarStrErr)
         {
@@ -97,6 +98,7 @@ namespace DataClasses
                 Logger VarLogger = GlobalVariable.VarMesLogs ?? LogManager.GetLogger("LoggerMesLogs");
                 foreach (MesLogs VarItem in VarListMesLogs ?? new List<MesLogs>())
                     VarLogger.Log(SetLogMesDataBase(VarItem.Message, LogLevel.Info, "LoggerMesLogs", VarIdMesHead, VarMesGuid));
+                VarListMesLogs?.Clear();
                 return true;
             }
             catch (Exception e)
