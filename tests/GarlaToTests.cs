@@ -67,8 +67,11 @@ namespace DocExchange.Tests
             return Tuple.Create(CryptoServiceTests.Device(GlobalVariable.ICryptCSP, "user1"), CryptoServiceTests.Cert("user1", "sign"));
         }
 
-        /// <summary>An archive named, as the export names it, after its message GUID, to two accounts; changed: the attachment changed after signing.</summary>
-        static string Archive(string folder, string topic, string sender, uint status = 2, bool changed = false)
+        /// <summary>
+        /// An archive named, as the export names it, after its message GUID, to two accounts; changed: the attachment changed
+        /// after signing; edrpou: the sender a legal entity (its name in Agent).
+        /// </summary>
+        static string Archive(string folder, string topic, string sender, uint status = 2, bool changed = false, string edrpou = null)
         {
             string guid = Guid.NewGuid().ToString(), work = TestFiles.NewDir(), att = Path.Combine(work, "лист.txt"), err, st;
             File.WriteAllText(att, "вкладення " + topic);
@@ -81,7 +84,8 @@ namespace DocExchange.Tests
             Row(ds.MesRecievers, "IdMesHead", 7u, "IdAccReciever", 1u, "IdStatusMes", status);
             Row(ds.MesRecievers, "IdMesHead", 7u, "IdAccReciever", 2u, "IdStatusMes", status);
             Row(ds.Account, "IdAcc", 1u, "IdPer", 1u, "GuidAcc", "acc1");
-            Row(ds.Account, "IdAcc", 2u, "IdPer", 2u, "GuidAcc", "acc2");
+            Row(ds.Account, "IdAcc", 2u, edrpou == null ? "IdPer" : "IdAg", 2u, "GuidAcc", "acc2");
+            Row(ds.Agent, "IdAg", 2u, "FullName", sender, "EDRPOU", edrpou ?? "", "GuidAg", "ag2");
             Row(ds.Persons, "IdPer", 1u, "FamilyName", "Коваль", "GuidPer", "p1");
             Row(ds.Persons, "IdPer", 2u, "FamilyName", sender, "GuidPer", "p2");
             Row(ds.Attachments, "IdMesHead", 7u, "NameFile", "лист.txt", "AtGuid", "at" + guid, "HashSignLet", sign);
@@ -152,18 +156,26 @@ namespace DocExchange.Tests
             Assert.Contains("Одержувачі: Коваль; Бондар; " + Environment.NewLine, Get<TextBox>(view, "TxtHead").Text);
         }
 
+        /// <summary>The sender a legal entity; signed with the CA stand-in's time stamp and OCSP answer, checked against the test CA.</summary>
         [Fact]
         public void SignatureVerifiesAndShowsItsSigner_AChangedAttachmentFails()
         {
-            Archive(dir, "Т", "Шевчук");
+            GlobalVariable.ICryptCSP.setTimeStampServer(new Uri(CryptoServiceTests.Ca.Value + "tsp/"));
+            GlobalVariable.ICryptCSP.setOCSPServer(new Uri(CryptoServiceTests.Ca.Value + "ocsp/"));
+            GlobalVariable.ICryptCSP.setTRUSTED_CERTS_DIR(CryptoServiceTests.Trusted);
+            Archive(dir, "Т", "ТОВ Тест", edrpou: "12345678");
             Open(dir);
+            Assert.Equal("Т", Topics.Single());
+            Assert.Equal("12345678; ТОВ Тест; ", Grid.Rows[0].Cells["StrSender"].Value);
             Select(0);
             Call("TsmiIsVerifSignAtt_Click");
             Assert.StartsWith("Перевірка ЕЦП пройшла успішно", messages.Single());
-            int rows = 0, ticks = 0;
-            onDialog = f => !(f is FrmViewSign) || (rows = Get<DataGridView>(f, "DgvSignLetters").Rows.Count) > 0 || ++ticks > 100;
+            int ticks = 0;
+            DataGridView signs = null;
+            onDialog = f => !(f is FrmViewSign) || (signs = Get<DataGridView>(f, "DgvSignLetters")).Rows.Count > 0 || ++ticks > 100;
             Call("TsmiViewSign_Click");
-            Assert.Equal(1, rows);
+            Assert.IsType<DateTime>(signs.Rows.Cast<DataGridViewRow>().Single().Cells["Timestamp"].Value);
+            Assert.Contains("OK", (string)signs.Rows[0].Cells["StrOCSPStatusCertificate"].Value);
 
             string other = Directory.CreateDirectory(Path.Combine(dir, "changed")).FullName;
             Archive(other, "Т", "Шевчук", changed: true);

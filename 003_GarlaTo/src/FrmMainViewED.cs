@@ -698,17 +698,24 @@ namespace GarlaTo
                                     string VarStrRecievers = string.Empty;
                                     foreach (System.Data.DataRow VarOneRow in ((System.Data.DataSet)VarDS).Tables["MesRecievers"].Rows)
                                     {
-                                        // An account or person lookup that returns zero rows, or
+                                        // An account lookup, or its person's (else its legal
+                                        // entity's, Agent) lookup, that returns zero rows, or
                                         // more than one, adds nothing to the name list.
                                         System.Data.DataRow[] VarAccountRow = ((System.Data.DataSet)VarDS).Tables["Account"].Select("IdAcc = " + VarOneRow["IdAccReciever"].ToString());
                                         if (VarAccountRow != null && VarAccountRow.Length == 1)
                                         {
-                                            System.Data.DataRow[] VarPersonsRow = ((System.Data.DataSet)VarDS).Tables["Persons"].Select("IdPer = " + VarAccountRow[0]["IdPer"].ToString());
+                                            System.Data.DataRow[] VarPersonsRow = ((System.Data.DataSet)VarDS).Tables["Persons"].Select("IdPer = " + GlobalFunction.IsValue(VarAccountRow[0]["IdPer"], 0));
+                                            System.Data.DataRow[] VarAgentRow = ((System.Data.DataSet)VarDS).Tables["Agent"].Select("IdAg = " + GlobalFunction.IsValue(VarAccountRow[0]["IdAg"], 0));
                                             if (VarPersonsRow != null && VarPersonsRow.Length == 1)
                                             {
                                                 VarStrRecievers += GlobalFunction.ReturnFullNameAcc(null, null, null,
                                                     VarPersonsRow[0]["FamilyName"], VarPersonsRow[0]["Name"],
                                                     VarPersonsRow[0]["Patronymic"], "; ", null, myCharSet1);
+                                            }
+                                            else if (VarAgentRow.Length == 1)
+                                            {
+                                                VarStrRecievers += GlobalFunction.ReturnFullNameAcc(VarAgentRow[0]["EDRPOU"], VarAgentRow[0]["FullName"], null,
+                                                    null, null, null, "; ", null, myCharSet1);
                                             }
                                         }
                                     }
@@ -727,12 +734,18 @@ namespace GarlaTo
                                         System.Data.DataRow[] VarAccountRow = ((System.Data.DataSet)VarDS).Tables["Account"].Select("IdAcc = " + VarOneRow["IdAccSender"].ToString());
                                         if (VarAccountRow != null && VarAccountRow.Length == 1)
                                         {
-                                            System.Data.DataRow[] VarPersonsRow = ((System.Data.DataSet)VarDS).Tables["Persons"].Select("IdPer = " + VarAccountRow[0]["IdPer"].ToString());
+                                            System.Data.DataRow[] VarPersonsRow = ((System.Data.DataSet)VarDS).Tables["Persons"].Select("IdPer = " + GlobalFunction.IsValue(VarAccountRow[0]["IdPer"], 0));
+                                            System.Data.DataRow[] VarAgentRow = ((System.Data.DataSet)VarDS).Tables["Agent"].Select("IdAg = " + GlobalFunction.IsValue(VarAccountRow[0]["IdAg"], 0));
                                             if (VarPersonsRow != null && VarPersonsRow.Length == 1)
                                             {
                                                 VarStrSender += GlobalFunction.ReturnFullNameAcc(null, null, null,
                                                     VarPersonsRow[0]["FamilyName"], VarPersonsRow[0]["Name"],
                                                     VarPersonsRow[0]["Patronymic"], "; ", null, myCharSet2);
+                                            }
+                                            else if (VarAgentRow.Length == 1)
+                                            {
+                                                VarStrSender += GlobalFunction.ReturnFullNameAcc(VarAgentRow[0]["EDRPOU"], VarAgentRow[0]["FullName"], null,
+                                                    null, null, null, "; ", null, myCharSet2);
                                             }
                                         }
                                     }
