@@ -30,12 +30,7 @@ namespace DocExchange.Tests
         public MailClientTests(MailServerFixture server)
         {
             clientDb = (string)new DbConnectionStringBuilder { ConnectionString = server.ClientConn }["Initial Catalog"];
-            Db.Use(server.ClientConn);
-            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
-            GlobalVariable.ICryptCSP = MailServerTests.CaCrypt();
-            Client.CloseSession();
-            GlobalVariable.IdAcc = null;
-            Configurator.ConfigurationLocalAccDS = null;
+            server.Use();
         }
 
         internal static T Get<T>(Form f, string name) { return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); }

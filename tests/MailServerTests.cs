@@ -42,6 +42,17 @@ namespace DocExchange.Tests
             Address = "http://127.0.0.1:" + port + "/";
         }
 
+        /// <summary>The client side at this server: its database, the server's address, the CA stand-in's crypto, no one signed in.</summary>
+        public void Use()
+        {
+            Db.Use(ClientConn);
+            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", Address));
+            GlobalVariable.ICryptCSP = MailServerTests.CaCrypt();
+            Client.CloseSession();
+            GlobalVariable.IdAcc = null;
+            Configurator.ConfigurationLocalAccDS = null;
+        }
+
         /// <summary>A port on 127.0.0.1 where nothing listens.</summary>
         internal static int FreePort()
         {

@@ -31,11 +31,7 @@ namespace DocExchange.Tests
 
         public MessageJobsTests(MailServerFixture server)
         {
-            Db.Use(server.ClientConn);
-            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
-            GlobalVariable.ICryptCSP = MailServerTests.CaCrypt();
-            GlobalVariable.IdAcc = null;
-            Configurator.ConfigurationLocalAccDS = null;
+            server.Use();
         }
 
         internal static object Call(object o, string name, params object[] args) { return (o as Type ?? o.GetType()).GetMethod(name, Any).Invoke(o is Type ? null : o, args); }
@@ -93,9 +89,6 @@ namespace DocExchange.Tests
                 uint user1 = MailServerTests.SignIn("user1"), id;
                 user2 = Convert.ToUInt32(CSqlQuery.IsAccountCertifacet(CryptoServiceTests.Cert("user2", "sign").RawData, out err).Rows[0]["IdAcc"]);
                 MailServerTests.Send("user2", user1, "user1", guid, topic);
-                Client.CloseSession();
-                GlobalVariable.IdAcc = null;
-                Configurator.ConfigurationLocalAccDS = null;
                 Login("user1");
                 Cooperate(false);
                 Cooperation.Initialize();
