@@ -37,8 +37,8 @@ namespace DocExchange.Tests
         public GarlaToTests()
         {
             string err;
-            if (GlobalVariable.ICryptCSP == null)
-                GlobalVariable.ICryptCSP = GlobalFunction.Select_CSP(EnumerationCSP.TalvivioCSP, out err, 1);
+            // The viewer's own provider (Program.Main), whatever an earlier test left behind.
+            GlobalVariable.ICryptCSP = GlobalFunction.Select_CSP(EnumerationCSP.TalvivioCSP, out err, 1);
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToList())

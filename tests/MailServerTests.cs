@@ -14,7 +14,6 @@ using DataClasses;
 using DataClasses.DataContracts;
 using DBUpdater;
 using RenraDex;
-using ValroLor;
 using Xunit;
 
 namespace DocExchange.Tests
@@ -104,9 +103,7 @@ namespace DocExchange.Tests
 
         public MailServerTests(MailServerFixture server)
         {
-            Db.Use(server.ClientConn);
-            Assert.True(Configurator.SetValueConfigurationLocalAllAcc("ServerAddress", server.Address));
-            GlobalVariable.ICryptCSP = new cCryptoService();
+            server.Use();
         }
 
         static SessionInfoData Login(string user, string use = "sign")
