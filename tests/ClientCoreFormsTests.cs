@@ -43,6 +43,18 @@ namespace DocExchange.Tests
             Assert.True(failed.Count == 0, string.Join(Environment.NewLine, failed));
         }
 
+        /// <summary>The Статус листа list, opened as the Довідники menu opens it, shows its rows' text.</summary>
+        [Fact]
+        public void DirectoryListShowsItsRowsText()
+        {
+            using (var list = new FrmStatusMessage())
+            {
+                list.Show();
+                Application.DoEvents();
+                Assert.Contains("Скасовано", Get<DataGridView>(list, "DgvView1").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["NameStatusMes"].FormattedValue));
+            }
+        }
+
         /// <summary>The program settings' Ок on a new database, with no local settings file yet, saves them.</summary>
         [Fact]
         public void SettingsOkSavesOnANewDatabase()

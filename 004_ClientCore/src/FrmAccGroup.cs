@@ -58,10 +58,10 @@ namespace ClientCore
             // Only the three designer columns are shown, each bound by name to the query field of
             // the same name.
             DgvView1.AutoGenerateColumns = false;
-            DgvView1.DataSource = BdsAccGroup;
             DgvView1.Columns["IdAccGr"].DataPropertyName = "IdAccGr";
             DgvView1.Columns["NameAccGr"].DataPropertyName = "NameAccGr";
             DgvView1.Columns["GuidAccGr"].DataPropertyName = "GuidAccGr";
+            DgvView1.DataSource = BdsAccGroup;
         }
 
         private void FrmAccGroup_Shown(object sender, EventArgs e)

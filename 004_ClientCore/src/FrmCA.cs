@@ -55,9 +55,9 @@ namespace ClientCore
       // Turned off before binding so only the two designer columns appear. Each is mapped to the
       // result column of the same name.
       DgvView1.AutoGenerateColumns = false;
-      DgvView1.DataSource = BdsCA;
 			DgvView1.Columns["IdCA"].DataPropertyName = "IdCA";
 			DgvView1.Columns["NameCA"].DataPropertyName = "NameCA";
+      DgvView1.DataSource = BdsCA;
 		}
 
 		/// <summary>

@@ -41,11 +41,11 @@ namespace ClientCore
             // Turning off auto-generation keeps only the designer's columns, including the hidden
             // IdAg and ShortName, each bound to its field by name.
             DgvView1.AutoGenerateColumns = false;
-            DgvView1.DataSource = BdsLegalEntity;
             DgvView1.Columns["IdAg"].DataPropertyName = "IdAg";
             DgvView1.Columns["FullName"].DataPropertyName = "FullName";
             DgvView1.Columns["ShortName"].DataPropertyName = "ShortName";
             DgvView1.Columns["EDRPOU"].DataPropertyName = "EDRPOU";
+            DgvView1.DataSource = BdsLegalEntity;
         }
         #endregion
 

@@ -37,11 +37,11 @@ namespace ClientCore
             BdsPersonPhysical.DataSource = CSqlQuery.Persons_Select(DBNull.Value, out VarStrErr);
 
             DgvView1.AutoGenerateColumns = false;
-            DgvView1.DataSource = BdsPersonPhysical;
             DgvView1.Columns["IdPer"].DataPropertyName = "IdPer";
             DgvView1.Columns["FamilyName"].DataPropertyName = "FamilyName";
             DgvView1.Columns["MyName"].DataPropertyName = "Name";
             DgvView1.Columns["Patronymic"].DataPropertyName = "Patronymic";
+            DgvView1.DataSource = BdsPersonPhysical;
         }
 
         private void IsServer()

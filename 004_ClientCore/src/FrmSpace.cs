@@ -45,12 +45,12 @@ namespace ClientCore
             // AutoGenerateColumns is turned off so only the designer columns appear. Their
             // DataPropertyName values must match the column names returned by the query.
             DgvView1.AutoGenerateColumns = false;
-            DgvView1.DataSource = BdsSpace;
             DgvView1.Columns["IdSp"].DataPropertyName = "IdSp";
             DgvView1.Columns["SpName"].DataPropertyName = "SpName";
             DgvView1.Columns["IP"].DataPropertyName = "IP";
             DgvView1.Columns["Port"].DataPropertyName = "Port";
             DgvView1.Columns["AliasSpace"].DataPropertyName = "AliasSpace";
+            DgvView1.DataSource = BdsSpace;
         }
         #endregion
 

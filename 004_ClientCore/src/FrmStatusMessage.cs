@@ -52,9 +52,9 @@ namespace ClientCore
       DgvView1.AutoGenerateColumns = false;
       // With column generation off, only the designer columns show, and the id column is hidden.
       // The mapping is set again on every refresh.
-      DgvView1.DataSource = BdsStatusMessage  ;
       DgvView1.Columns["IdStatusMes"].DataPropertyName = "IdStatusMes";
       DgvView1.Columns["NameStatusMes"].DataPropertyName = "NameStatusMes";
+      DgvView1.DataSource = BdsStatusMessage  ;
     }
 
     //////////////////////////////////////////

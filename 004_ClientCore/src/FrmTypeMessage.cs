@@ -35,9 +35,9 @@ namespace ClientCore
                 // Columns come from the designer, so auto-generation stays off and each column is
                 // mapped by name; renaming a designer column breaks these lookups.
                 DgvView1.AutoGenerateColumns = false;
-                DgvView1.DataSource = BdsTypeMessage;
                 DgvView1.Columns["IdTypeMes"].DataPropertyName = "IdTypeMes";
                 DgvView1.Columns["NameTypeMes"].DataPropertyName = "NameTypeMes";
+                DgvView1.DataSource = BdsTypeMessage;
             }
             catch (Exception ex)
             {

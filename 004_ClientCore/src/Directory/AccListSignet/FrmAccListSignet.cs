@@ -86,6 +86,9 @@ namespace ClientCore.Directory.AccListSignet
 					}
 				}
 				BdsView5.DataSource = dtbl;
+				// The grid is bound to BdsView5 anew, so that its columns map to the table's fields.
+				DgvView5.DataSource = null;
+				DgvView5.DataSource = BdsView5;
 			}
 			catch (Exception Ex)
 			{

@@ -51,7 +51,6 @@ namespace ClientCore.Directory.Pattern
                 // appear. Each column is then mapped by name to its field, so renaming a designer
                 // column breaks the mapping.
                 DgvView1.AutoGenerateColumns = false;
-                DgvView1.DataSource = BdsPattern;
                 //связывание DataGridView с бинд. источником по колонкам
                 DgvView1.Columns["IdPtr"].DataPropertyName = "IdPtr";
                 DgvView1.Columns["NamePtr"].DataPropertyName = "NamePtr";
@@ -59,6 +58,7 @@ namespace ClientCore.Directory.Pattern
                 DgvView1.Columns["DataPtr"].DataPropertyName = "DataPtr";
                 DgvView1.Columns["StringDataPtr"].DataPropertyName = "StringDataPtr";
                 DgvView1.Columns["IdAcc"].DataPropertyName = "IdAcc";
+                DgvView1.DataSource = BdsPattern;
                
             }
             catch (Exception ex)
