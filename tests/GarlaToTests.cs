@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -126,11 +125,11 @@ namespace DocExchange.Tests
         }
 
         [Fact]
-        public void FolderTreeListPreviewOpenAndView()
+        public void FolderTreeListPreviewAndView()
         {
             Assert.Contains(Tree.Nodes.Cast<TreeNode>(), n => n.Tag is DirectoryInfo);
             Archive(dir, "Т1", "Шевчук");
-            string b = Archive(dir, "Т2", "Бондар");
+            Archive(dir, "Т2", "Бондар");
             Archive(Directory.CreateDirectory(Path.Combine(dir, "sub")).FullName, "Т3", "Ткач");
             Open(dir);
             Assert.Equal(new[] { "Т1", "Т2" }, Topics.OrderBy(t => t));
@@ -140,15 +139,6 @@ namespace DocExchange.Tests
             Select(i);
             Assert.Equal("Т2", Get<RichTextBox>(main, "RtbTopic").Text);
             Assert.Equal("Текст Т2", Get<RichTextBox>(main, "RtbPostLetters").Text);
-            string bin = TestFiles.NewDir(), opened = Path.Combine(bin, "opened");
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
-            Call("lvAttaches_MouseDoubleClick");
-            string att = Path.GetFullPath(temp + Path.GetFileNameWithoutExtension(b) + "\\лист.txt");
-            Assert.Equal("вкладення Т2", File.ReadAllText(att));
-            for (int t = 0; t < 50 && (File.Exists(opened) ? File.ReadAllText(opened) : "") == ""; t++) System.Threading.Thread.Sleep(100);
-            Assert.Equal(att, File.ReadAllText(opened).Trim());
             Call("TsbUpdateMessage_Click");
             FrmViewED view = main.OwnedForms.OfType<FrmViewED>().Single();
             Application.DoEvents();
@@ -206,16 +196,28 @@ namespace DocExchange.Tests
             Assert.Empty(messages);
         }
 
+        /// <summary>The search lists an archive of a subfolder too; its attachment opens through xdg-open (a stand-in here).</summary>
         [Fact]
-        public void SearchFindsArchivesInSubfolders_StatusHeaderSorts()
+        public void SearchFindsArchivesInSubfolders_TheirAttachmentOpens_StatusHeaderSorts()
         {
             Archive(dir, "Т1", "Шевчук", 3);
             Archive(dir, "Т2", "Бондар", 1);
-            Archive(Directory.CreateDirectory(Path.Combine(dir, "sub")).FullName, "Т3", "Шевчук", 6);
+            string sub = Archive(Directory.CreateDirectory(Path.Combine(dir, "sub")).FullName, "Т3", "Шевчук", 6);
             Open(dir);
             Get<ToolStripTextBox>(main, "TstbFiltr").Text = "шевчук";
             Call("TslFind_ButtonClick");
             Assert.Equal(new[] { "Т1", "Т3" }, Topics.OrderBy(t => t));
+            Select(Array.IndexOf(Topics, "Т3"));
+            string bin = TestFiles.NewDir(), opened = Path.Combine(bin, "opened");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+            Call("lvAttaches_MouseDoubleClick");
+            string att = Path.GetFullPath(temp + Path.GetFileNameWithoutExtension(sub) + "\\лист.txt");
+            Assert.True(File.Exists(att), string.Join("|", messages));
+            Assert.Equal("вкладення Т3", File.ReadAllText(att));
+            for (int t = 0; t < 50 && (File.Exists(opened) ? File.ReadAllText(opened) : "") == ""; t++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(att, File.ReadAllText(opened).Trim());
             var header = new DataGridViewCellMouseEventArgs(Grid.Columns["ImageStatusED"].Index, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Call("DgvMain2View1_ColumnHeaderMouseClick", header);
             Assert.Equal(new[] { "Т3", "Т1" }, Topics);
@@ -310,7 +312,7 @@ namespace DocExchange.Tests
         }
 
         [Fact]
-        public void AboutBoxUserGuideAndExit()
+        public void AboutBoxAndUserGuide()
         {
             bool about = false;
             onDialog = f => { about |= f is ClientCore.frmAboutBox; return true; };
@@ -318,10 +320,24 @@ namespace DocExchange.Tests
             Assert.True(about);
             Call("TsmiInstructionUser_Click");
             Assert.Contains("Інструкція користувача", messages.Single());
-            Open(dir);
+        }
+
+        /// <summary>The folder selected at exit, inside another folder, is selected and listed again by a new main window.</summary>
+        [Fact]
+        public void ExitSavesTheSelectedSubfolder_ANewMainWindowSelectsItAgain()
+        {
+            string sub = Directory.CreateDirectory(Path.Combine(dir, "2024")).FullName;
+            Archive(sub, "Т", "Шевчук");
+            Open(sub, Open(dir));
             Call("TsmiExitProgram_Click");
             Assert.True(main.IsDisposed);
-            Assert.Equal(dir + "\\", ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["SelectFullPathDirRepozitar"].Value);
+            using (var again = new FrmMainViewED())
+            {
+                again.Show();
+                Application.DoEvents();
+                Assert.Equal(sub, ((DirectoryInfo)Get<TreeView>(again, "TvDirView").SelectedNode.Tag).FullName);
+                Assert.Equal("Т", Get<DataGridView>(again, "DgvMain2View1").Rows.Cast<DataGridViewRow>().Single().Cells["Topic"].Value);
+            }
         }
     }
 }

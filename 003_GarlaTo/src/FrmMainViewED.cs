@@ -256,15 +256,15 @@ namespace GarlaTo
                         continue;
                     }
                     VarNodeToAddTo.Nodes.Add(VarAddedNode);
-                    // The trailing backslash keeps "C:\Doc" from matching a saved path of
+                    // The trailing separator keeps "C:\Doc" from matching a saved path of
                     // "C:\Docs\...". Only real ancestors, or the folder itself, of the saved
                     // selection are expanded eagerly.
-                    if (VarSelectFullPathDirRepozitar.Contains(VarSubDir.FullName + "\\"))
+                    if (VarSelectFullPathDirRepozitar.Contains(VarSubDir.FullName + Path.DirectorySeparatorChar))
                     {
 
                         // Recursion loads the next level only while this folder is a strict
                         // ancestor of the saved folder. Other branches stay lazy.
-                        if (VarSubDir.FullName + "\\" !=
+                        if (VarSubDir.FullName + Path.DirectorySeparatorChar !=
                                 VarSelectFullPathDirRepozitar)
                         {
                             GetDirectories(new DirectoryInfo(VarSubDir.FullName + "\\")
@@ -273,7 +273,7 @@ namespace GarlaTo
                         }
                         // This is the saved folder itself: all its ancestors are expanded and the
                         // node is remembered so it can be selected after the tree is built.
-                        if (VarSubDir.FullName + "\\" ==
+                        if (VarSubDir.FullName + Path.DirectorySeparatorChar ==
                                 VarSelectFullPathDirRepozitar)
                         {
                             TreeNode VarParentNode = VarAddedNode;
@@ -971,11 +971,11 @@ namespace GarlaTo
                     TreeNode VarDriveNode = new TreeNode(VarDrive.Name);
                     DirectoryInfo VarDirInfo = new DirectoryInfo(VarDrive.Name);
                     VarDriveNode.Tag = VarDirInfo;
-                    // The drive root is normalised to one trailing backslash before comparing, so
+                    // The drive root is normalised to one trailing separator before comparing, so
                     // that "C:\" matches a saved selection of "C:\".
-                    if (VarSelectFullPathDirRepozitar.Contains(VarDirInfo.FullName.TrimEnd(@"\".ToCharArray()) + @"\"))
+                    if (VarSelectFullPathDirRepozitar.Contains(VarDirInfo.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                     {
-                        if (VarDirInfo.FullName.TrimEnd(@"\".ToCharArray()) + @"\" ==
+                        if (VarDirInfo.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar ==
                             VarSelectFullPathDirRepozitar)
                         {
                             // The saved selection is the drive root itself.
@@ -1140,10 +1140,10 @@ namespace GarlaTo
                 // the rebuild do not overwrite the remembered folder.
                 if (VarTN.Tag is DirectoryInfo && IsAccessStart)
                 {
-                    // The remembered path always ends with exactly one backslash. This is the same
+                    // The remembered path always ends with exactly one separator. This is the same
                     // form that GetDirectories and LoadDriveInfo compare against, so the folder
                     // can be found again.
-                    VarSelectFullPathDirRepozitar = ((DirectoryInfo)VarTN.Tag).FullName.TrimEnd(@"\".ToCharArray()) + @"\";
+                    VarSelectFullPathDirRepozitar = ((DirectoryInfo)VarTN.Tag).FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 }
                 if (VarTN.Tag is DriveInfo && IsAccessStart)
                 {
@@ -1454,11 +1454,9 @@ namespace GarlaTo
                 if (!FrmViewED.IsSelectAttach(lvAttaches)) return;
                 if (!IsSelectDgvMain2View1(DgvMain2View1)) return;
                 if (TvDirView.SelectedNode == null) return;
-                // The archive path is rebuilt from the selected tree folder plus the temporary
-                // name plus the package extension. It assumes the package lies in the folder
-                // selected in the tree.
-                string VarPathParentDir = ((DirectoryInfo)TvDirView.SelectedNode.Tag).FullName + "\\" +
-                    DgvMain2View1.SelectedRows[0].Cells["TempMesDirName"].Value.ToString() + GlobalVariable.ExtenFileZipED;
+                // The archive path is the row's own, so that a search result from a subfolder
+                // opens too.
+                string VarPathParentDir = DgvMain2View1.SelectedRows[0].Cells["FullPathBetm"].Value.ToString();
                 string VarDestDirTemp = VarDestDir + DgvMain2View1.SelectedRows[0].Cells["TempMesDirName"].Value.ToString() + "\\";
                 if (!IsFileInsideDir(VarDestDirTemp, lvAttaches.SelectedItems[0].Text))
                 {
