@@ -220,20 +220,27 @@ namespace DocExchange.Tests
             Assert.Equal(0, count);
         }
 
-        /// <summary>With the server time asked first (as the compose form does), a sent message's signature carries a time stamp and its signer's OCSP answer.</summary>
+        /// <summary>
+        /// A sent message's signature carries a time stamp and its signer's OCSP answer; so does the signed package
+        /// the view form exports it as, in a session whose provider (as the login makes it) has signed nothing yet.
+        /// </summary>
         [Fact]
-        public void SentMessagesSignatureCarriesATimeStampAndTheSignersOcspStatus()
+        public void SentMessagesSignatureAndItsExportedPackageCarryATimeStampAndTheSignersOcspStatus()
         {
-            GlobalVariable.ICryptCSP = CaCrypt();
             uint user1 = SignIn("user1");
-            Assert.NotNull(GlobalFunction.GetTimeStampServer(ref err, false));
-            string guid = Guid.NewGuid().ToString();
+            string guid = Guid.NewGuid().ToString(), package = Path.Combine(TestFiles.NewDir(), guid);
             Send("user2", user1, "user1", guid, "Тема");
-            DataRow sent = CSqlQuery.FindMessageMesGuid(guid, GlobalVariable.IdAcc.Value, out err).Rows.Cast<DataRow>().Single();
+            uint sent = Convert.ToUInt32(CSqlQuery.FindMessageMesGuid(guid, GlobalVariable.IdAcc.Value, out err).Rows.Cast<DataRow>().Single()["IdMesHead"]);
             List<cSignerInfo> signers;
-            Assert.True(new TalvivioOperationED().SignVerifyData(Convert.ToUInt32(sent["IdMesHead"]), out signers, out err), err);
+            Assert.True(new TalvivioOperationED().SignVerifyData(sent, out signers, out err), err);
             Assert.True(signers.Single().IsValidTimeStamp == true, signers.Single().strTimeStampResponse);
             Assert.True(signers.Single().IsValidOCSPResponse == true, signers.Single().strOCSPResponse);
+
+            GlobalVariable.ICryptCSP = CaCrypt();
+            Assert.True(new TalvivioOperationED().SaveTalvivioED(GlobalVariable.PathClientRepository, package, sent, guid, out err), err);
+            byte[] data = null;
+            Assert.True(GlobalVariable.ICryptCSP.SignVerify(File.ReadAllBytes(package), ref data, out signers, out err), err);
+            Assert.True(signers.Single().IsValidTimeStamp == true, signers.Single().strTimeStampResponse);
         }
     }
 }

@@ -209,7 +209,7 @@ namespace DataClasses
 
         /// <summary>
         /// Creates the crypto service of the provider. Mode 0 (the client) points it at the
-        /// OCSP server of the settings; mode 1 (the viewer, which has no settings database) does not.
+        /// OCSP and time-stamp servers of the settings; mode 1 (the viewer, which has no settings database) does not.
         /// </summary>
         public static ICrypt Select_CSP(EnumerationCSP VarCSP, out string VarStrErr, int VarMode = 0)
         {
@@ -222,6 +222,8 @@ namespace DataClasses
                         ICrypt VarCrypt = new cCryptoService();
                         if (VarMode == 0 && !string.IsNullOrWhiteSpace(GlobalVariable.AddressCertifStatus))
                             VarCrypt.setOCSPServer(new Uri(GlobalVariable.AddressCertifStatus));
+                        if (VarMode == 0 && !string.IsNullOrWhiteSpace(GlobalVariable.AddressTimestamp))
+                            VarCrypt.setTimeStampServer(new Uri(GlobalVariable.AddressTimestamp));
                         return VarCrypt;
                 }
                 VarStrErr = "Відсутній криптопровайдер " + VarCSP;

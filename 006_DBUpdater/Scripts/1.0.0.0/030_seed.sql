@@ -1,7 +1,7 @@
 --PostgreSQL: the rows the client relies on, and the version of the database.
 INSERT INTO dbo."StatusMessage" ("IdStatusMes", "NameStatusMes") OVERRIDING SYSTEM VALUE VALUES
   (1, 'Не відправлено'), (2, 'Відправляється'), (3, 'Відправлено'), (4, 'Отримується'), (5, 'Отримано'), (6, 'Помилка'), (7, 'Скасовано');
-INSERT INTO dbo."TypeMessage" ("IdTypeMes", "NameTypeMes") OVERRIDING SYSTEM VALUE VALUES (7, 'Лист');
+INSERT INTO dbo."TypeMessage" ("IdTypeMes", "NameTypeMes") OVERRIDING SYSTEM VALUE VALUES (5, 'Квитанція'), (7, 'Лист');
 INSERT INTO dbo."DirTree" ("IdDirTree", "NameDir", "IdGlobalRef", "IdParentRef", "LevelSheet", "IdAcc") OVERRIDING SYSTEM VALUE VALUES
   (1, 'Вхідні', NULL, NULL, 0, NULL), (2, 'Чернетки', NULL, NULL, 0, NULL), (3, 'Відправлені', NULL, NULL, 0, NULL),
   (4, 'Вихідні', NULL, NULL, 0, NULL), (5, 'Видалені', NULL, NULL, 0, NULL);
