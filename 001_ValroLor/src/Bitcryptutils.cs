@@ -120,8 +120,7 @@ namespace ValroLor
         }
         internal static Pkcs11Session Login(cDevice device, Pkcs11Module p11module, bool bIsCheckPin)
         {
-            // Login locks the list itself while Logout locks objSync, so the two do not hold the
-            // same lock.
+            // Login and Logout both lock the list itself, so the two hold the same lock.
             lock (lstSessions)
             {
                 foreach (SessDevice xs in lstSessions)
@@ -146,8 +145,16 @@ namespace ValroLor
                         else
                         {
                             // Blocks until the semaphore of the stored entry for this device is
-                            // released, while still holding the list lock.
-                            xs.mut.WaitOne();
+                            // released, letting go of the list lock while it waits.
+                            Monitor.Exit(lstSessions);
+                            try
+                            {
+                                xs.mut.WaitOne();
+                            }
+                            finally
+                            {
+                                Monitor.Enter(lstSessions);
+                            }
                             break;
                         }
                     }
@@ -177,17 +184,23 @@ namespace ValroLor
         }
         internal static Boolean Logout(cDevice device)
         {
-            lock(objSync)
+            lock(lstSessions)
             {
                 foreach (SessDevice xs in lstSessions)
                 {
                     if (xs.device.Equals(device))
                     {
-                        xs.p11session.logout();
-                        // Returning right after Remove keeps the foreach from touching the changed
-                        // list.
-                        lstSessions.Remove(xs);
-                        xs.mut.Release();
+                        try
+                        {
+                            xs.p11session.logout();
+                        }
+                        finally
+                        {
+                            // Returning right after Remove keeps the foreach from touching the changed
+                            // list.
+                            lstSessions.Remove(xs);
+                            xs.mut.Release();
+                        }
                         return true;
                     }
                 }
