@@ -1814,10 +1814,9 @@ namespace ValroLor
                     strError = "Не вказано шлях до файлу призначення";
                     return null;
                 }
-                // The paths are compared without regard to case, so that the same file is not both
-                // read and truncated. Different spellings of the same path, such as a relative and
-                // a full path, still pass this check.
-                if (strSourceFile.ToUpper() == strDestFile.ToUpper())
+                // The full paths are compared without regard to case, so that the same file is not
+                // both read and truncated, also when it is spelled relative and full.
+                if (Path.GetFullPath(strSourceFile).ToUpper() == Path.GetFullPath(strDestFile).ToUpper())
                 {
                     strError = "Шляхи файлу на шифрування та файлу отримувача співпадають";
                     return null;
@@ -1932,7 +1931,7 @@ namespace ValroLor
                 strError = "Не вказано шлях до файлу призначення";
                 return false;
             }
-            if (strSourceFile.ToUpper() == strDestFile.ToUpper())
+            if (Path.GetFullPath(strSourceFile).ToUpper() == Path.GetFullPath(strDestFile).ToUpper())
             {
                 strError = "Шляхи файлу на розшифрування та файлу отримувача співпадають";
                 return false;
@@ -2142,7 +2141,7 @@ namespace ValroLor
                     CertificatePathValidator cdv = new CertificatePathValidator(algFactory, cvc);
                     // The TSP signer's certificate is checked for the OID passed here, at the
                     // stamping time. Any exception in this method gives false.
-                    return cdv.validate(si.getCertificate(), "1.3.6.1.5.5.7.3.8", dtStampingTime, cvp, out cvStat);
+                    return cdv.validate(CheckTimeStampEnc(si, algFactory, nSigner, false).tspCert, "1.3.6.1.5.5.7.3.8", dtStampingTime, cvp, out cvStat);
                 }
             }
             catch
