@@ -21,6 +21,13 @@ namespace DocExchange.Tests
             Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(dec));
             Assert.False(cFileCrypt.Decrypt(enc, dec, key.Take(47).ToArray(), 64, out err));
             Assert.Equal("Невірний ключ розшифрування", err);
+
+            // The source named again as the destination, spelled relative to the working folder, is refused and kept.
+            string cwd = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(dir);
+            try { Assert.False(cFileCrypt.Encrypt("a.txt", src, out key, 64, out err)); }
+            finally { Directory.SetCurrentDirectory(cwd); }
+            Assert.Equal(1000, new FileInfo(src).Length);
         }
     }
 }

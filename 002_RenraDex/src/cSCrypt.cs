@@ -66,9 +66,9 @@ namespace RenraDex
                     strError = "Файл на шифрування відсутній";
                     return false;
                 }
-                // The comparison ignores case only, so two different spellings of one path
-                // (relative against absolute, for example) pass this check.
-                if (strSourceFile.ToUpper() == strDestFile.ToUpper())
+                // Both paths are made absolute and compared ignoring case, so two different
+                // spellings of one path (relative against absolute, for example) are rejected.
+                if (Path.GetFullPath(strSourceFile).ToUpper() == Path.GetFullPath(strDestFile).ToUpper())
                 {
                     strError = "Шляхи файлу на шифрування та файлу отримувача співпадають";
                     return false;
@@ -166,7 +166,7 @@ namespace RenraDex
                     strError = "Файл на розшифрування відсутній";
                     return false;
                 }
-                if (strSourceFile.ToUpper() == strDestFile.ToUpper())
+                if (Path.GetFullPath(strSourceFile).ToUpper() == Path.GetFullPath(strDestFile).ToUpper())
                 {
                     strError = "Шляхи файлу на розшифрування та файлу отримувача співпадають";
                     return false;
