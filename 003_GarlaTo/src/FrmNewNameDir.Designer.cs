@@ -85,7 +85,7 @@ namespace GarlaTo
             this.BtnOk.TabIndex = 1;
             this.BtnOk.Text = "Ок";
             this.BtnOk.UseVisualStyleBackColor = true;
-            this.BtnOk.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnOk_MouseClick);
+            this.BtnOk.Click += new System.EventHandler(this.BtnOk_MouseClick);
             // 
             // BtnExit
             // 
@@ -96,7 +96,7 @@ namespace GarlaTo
             this.BtnExit.TabIndex = 0;
             this.BtnExit.Text = "Вихід";
             this.BtnExit.UseVisualStyleBackColor = true;
-            this.BtnExit.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnExit_MouseClick);
+            this.BtnExit.Click += new System.EventHandler(this.BtnExit_MouseClick);
             // 
             // FrmNewNameDir
             // 

@@ -17,12 +17,12 @@ namespace GarlaTo
             DialogResult = DialogResult.Cancel;
         }
 
-        private void BtnExit_MouseClick(object sender, MouseEventArgs e)
+        private void BtnExit_MouseClick(object sender, EventArgs e)
         {
             Close();
         }
 
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             if (TxtNewNameDir.Text.Trim().Length > LengthNameDir)
             {
