@@ -187,6 +187,8 @@ namespace GarlaTo
                 DataClasses.GlobalFunction.SetAppConfig("IsFullPathBetm", "0", ref VarStrErr, true, "", "appSettings", ConfigurationSaveMode.Modified);
         
                 //Сохранить
+            if (DocMasterSettings == null)
+                DocMasterSettings = new DSDocMasterSettings();
             DocMasterSettings.Clear();
             // The table was just cleared, so the saved XML holds exactly this one row, which is
             // the row LoadDSDocMasterSettings and SetDataOfDSDocMasterSettings read as row 0.
