@@ -108,6 +108,11 @@ namespace ClientCore
 
         public void AddForm(Form frm, int VarFlagType, int VarProgressBarMinimum = 0, int VarProgressBarMaximum = 100)
         {
+            if (frm.InvokeRequired)
+            {
+                AddFormThreading(frm, VarFlagType, VarProgressBarMinimum, VarProgressBarMaximum);
+                return;
+            }
             //VarFlagType = 1 кнопка
             //VarFlagType = 2 прогрес бар
             switch (VarFlagType)
