@@ -91,7 +91,11 @@ namespace ClientCore
 
         internal static bool IsCooperate
         {
-            get { return bool.Parse(Configurator.GetValueConfigurationLocalAcc("Coop_Enabled", GlobalVariable.IdAcc)); }
+            get
+            {
+                string VarCoopEnabled = Configurator.GetValueConfigurationLocalAcc("Coop_Enabled", GlobalVariable.IdAcc);
+                return !String.IsNullOrWhiteSpace(VarCoopEnabled) && bool.Parse(VarCoopEnabled);
+            }
         }
 
         private static TimeSpan ThreadTimeOut;
@@ -804,11 +808,22 @@ namespace ClientCore
             while (true)
             {
                 Thread.Sleep(ThreadTimeOut);
-                ProcessAllOutboxMessages();
-                ProcessAddressBookRequest();
-                ProcessMessageStatesRequest();
-                ProcessGetMessagebyGuidRequest();
-                ProcessGetAttachByGuidRequest();
+                try
+                {
+                    ProcessAllOutboxMessages();
+                    ProcessAddressBookRequest();
+                    ProcessMessageStatesRequest();
+                    ProcessGetMessagebyGuidRequest();
+                    ProcessGetAttachByGuidRequest();
+                }
+                catch (Exception e)
+                {
+                    if (GlobalVariable.VarLog != null)
+                        GlobalVariable.VarLog.Log(
+                                                  GlobalFunction.SetLogMesDataBase
+                                                  (e.Message, LogLevel.Error, "LoggerGlobalProgram",
+                                                   null, ""));
+                }
             }
         }
 
