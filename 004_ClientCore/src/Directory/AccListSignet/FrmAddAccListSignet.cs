@@ -112,6 +112,10 @@ namespace ClientCore.Directory.AccListSignet
             {
                 DialogResult = DialogResult.OK;
             }
+            else
+            {
+                GlobalFunction.MessageBoxShow(this, mess, 300, "", "", null, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void FrmAddAccListSignet_Load(object sender, EventArgs e)
