@@ -28,7 +28,7 @@ namespace ClientCore.Directory.Pattern
         }
 
         /// <summary>
-        /// Opens an existing template row. A null row closes the form at once. A row without IdPtr
+        /// Opens an existing template row. A null row closes the form as soon as it loads. A row without IdPtr
         /// leaves the form empty, so OK inserts a new template.
         /// </summary>
         public FrmAddUpdatePattern(DataRowView VarRowsSelect)
@@ -38,7 +38,7 @@ namespace ClientCore.Directory.Pattern
             DialogResult = DialogResult.Cancel;
             if (VarRowsSelect == null)
             {
-                Close();
+                Load += (s, e) => Close();
                 return;
             }
             if (GlobalFunction.IsValue(VarRowsSelect["IdPtr"]) != null)
@@ -188,7 +188,7 @@ namespace ClientCore.Directory.Pattern
                 {
                     foreach (var item1 in r)
                     {
-                        if (item.X509Certificate as System.Security.Cryptography.X509Certificates.X509Certificate2 != null && (item.X509Certificate as System.Security.Cryptography.X509Certificates.X509Certificate2).GetPublicKeyString() == GlobalFunction.ByteArrayToCertificate(item1["X509Certificate"] as byte[]).GetPublicKeyString())
+                        if (item.X509Certificate as byte[] != null && GlobalFunction.ByteArrayToCertificate(item.X509Certificate as byte[]).GetPublicKeyString() == GlobalFunction.ByteArrayToCertificate(item1["X509Certificate"] as byte[]).GetPublicKeyString())
                         {
                             GlobalFunction.MessageBoxShow(this, "Обраний отримувач вже доданий", formwidth: 300, VarMessageBoxButtons: MessageBoxButtons.OK, VarMessageBoxIcon: MessageBoxIcon.Stop);
                             return;
@@ -418,6 +418,11 @@ namespace ClientCore.Directory.Pattern
                     TxtStringDataPtr.Text,
                     GlobalVariable.IdAcc,
                     out VarError);
+            if (!string.IsNullOrEmpty(VarError))
+            {
+                GlobalFunction.MessageBoxShow(this, VarError, formwidth: 300, VarMessageBoxButtons: MessageBoxButtons.OK, VarMessageBoxIcon: MessageBoxIcon.Stop);
+                return;
+            }
             // Setting DialogResult on a modal form closes it and reports OK to the caller.
             DialogResult = DialogResult.OK;
         }
