@@ -111,11 +111,11 @@ namespace ClientCore
                                 if (OnlineItem.LastCall.HasValue)
                                 {
                                     TimeSpan Span = DateTime.Now - OnlineItem.LastCall.Value;
-                                    // Span.Minutes is only the minutes part of the interval, not
-                                    // the total, so an interval of 1 hour 10 minutes gives 10 and
-                                    // counts as active here; 0 hours 45 minutes gives 45 and
-                                    // counts as inactive.
-                                    if (Span.Minutes < 30)
+                                    // Span.TotalMinutes is the whole interval in minutes, so an
+                                    // interval of 1 hour 10 minutes gives 70 and counts as
+                                    // inactive here; 0 hours 45 minutes gives 45 and counts as
+                                    // inactive.
+                                    if (Span.TotalMinutes < 30)
                                     {
                                         // Image 4 marks an account active in the last half hour;
                                         // image 3 is used for every other case, including no
@@ -461,7 +461,7 @@ namespace ClientCore
                     && DgvView1.SelectedCells.Count > 0 
                     && DgvView1.Columns[DgvView1.SelectedCells[0].ColumnIndex].Name != "IsAccChosen")
                 {
-                    if ((bool)((DataRowView)BdsAccount.Current)["IsCheckAcc"])
+                    if (((DataRowView)BdsAccount.Current)["IsCheckAcc"] != DBNull.Value && (bool)((DataRowView)BdsAccount.Current)["IsCheckAcc"])
                     {
                         ((DataRowView)BdsAccount.Current)["IsCheckAcc"] = false;
                     }
@@ -521,7 +521,8 @@ namespace ClientCore
             }
            
             // SetText throws on an empty string, which happens when no selected row has a GUID.
-            System.Windows.Forms.Clipboard.SetText(Buff);
+            if (Buff.Length > 0)
+                System.Windows.Forms.Clipboard.SetText(Buff);
         }
 
         private void DgvView1_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
