@@ -427,13 +427,21 @@ namespace ClientCore
             System.Windows.Forms.SaveFileDialog saveFileDialog1;
             saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
 
-            // The MesGuid is offered as the default file name. MesCMS[0] is read without a count
-            // check, so a saved id with no CMS row throws here.
+            // The MesGuid is offered as the default file name. A saved id with no CMS row is
+            // treated the same as an unsaved document.
+            if (VarDSMessage == null || VarDSMessage.MesCMS.Rows.Count < 1)
+            {
+                GlobalFunction.MessageBoxShow(this, "Спочатку необхідно зберегти ЕД", 300);
+                return;
+            }
             saveFileDialog1.FileName = VarDSMessage.MesCMS[0].MesGuid;
             saveFileDialog1.RestoreDirectory = true;
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                CvmOED.SaveTalvivioED(GlobalVariable.PathClientRepository, saveFileDialog1.FileName, VarIdMesHead, VarDSMessage.MesCMS[0].MesGuid, out SError);
+                if (!CvmOED.SaveTalvivioED(GlobalVariable.PathClientRepository, saveFileDialog1.FileName, VarIdMesHead, VarDSMessage.MesCMS[0].MesGuid, out SError))
+                {
+                    GlobalFunction.MessageBoxShow(this, SError, 300);
+                }
             }
         }
 
