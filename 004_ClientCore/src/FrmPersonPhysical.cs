@@ -114,8 +114,8 @@ namespace ClientCore
                 VarFamilyName = GlobalFunction.IsValue(((System.Data.DataRowView)(BdsPersonPhysical.Current))["FamilyName"], "").ToString().Trim();
                 VarName = GlobalFunction.IsValue(((System.Data.DataRowView)(BdsPersonPhysical.Current))["Name"], "").ToString().Trim();
                 VarPatronymic = GlobalFunction.IsValue(((System.Data.DataRowView)(BdsPersonPhysical.Current))["Patronymic"], "").ToString().Trim();
-                // The parts are joined with no separator, so "A" + "B" + "C" gives "ABC".
-                VarFullName = VarFamilyName + VarName + VarPatronymic;
+                // The parts are joined with a space, so "A" + "B" + "C" gives "A B C".
+                VarFullName = (VarFamilyName + " " + VarName + " " + VarPatronymic).Trim();
 
                 // Setting DialogResult closes the form when it is shown modally.
                 this.DialogResult = DialogResult.OK;
