@@ -237,7 +237,7 @@ namespace ClientCore
                         }
                     }
 
-                    foreach (TalvivioLocalCertif VarTalvivioLocalCertif in VarListTalvivioLocalCertif)
+                    foreach (TalvivioLocalCertif VarTalvivioLocalCertif in CbCertificate.Items)
                     {
                         if (VarTalvivioLocalCertif.Certificate.GetPublicKeyString() == VarSelectX509Certificate2.GetPublicKeyString())
                         {
@@ -462,7 +462,7 @@ namespace ClientCore
                 }
 
                 X509Certificate2Collection VarX509Certificate2Collection = GlobalVariable.ICryptCSP.GetCertificateList(CDevice.UsbSlot, CDevice.enTokenType, out strRes);
-                if (VarX509Certificate2Collection.Count < 1)
+                if (VarX509Certificate2Collection == null || VarX509Certificate2Collection.Count < 1)
                 {
                     GlobalFunction.MessageBoxShow(this, "У Вашому токені не зареєстрован сертифікат" + Environment.NewLine + strRes, 300);
                     return;
