@@ -84,6 +84,8 @@ namespace ClientCore
                 // the decryption above succeeds.
                 if (!VsOED.SignVerifyAtt(VarHashSignLet, VarLstMesLogs, VarPathAttRepozCopy, out VarLstSignerInfo, out VarStrErr, null, 500000))
                 {
+                    if (File.Exists(VarPathAttRepozCopy))
+                        File.Delete(VarPathAttRepozCopy);
                     GlobalFunction.MessageBoxShow(this, VarStrErr);
                     return;
                 }
