@@ -119,6 +119,7 @@ namespace DocExchange.Tests
                     Assert.Equal("", Get<TextBox>(view, "TxtInputNumED").Text);
                 Assert.Equal(new[] { "ЕД присвоєно № ВХ-17", "Номер ЕД видалений" }, boxes);
                 boxes.Clear();
+                object written = CSqlQuery.MessageHead_SaveED(id, out err).Rows[0]["DateClient"];
 
                 foreach (string button in new[] { "TsbReply_Click", "TsbForward_Click", "TsbRedirect_Click" })
                 {
@@ -126,6 +127,8 @@ namespace DocExchange.Tests
                     Call(view, button, null, EventArgs.Empty);
                     Assert.True(view.IsDisposed);
                     FrmCreateViewMessage answer = Application.OpenForms.OfType<FrmCreateViewMessage>().Single();
+                    if (button == "TsbReply_Click")
+                        Assert.Contains("Ви писали " + written, Get<RichTextBox>(answer, "RtbPostLetters").Text);
                     if (button != "TsbReply_Click")
                         Call(answer, "TsbAddMesReciever_Click", null, EventArgs.Empty);
                     Assert.Single(Get<TreeView>(answer, "TvReciever").Nodes);

@@ -182,6 +182,7 @@ namespace ClientCore
                         }
                     }
 
+                    object VarOrigDateClient = VarDSMessage.MesCMS[0]["DateClient"];
                     VarDSMessage.MesCMS[0].DateClient = ((DateTime)VarDateTimeStampServer).ToLocalTime();
                     VarDSMessage.MesCMS[0].MesGuid = System.Guid.NewGuid().ToString();
                     VarDSMessage.MesCMS[0].SenderCertificate = GlobalFunction.ObjectToByteArray(GlobalVariable.X509Certificate2Select);
@@ -200,7 +201,7 @@ namespace ClientCore
                     {
                         VarPostLetters = Configurator.GetValueConfigurationLocalAcc("TemplateReplyTopic", GlobalVariable.IdAcc) + " " + Environment.NewLine +
                             "Доброго дня " + GlobalFunction.IsValue(TableFind.Rows[0]["StrSender"], string.Empty).ToString() + Environment.NewLine +
-                            "Ви писали " + GlobalFunction.IsValue(VarDSMessage.MesCMS[0].DateClient, string.Empty).ToString() + Environment.NewLine +
+                            "Ви писали " + GlobalFunction.IsValue(VarOrigDateClient, string.Empty).ToString() + Environment.NewLine +
                             "_________________________________________________________________" + Environment.NewLine +
                             GlobalFunction.IsValue(VarDSMessage.MesCMS[0].PostLetters, string.Empty).ToString() + Environment.NewLine +
                             "_________________________________________________________________" + Environment.NewLine;
