@@ -677,7 +677,7 @@ namespace ClientCore
 					{
 						//  Новий транспортний GUId (Это для того, чтобы гарантировать полную замену электронного документа, при загрузке с сервера)
 						string TransportGuidAccess = Guid.NewGuid().ToString();
-						SourceFileDirectory = SourceFileDirectory + TransportGuidAccess + "\\";
+						SourceFileDirectory = GlobalVariable.PathClientRepository + GlobalVariable.IdAcc + "\\" + TransportGuid + "\\" + TransportGuidAccess + "\\";
 						// Проверка имен на присутствие
 						if (VarMesAttachmentsRow.IsNameFileNull())
 						{
