@@ -153,6 +153,7 @@ namespace ClientCore
                                         if (ICrypt.CheckPIN(TempcDeviceTeck, out VarStrErr))
                                         {
                                             TempcX509Certificate2 = certificate;
+                                            TempcDevice = TempcDeviceTeck;
                                             TempbTrue = true;
                                             break;
                                         }
@@ -182,8 +183,8 @@ namespace ClientCore
 
                         if ((TempRow.IsMainSignLet == 1) && (VarDataSignFile == null))
                         {
-                            // The device stored in the row is passed here, together with the
-                            // certificate found on the matching live device. VarBufSize is handed
+                            // The live device that passed the PIN check is passed here, together
+                            // with the certificate found on it. VarBufSize is handed
                             // on as the read buffer size, 500000 by default.
                             VarDataSignFile = ICrypt.SignFileData(VarStrSourceFile, TempcDevice, TempcX509Certificate2, VarBufSize, out VarStrErr, out VarstrVeirfyStatus);
 
