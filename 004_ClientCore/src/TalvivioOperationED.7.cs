@@ -96,10 +96,9 @@ namespace ClientCore
                                "  GUID  " + VarMesGuid.ToString();
                     VarListMesLogs.Add(LocMesLog);
                 }
-                // Only a null result counts as a failure here. The OperationResult of a non-null
-                // result is not checked.
+                // A null result and any non-successful result both count as a failure here.
                 ResultData LocResult = Client.CreateMessage(LocElData);
-                if (LocResult == null)
+                if (LocResult == null || LocResult.OperationResult != ResultData.enResult.Ok)
                 {
                     VarStrErr = "Помилка при відправці ЕД на сервер";
                     if (VarListMesLogs != null)
