@@ -170,10 +170,13 @@ namespace ClientCore
                     VarStrErr = "Відсутня ім'я файлу";
                     return false;
                 }
-                // Reached only when both key and signature were passed in, lAttachments is still
-                // null, so Rows[0] throws and the catch reports a failed verification. When they
-                // were looked up, the first matching row supplies the relative path.
-                if (GlobalFunction.IsValue(lAttachments.Rows[0]["Path"], null) == null)
+                // When both key and signature were passed in, the row is looked up here only for
+                // its path. The first matching row supplies the relative path.
+                if (lAttachments == null)
+                {
+                    lAttachments = CSqlQuery.Attachments_Find(VarIdMesHead, VarAtGuid, out VarStrErr);
+                }
+                if (lAttachments == null || lAttachments.Rows.Count < 1 || GlobalFunction.IsValue(lAttachments.Rows[0]["Path"], null) == null)
                 {
                     VarStrErr = "У системі відсутній відносний шлях до вкладення ЕД (Path == null)";
                     return false;
@@ -377,8 +380,8 @@ namespace ClientCore
                             {
                                 // Each attachment is decrypted to the temp folder and read back
                                 // into DataFile, together with its key, encrypted hash and
-                                // signature. Any exception in this loop is swallowed, and export
-                                // continues with the rows filled so far.
+                                // signature. Any exception in this loop stops the export and is
+                                // returned in VarStrErr.
                                 foreach (DataRow rowAtt in lAttachments.Rows)
                                 {
                                     if (!GlobalFunction.DecryptInternalAtt(VarPathClientRepository + rowAtt["AtGuid"] + "\\" + rowAtt["NameFile"],
@@ -404,8 +407,10 @@ namespace ClientCore
                                     }
                                 }
                             }
-                            catch
+                            catch (Exception exAtt)
                             {
+                                VarStrErr = exAtt.Message;
+                                return false;
                             }
 
                             var columnsForDelete = new List<string>();
