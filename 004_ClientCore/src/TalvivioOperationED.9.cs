@@ -51,6 +51,7 @@ namespace ClientCore
                         MessageClient.Clear();
                         DSLogHistED LogHistED = null;
 
+                        _Email = null;
                         _Email = Client.GetNewInboxMessage();
 
                         #region Прийом ЕД і запис в Postbox
@@ -630,7 +631,8 @@ namespace ClientCore
                     }
                     catch (Exception ex1)
                     {
-                        Client.SetMessageStatusAsError(_Email.MessageGuid, VarStrErr);
+                        if (_Email != null)
+                            Client.SetMessageStatusAsError(_Email.MessageGuid, VarStrErr);
 
                         try
                         {
