@@ -135,8 +135,8 @@ namespace ClientCore
                 txtRepository.Text = Configurator.GetValueConfigurationLocalAcc("PathClientRepository", GlobalVariable.IdAcc);
 
                 //обмен с другим ПО
-                cheCoopEnabled.Checked = bool.Parse(
-                    Configurator.GetValueConfigurationLocalAcc("Coop_Enabled", GlobalVariable.IdAcc));
+                String coopEnabled = Configurator.GetValueConfigurationLocalAcc("Coop_Enabled", GlobalVariable.IdAcc);
+                cheCoopEnabled.Checked = !String.IsNullOrWhiteSpace(coopEnabled) && bool.Parse(coopEnabled);
                 txtCoopIN.Text = Configurator.GetValueConfigurationLocalAcc("Coop_IN", GlobalVariable.IdAcc);
                 txtCoopOUT.Text = Configurator.GetValueConfigurationLocalAcc("Coop_OUT", GlobalVariable.IdAcc);
                 dtpCoopTimeOut.Value = DateTime.Now.Date.Add(
@@ -236,8 +236,8 @@ namespace ClientCore
             //Прокси - раздел System
             Configurator.SetValueConfigurationLocalAllAcc("UseDefaultWebProxy", CbUseDefaultWebProxy.Checked.ToString());
             // SelectedItem is null when nothing is selected, for example when the stored type
-            // matched no list item. Calling ToString on it would then throw.
-            Configurator.SetValueConfigurationLocalAllAcc("TypeAuthorProxy", CbTypeAuthorProxy.SelectedItem.ToString());
+            // matched no list item. An empty value is then stored.
+            Configurator.SetValueConfigurationLocalAllAcc("TypeAuthorProxy", Convert.ToString(CbTypeAuthorProxy.SelectedItem));
             Configurator.SetValueConfigurationLocalAllAcc("ProxyMailIP", TxtIP_Proxy.Text.Trim());
             Configurator.SetValueConfigurationLocalAllAcc("ProxyMailPort", TxtPort_Proxy.Text.Trim());
             Configurator.SetValueConfigurationLocalAllAcc("ProxyMailNameDomen", TxtNameDomen.Text.Trim());
