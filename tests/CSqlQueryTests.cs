@@ -78,6 +78,12 @@ namespace DocExchange.Tests
             Assert.Equal((long)receiver, CSqlQuery.Coop_AccountSelectByAlias("olena@olena.test", out err).Rows.Cast<DataRow>().Single()["IdAcc"]);
             // The stored procedure finds the message with its sender; NULL arguments filter nothing.
             Assert.Equal("petro@petro.test", CSqlQuery.FindMessage(head, null, null, out err).Rows.Cast<DataRow>().Single()["StrSender"]);
+
+            // Saved again as a whole (type 3) with one more recipient, the message keeps its stored recipient too.
+            rcv.Rows.Add(NewAccount("ivan", out guid), DateTime.Now, MessageStatus.NotSended, DBNull.Value);
+            Assert.True(CSqlQuery.Message_Update(3, null, head, "Topic", "Text", new byte[] { 5, 6 }, 7, DateTime.Now, sender, 1, mesGuid,
+                "olena@olena.test; ivan@ivan.test", rcv.Rows, null, null, 0, 0, out err), err);
+            Assert.Equal(2, CSqlQuery.MesRecievers_SaveED(head, out err).Rows.Count);
         }
 
         /// <summary>

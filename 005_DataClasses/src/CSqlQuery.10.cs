@@ -152,18 +152,16 @@ namespace DataClasses
                             for (int i = 0; i < VarAccReciever.Count; i++)
                             {
                                 // For save type 3, the first loop pass puts a DELETE of all
-                                // recipients of this header in front of the insert. The prefix
-                                // stays on the command until an insert actually executes. If row 0
-                                // already has IdMes, the deletion runs together with the first row
-                                // that is inserted. If no row needs inserting, nothing is deleted
-                                // at all.
+                                // recipients of this header in front of the insert of row 0, so
+                                // the list is written anew.
                                 if ((VarIsTypeSaveED == 3) && (i == 0))
                                 {
                                     cmd.CommandText = "DELETE FROM [dbo].[MesRecievers] WHERE [IdMesHead]=@VarIdMesHead; " + cmd.CommandText;
                                 }
                                 // Rows that already carry IdMes are treated as stored and are
-                                // skipped. Only rows with a DBNull IdMes produce an insert.
-                                if (VarAccReciever[i]["IdMes"] == DBNull.Value)
+                                // skipped, except for save type 3, where every row is inserted again
+                                // after the DELETE.
+                                if ((VarIsTypeSaveED == 3) || (VarAccReciever[i]["IdMes"] == DBNull.Value))
                                 {
                                     cmd.Parameters["@VarIdMesHead"].Value = GlobalFunction.IsValue(VarIdMesHead, DBNull.Value);
                                     cmd.Parameters["@VarIdAccReciever"].Value = GlobalFunction.IsValue(VarAccReciever[i]["IdAccReciever"], DBNull.Value);
