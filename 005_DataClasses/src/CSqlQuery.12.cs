@@ -512,11 +512,11 @@ namespace DataClasses
                         SqlComm.Parameters.Add("@edrpou", EDRPOU);
 
                         object obj = SqlComm.ExecuteScalar();
-                        // When no row matches, ExecuteScalar returns null, not DBNull; null is not
-                        // DBNull.Value, so Convert.ToUInt32(null) yields 0 rather than null. A
+                        // When no row matches, ExecuteScalar returns null, not DBNull, so both are
+                        // checked and null is returned in either case. A
                         // negative or too-large ID makes the conversion throw, and the catch
                         // returns null.
-                        return obj != DBNull.Value ? (uint?)Convert.ToUInt32(obj) : null;
+                        return (obj != null && obj != DBNull.Value) ? (uint?)Convert.ToUInt32(obj) : null;
                     }
                 }
             }
@@ -558,7 +558,7 @@ namespace DataClasses
                         SqlComm.Parameters.Add("@surname", Surname);
 
                         object obj = SqlComm.ExecuteScalar();
-                        return obj != DBNull.Value ? (uint?)Convert.ToUInt32(obj) : null;
+                        return (obj != null && obj != DBNull.Value) ? (uint?)Convert.ToUInt32(obj) : null;
                     }
                 }
             }
