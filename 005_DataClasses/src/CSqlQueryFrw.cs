@@ -186,9 +186,11 @@ namespace DataClasses
                 using (SqlConn = new SqlConnection(GlobalVariable.StrConnect))
                 {
                     SqlConn.Open();
+                    SqlTransaction SqlTran = SqlConn.BeginTransaction();
                     using (SqlCommand CmdQuery = SqlConn.CreateCommand())
 
                     {
+                        CmdQuery.Transaction = SqlTran;
                         CmdQuery.CommandType = CommandType.Text;
                         // The command object is reused for every insert below, so this 210-second
                         // timeout applies to each statement separately, not to the whole method.
@@ -288,8 +290,7 @@ namespace DataClasses
                         {
                             // Convert.ToUInt32 throws OverflowException if the identity is above
                             // uint.MaxValue, for example 4294967296. That lands in the catch block
-                            // and the method returns null even though the row has already been
-                            // inserted.
+                            // and the method returns null; the uncommitted insert is rolled back.
                             t = Convert.ToUInt32(CmdQuery.Parameters["@VarReturnId"].Value);
                             retABCIdMesHead.Add(Convert.ToUInt32(t));
                         }
@@ -323,9 +324,9 @@ namespace DataClasses
                                     CmdQuery.Parameters.AddWithValue("@VarReturnId", SqlDbType.BigInt);
                                     CmdQuery.Parameters["@VarReturnId"].Direction = ParameterDirection.Output;
 
-                                    // Each insert runs as its own statement, with no transaction
-                                    // around the method. If row i fails, the head row and rows
-                                    // 0..i-1 stay in the database while the method returns null.
+                                    // Each insert runs as its own statement inside the method's
+                                    // transaction. If row i fails, the head row and rows 0..i-1
+                                    // are rolled back and the method returns null.
                                     for (int i = 0; i < VarAccReciever.Count; i++)
                                     {
                                         retErrTrace = "INSERT INTO [dbo].[MesRecievers]";
@@ -469,6 +470,7 @@ namespace DataClasses
 
                         }
                     }
+                    SqlTran.Commit();
                 }
                 return retObjArr;
             }

@@ -16,6 +16,7 @@ namespace System.Data.SqlClient
     public sealed class SqlCommand : IDisposable
     {
         public SqlConnection Connection { get; set; }
+        public SqlTransaction Transaction { get; set; }
         public string CommandText { get; set; }
         public CommandType CommandType { get; set; } = CommandType.Text;
         public int CommandTimeout { get; set; } = 30;

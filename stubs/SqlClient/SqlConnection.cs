@@ -1,5 +1,5 @@
-// Stands in for SQL Server: System.Data.SqlClient's connection, connection-string builder and
-// exception, handing on to PostgreSQL (Npgsql) at the address the SQL Server connection string names.
+// Stands in for SQL Server: System.Data.SqlClient's connection, transaction, connection-string builder
+// and exception, handing on to PostgreSQL (Npgsql) at the address the SQL Server connection string names.
 using System;
 using System.Data.Common;
 using System.Linq;
@@ -41,8 +41,17 @@ namespace System.Data.SqlClient
         }
 
         public SqlCommand CreateCommand() { return new SqlCommand { Connection = this }; }
+        /// <summary>The connection's commands run in it (Npgsql's own rule); closing the connection uncommitted rolls it back.</summary>
+        public SqlTransaction BeginTransaction() { return new SqlTransaction(Pg.BeginTransaction()); }
         public void Close() { Pg.Close(); }
         public void Dispose() { Pg.Dispose(); }
+    }
+
+    public sealed class SqlTransaction
+    {
+        private readonly NpgsqlTransaction pg;
+        internal SqlTransaction(NpgsqlTransaction pg) { this.pg = pg; }
+        public void Commit() { pg.Commit(); }
     }
 
     public sealed class SqlConnectionStringBuilder : DbConnectionStringBuilder
