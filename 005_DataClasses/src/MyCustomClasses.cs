@@ -358,13 +358,12 @@ namespace DataClasses
                 string _stringDecimalSeparator = Application.CurrentCulture.NumberFormat.CurrencyDecimalSeparator;
                 char _decimalSeparatorChar = (_stringDecimalSeparator.Length > 0) ? _stringDecimalSeparator[0] : ',';
 
-                int sep_idx = val.ToString().IndexOf(_decimalSeparatorChar);
-                sep_idx = (sep_idx < 0) ? 0 : sep_idx;
+                int sep_idx = val.ToString().Trim().IndexOf(_decimalSeparatorChar);
                 val = val.ToString().Trim();
                 // Everything up to and including the first separator is kept, and later separators
                 // are removed, e.g. "1,23,4" becomes "1,234" for a comma separator.
-                string begs = (sep_idx > 0) ? val.ToString().Substring(0, sep_idx + 1) : "";
-                string ends = val.ToString().Substring((sep_idx > 0) ? sep_idx + 1 : sep_idx, val.ToString().Length - ((sep_idx > 0) ? sep_idx + 1 : sep_idx));
+                string begs = (sep_idx >= 0) ? val.ToString().Substring(0, sep_idx + 1) : "";
+                string ends = val.ToString().Substring(sep_idx + 1);
                 ends = ends.Replace(_decimalSeparatorChar.ToString(), "");
                 val = begs + ends;
             }
@@ -468,13 +467,12 @@ namespace DataClasses
                 string _stringDecimalSeparator = Application.CurrentCulture.NumberFormat.CurrencyDecimalSeparator;
                 char _decimalSeparatorChar = (_stringDecimalSeparator.Length > 0) ? _stringDecimalSeparator[0] : ',';
 
-                int sep_idx = val.ToString().IndexOf(_decimalSeparatorChar);
-                sep_idx = (sep_idx < 0) ? 0 : sep_idx;
+                int sep_idx = val.ToString().Replace(" ", "").IndexOf(_decimalSeparatorChar);
                 // All spaces are removed, including group separators inside the number, e.g. "1
                 // 234,5" becomes "1234,5".
                 val = val.ToString().Replace(" ", "");
-                string begs = (sep_idx > 0) ? val.ToString().Substring(0, sep_idx + 1) : "";
-                string ends = val.ToString().Substring((sep_idx > 0) ? sep_idx + 1 : sep_idx, val.ToString().Length - ((sep_idx > 0) ? sep_idx + 1 : sep_idx));
+                string begs = (sep_idx >= 0) ? val.ToString().Substring(0, sep_idx + 1) : "";
+                string ends = val.ToString().Substring(sep_idx + 1);
                 ends = ends.Replace(_decimalSeparatorChar.ToString(), "");
                 val = begs + ends;
             }
