@@ -31,8 +31,8 @@ namespace DocExchange.Tests
 
         static void Click(Button b)
         {
-            typeof(Button).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(b, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(b, new object[] { EventArgs.Empty });
         }
 
         /// <summary>The directory card of ED types: a new type, then its edit, go to the database and the list.</summary>

@@ -121,7 +121,7 @@ namespace ClientCore
             TsbMainUpdate_Click(null, null);
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             TsbMainExit_Click(null, null);
         }
@@ -137,7 +137,7 @@ namespace ClientCore
             }
         }
 
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             if (BdsAccGroup.Count <= 0)
                 return;
@@ -289,7 +289,7 @@ namespace ClientCore
             BtnClose.TabIndex = 7;
             BtnClose.Text = "Вихід";
             BtnClose.UseVisualStyleBackColor = true;
-            BtnClose.MouseClick += new MouseEventHandler(BtnClose_MouseClick);
+            BtnClose.Click += new EventHandler(BtnClose_MouseClick);
             // 
             // TsbMainRefresh
             // 
@@ -324,7 +324,7 @@ namespace ClientCore
             BtnOk.TabIndex = 8;
             BtnOk.Text = "Ок";
             BtnOk.UseVisualStyleBackColor = true;
-            BtnOk.MouseClick += new MouseEventHandler(BtnOk_MouseClick);
+            BtnOk.Click += new EventHandler(BtnOk_MouseClick);
             // 
             // TsbMainExit
             // 

@@ -314,12 +314,12 @@ namespace ClientCore
             BtnOk_MouseClick(null, null);
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             TsbMainExit_Click(null, null);
         }
 
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             if (BdsAccount.Count > 0)
             {

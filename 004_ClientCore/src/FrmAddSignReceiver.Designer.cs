@@ -315,7 +315,7 @@ namespace ClientCore
             this.BtnOk.TabIndex = 1;
             this.BtnOk.Text = "Ок";
             this.BtnOk.UseVisualStyleBackColor = true;
-            this.BtnOk.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnOk_MouseClick);
+            this.BtnOk.Click += new System.EventHandler(this.BtnOk_MouseClick);
             // 
             // BtnClose
             // 
@@ -326,7 +326,7 @@ namespace ClientCore
             this.BtnClose.TabIndex = 0;
             this.BtnClose.Text = "Вихід";
             this.BtnClose.UseVisualStyleBackColor = true;
-            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            this.BtnClose.Click += new System.EventHandler(this.BtnClose_MouseClick);
             // 
             // CmsSignLetters
             // 

@@ -289,12 +289,12 @@ namespace ClientCore
             DSGlobalAddSR.AcceptChanges();
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             this.Close();
         }
 
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             // OK is accepted only when at least one recipient node and one certificate row exist;
             // setting DialogResult closes the modal dialog.

@@ -29,12 +29,12 @@ namespace ClientCore
             IsUpdate = VarIsUpdate;
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             Close();
         }
 
-        private void BtnSave_MouseClick(object sender, MouseEventArgs e)
+        private void BtnSave_MouseClick(object sender, EventArgs e)
         {
             string nameAccGr = TxtNameAccGr.Text.Trim();
             // The name is trimmed first, so one made of spaces alone is refused.
@@ -144,7 +144,7 @@ namespace ClientCore
             BtnClose.TabIndex = 17;
             BtnClose.Text = "Вихід";
             BtnClose.UseVisualStyleBackColor = true;
-            BtnClose.MouseClick += new MouseEventHandler(BtnClose_MouseClick);
+            BtnClose.Click += new EventHandler(BtnClose_MouseClick);
             // 
             // BtnSave
             // 
@@ -155,7 +155,7 @@ namespace ClientCore
             BtnSave.TabIndex = 16;
             BtnSave.Text = "Зберегти";
             BtnSave.UseVisualStyleBackColor = true;
-            BtnSave.MouseClick += new MouseEventHandler(BtnSave_MouseClick);
+            BtnSave.Click += new EventHandler(BtnSave_MouseClick);
             // 
             // FrmAddUpdateAccGroup
             // 

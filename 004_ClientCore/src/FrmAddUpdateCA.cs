@@ -41,7 +41,7 @@ namespace ClientCore
 		/// <summary>
 		/// Нажатие кнопки закрытия формы.
 		/// </summary>
-		void BtnClose_MouseClick(object sender, MouseEventArgs e)
+		void BtnClose_MouseClick(object sender, EventArgs e)
 		{
 			Close();
 		}
@@ -49,7 +49,7 @@ namespace ClientCore
 		/// <summary>
 		/// Нажатие кнопки "Сохранить".
 		/// </summary>
-		void BtnSave_MouseClick(object sender, MouseEventArgs e)
+		void BtnSave_MouseClick(object sender, EventArgs e)
 		{
 			// Запись
 			if ((TempBdsData != null)&&(!IsUpdate))

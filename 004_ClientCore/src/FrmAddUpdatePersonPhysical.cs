@@ -27,12 +27,12 @@ namespace ClientCore
             IsUpdate = VarIsUpdate;
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             Close();
         }
 
-        private void BtnSave_MouseClick(object sender, MouseEventArgs e)
+        private void BtnSave_MouseClick(object sender, EventArgs e)
         {
             #region додавання
             if (TempBdsData != null && !IsUpdate)

@@ -99,7 +99,7 @@ namespace ClientCore
             this.BtnClose.TabIndex = 17;
             this.BtnClose.Text = "Вихід";
             this.BtnClose.UseVisualStyleBackColor = true;
-            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            this.BtnClose.Click += new System.EventHandler(this.BtnClose_MouseClick);
             // 
             // BtnSave
             // 
@@ -110,7 +110,7 @@ namespace ClientCore
             this.BtnSave.TabIndex = 16;
             this.BtnSave.Text = "Зберегти";
             this.BtnSave.UseVisualStyleBackColor = true;
-            this.BtnSave.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnSave_MouseClick);
+            this.BtnSave.Click += new System.EventHandler(this.BtnSave_MouseClick);
             // 
             // lblAlias
             // 

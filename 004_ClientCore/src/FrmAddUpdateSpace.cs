@@ -27,14 +27,14 @@ namespace ClientCore
         #region События
 
         #region Выход
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             Close();
         }
         #endregion
 
         #region Сохранение
-        private void BtnSave_MouseClick(object sender, MouseEventArgs e)
+        private void BtnSave_MouseClick(object sender, EventArgs e)
         {
             //ВАЖНО - перед сохранением необходимо выполнить проверку на правильность ввода данных
 

@@ -37,7 +37,7 @@ namespace ClientCore
     //////////////////////////////////////////
     // Нажатие на кнопку ВЫХОД
     //////////////////////////////////////////
-    private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+    private void BtnClose_MouseClick(object sender, EventArgs e)
     {
       Close();
     }
@@ -45,7 +45,7 @@ namespace ClientCore
     //////////////////////////////////////////
     // Нажатие на кнопку СОХРАНИТЬ
     //////////////////////////////////////////
-    private void BtnSave_MouseClick(object sender, MouseEventArgs e)
+    private void BtnSave_MouseClick(object sender, EventArgs e)
     {
       /// Если добавление
       if (TempBdsData != null && !IsUpdate)

@@ -136,7 +136,7 @@ namespace ClientCore
 		/// <summary>
 		/// Кнопка "Вихід".
 		/// </summary>
-		void BtnClose_MouseClick(object sender, MouseEventArgs e)
+		void BtnClose_MouseClick(object sender, EventArgs e)
 		{
 			TsbMainExit_Click(null, null);
 		}
@@ -159,7 +159,7 @@ namespace ClientCore
 		/// <summary>
 		/// Кнопка Ок.
 		/// </summary>
-		void BtnOk_MouseClick(object sender, MouseEventArgs e)
+		void BtnOk_MouseClick(object sender, EventArgs e)
 		{
 			if (BdsCA.Count > 0)
 			{

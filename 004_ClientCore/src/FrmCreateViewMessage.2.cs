@@ -716,7 +716,7 @@ namespace ClientCore
         /// The type is changed only when the dialog returns OK. Cancel keeps the current type and
         /// name.
         /// </summary>
-        private void BtnTypeMessage_MouseClick(object sender, MouseEventArgs e)
+        private void BtnTypeMessage_MouseClick(object sender, EventArgs e)
         {
             FrmTypeMessage VarFrmTypeMessage = new FrmTypeMessage(false);
             if (VarFrmTypeMessage.ShowDialog() == System.Windows.Forms.DialogResult.OK)

@@ -253,7 +253,7 @@ namespace ClientCore
         /// <summary>
         /// Присвоение номера ЭД в СК клиента
         /// </summary>
-        private void BtnInputNumED_MouseClick(object sender, MouseEventArgs e)
+        private void BtnInputNumED_MouseClick(object sender, EventArgs e)
         {
             string SError = string.Empty;
             if (VarIdMesHead == null)

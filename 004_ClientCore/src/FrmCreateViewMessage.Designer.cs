@@ -342,7 +342,7 @@ namespace ClientCore
             this.BtnTypeMessage.Name = "BtnTypeMessage";
             this.BtnTypeMessage.Size = new System.Drawing.Size(30, 24);
             this.BtnTypeMessage.Text = "...";
-            this.BtnTypeMessage.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnTypeMessage_MouseClick);
+            this.BtnTypeMessage.Click += new System.EventHandler(this.BtnTypeMessage_MouseClick);
             // 
             // ScInputNumED
             // 
@@ -372,7 +372,7 @@ namespace ClientCore
             this.BtnInputNumED.Name = "BtnInputNumED";
             this.BtnInputNumED.Size = new System.Drawing.Size(80, 24);
             this.BtnInputNumED.Text = "Присвоїти";
-            this.BtnInputNumED.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnInputNumED_MouseClick);
+            this.BtnInputNumED.Click += new System.EventHandler(this.BtnInputNumED_MouseClick);
             // 
             // ScReciever
             // 

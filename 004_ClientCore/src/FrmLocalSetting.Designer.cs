@@ -320,7 +320,7 @@ namespace ClientCore
             this.BtnGuidProfile.TabIndex = 2;
             this.BtnGuidProfile.Text = "Генерувати";
             this.BtnGuidProfile.UseVisualStyleBackColor = true;
-            this.BtnGuidProfile.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnGuidProfile_MouseClick);
+            this.BtnGuidProfile.Click += new System.EventHandler(this.BtnGuidProfile_MouseClick);
             // 
             // LblGuidProfile
             // 
@@ -340,7 +340,7 @@ namespace ClientCore
             this.BtnExit.TabIndex = 11;
             this.BtnExit.Text = "Вихід";
             this.BtnExit.UseVisualStyleBackColor = true;
-            this.BtnExit.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnExit_MouseClick);
+            this.BtnExit.Click += new System.EventHandler(this.BtnExit_MouseClick);
             // 
             // BtnSave
             // 
@@ -351,7 +351,7 @@ namespace ClientCore
             this.BtnSave.TabIndex = 12;
             this.BtnSave.Text = "Зберегти";
             this.BtnSave.UseVisualStyleBackColor = true;
-            this.BtnSave.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnSave_MouseClick);
+            this.BtnSave.Click += new System.EventHandler(this.BtnSave_MouseClick);
             // 
             // dataGridViewTextBoxColumn1
             // 

@@ -164,7 +164,7 @@ namespace ClientCore
             return false;
         }
 
-        private void BtnSave_MouseClick(object sender, MouseEventArgs e)
+        private void BtnSave_MouseClick(object sender, EventArgs e)
         {
             try
             {
@@ -191,12 +191,12 @@ namespace ClientCore
             }
         }
 
-        private void BtnExit_MouseClick(object sender, MouseEventArgs e)
+        private void BtnExit_MouseClick(object sender, EventArgs e)
         {
             this.Close();
         }
 
-        private void BtnGuidProfile_MouseClick(object sender, MouseEventArgs e)
+        private void BtnGuidProfile_MouseClick(object sender, EventArgs e)
         {
             TxtGuidProfile.Text = Guid.NewGuid().ToString();
             // The table is cleared first so that it holds exactly one profile row, and

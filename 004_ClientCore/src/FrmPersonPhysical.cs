@@ -99,12 +99,12 @@ namespace ClientCore
             TsbMainUpdate_Click(null, null);
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             TsbMainExit_Click(null, null);
         }
 
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             if (BdsPersonPhysical.Count > 0)
             {

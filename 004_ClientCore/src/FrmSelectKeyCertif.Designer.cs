@@ -288,7 +288,7 @@ namespace ClientCore
             this.BtnClose.TabIndex = 7;
             this.BtnClose.Text = "Вихід";
             this.BtnClose.UseVisualStyleBackColor = true;
-            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            this.BtnClose.Click += new System.EventHandler(this.BtnClose_MouseClick);
             // 
             // BtnOk
             // 

@@ -389,7 +389,7 @@ namespace ClientCore
             TxtPIN.SelectionStart = 0;
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
             this.Close();

@@ -123,7 +123,7 @@ namespace ClientCore
         #endregion
 
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             TsbMainExit_Click(null, null);
         }
@@ -132,7 +132,7 @@ namespace ClientCore
         /// Copies the selected row into the public fields for the caller. With an empty list
         /// nothing is set and the dialog stays open. A null id becomes 0.
         /// </summary>
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             if (BdsSpace.Count > 0)
             {

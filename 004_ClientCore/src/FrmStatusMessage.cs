@@ -134,7 +134,7 @@ namespace ClientCore
     //////////////////////////////////////////
     // Нажатие на кнопку ЗАКРЫТЬ
     //////////////////////////////////////////
-    private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+    private void BtnClose_MouseClick(object sender, EventArgs e)
     {
       TsbMainExit_Click(null, null);
     }
@@ -153,7 +153,7 @@ namespace ClientCore
     //////////////////////////////////////////
     // Нажатие на кнопку ОК
     //////////////////////////////////////////
-    private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+    private void BtnOk_MouseClick(object sender, EventArgs e)
     {
       // Если БД пуста выход
       if (BdsStatusMessage.Count < 1)

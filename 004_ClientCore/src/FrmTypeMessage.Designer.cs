@@ -206,7 +206,7 @@ namespace ClientCore
             this.BtnClose.TabIndex = 7;
             this.BtnClose.Text = "Вихід";
             this.BtnClose.UseVisualStyleBackColor = true;
-            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            this.BtnClose.Click += new System.EventHandler(this.BtnClose_MouseClick);
             // 
             // BtnOk
             // 
@@ -217,7 +217,7 @@ namespace ClientCore
             this.BtnOk.TabIndex = 8;
             this.BtnOk.Text = "Ок";
             this.BtnOk.UseVisualStyleBackColor = true;
-            this.BtnOk.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnOk_MouseClick);
+            this.BtnOk.Click += new System.EventHandler(this.BtnOk_MouseClick);
             // 
             // FrmTypeMessage
             // 

@@ -142,7 +142,7 @@ namespace ClientCore.Directory.AccListSignet
 			}
 		}
 
-		private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+		private void BtnClose_MouseClick(object sender, EventArgs e)
 		{
 			this.Close();
 		}
@@ -151,7 +151,7 @@ namespace ClientCore.Directory.AccListSignet
 		/// Picks the current row. Any row with a null or non-row Current, or an empty list, closes
 		/// with Cancel and leaves all public outputs at their defaults.
 		/// </summary>
-		private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+		private void BtnOk_MouseClick(object sender, EventArgs e)
 		{
 			string sRrr = string.Empty;
 			if ((BdsView5 != null) &&

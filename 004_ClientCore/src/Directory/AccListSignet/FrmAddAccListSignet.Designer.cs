@@ -151,7 +151,7 @@ namespace ClientCore.Directory.AccListSignet
             this.BtnClose.TabIndex = 9;
             this.BtnClose.Text = "Вихід";
             this.BtnClose.UseVisualStyleBackColor = true;
-            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            this.BtnClose.Click += new System.EventHandler(this.BtnClose_MouseClick);
             // 
             // BtnSave
             // 
@@ -162,7 +162,7 @@ namespace ClientCore.Directory.AccListSignet
             this.BtnSave.TabIndex = 8;
             this.BtnSave.Text = "Зберегти";
             this.BtnSave.UseVisualStyleBackColor = true;
-            this.BtnSave.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnSave_MouseClick);
+            this.BtnSave.Click += new System.EventHandler(this.BtnSave_MouseClick);
             // 
             // FrmAddAccListSignet
             // 

@@ -55,7 +55,7 @@ namespace ClientCore.Directory.AccListSignet
             }
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             Close();
             Dispose();
@@ -65,7 +65,7 @@ namespace ClientCore.Directory.AccListSignet
         /// Order matters: a duplicate check runs before the PIN is encrypted, and nothing is
         /// written unless encryption succeeds.
         /// </summary>
-        private void BtnSave_MouseClick(object sender, MouseEventArgs e)
+        private void BtnSave_MouseClick(object sender, EventArgs e)
         {
             String mess = String.Empty;
 

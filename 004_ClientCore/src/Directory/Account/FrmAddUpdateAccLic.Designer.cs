@@ -71,7 +71,7 @@ namespace ClientCore.Directory.Account
             this.BtnClose.TabIndex = 11;
             this.BtnClose.Text = "Вихід";
             this.BtnClose.UseVisualStyleBackColor = true;
-            this.BtnClose.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnClose_MouseClick);
+            this.BtnClose.Click += new System.EventHandler(this.BtnClose_MouseClick);
             // 
             // BtnSave
             // 
@@ -82,7 +82,7 @@ namespace ClientCore.Directory.Account
             this.BtnSave.TabIndex = 10;
             this.BtnSave.Text = "Зберегти";
             this.BtnSave.UseVisualStyleBackColor = true;
-            this.BtnSave.MouseClick += new System.Windows.Forms.MouseEventHandler(this.BtnSave_MouseClick);
+            this.BtnSave.Click += new System.EventHandler(this.BtnSave_MouseClick);
             // 
             // LblDateLicEnd
             // 

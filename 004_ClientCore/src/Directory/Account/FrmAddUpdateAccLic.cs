@@ -70,12 +70,12 @@ namespace ClientCore.Directory.Account
             DtpDateLicEnd.CustomFormat = "dd.MM.yyyy HH:mm:ss";
         }
 
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             Close();
         }
 
-        private void BtnSave_MouseClick(object sender, MouseEventArgs e)
+        private void BtnSave_MouseClick(object sender, EventArgs e)
         {
             if (string.IsNullOrWhiteSpace(TxtGuidLic.Text)) { GlobalFunction.MessageBoxShow(this, "Відсутній GUID ліцензії", 300, "", "", null, MessageBoxButtons.OK, MessageBoxIcon.Stop, true, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly, "", HelpNavigator.TableOfContents, null); return; }
             // DtpDateLicBeg.Text is empty only while its CustomFormat is "''", so this check asks

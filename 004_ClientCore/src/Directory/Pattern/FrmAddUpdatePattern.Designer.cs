@@ -223,7 +223,7 @@ namespace ClientCore.Directory.Pattern
             BtnTypeMessage.Text = "...";
             BtnTypeMessage.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
             BtnTypeMessage.UseVisualStyleBackColor = true;
-            BtnTypeMessage.MouseClick += new System.Windows.Forms.MouseEventHandler(BtnTypeMessage_MouseClick);
+            BtnTypeMessage.Click += new System.EventHandler(BtnTypeMessage_MouseClick);
             // 
             // LblTypeMessage
             // 
@@ -356,7 +356,7 @@ namespace ClientCore.Directory.Pattern
             BtnOk.TabIndex = 1;
             BtnOk.Text = "Ок";
             BtnOk.UseVisualStyleBackColor = true;
-            BtnOk.MouseClick += new System.Windows.Forms.MouseEventHandler(BtnOk_MouseClick);
+            BtnOk.Click += new System.EventHandler(BtnOk_MouseClick);
             // 
             // BtnExit
             // 
@@ -367,7 +367,7 @@ namespace ClientCore.Directory.Pattern
             BtnExit.TabIndex = 0;
             BtnExit.Text = "Вихід";
             BtnExit.UseVisualStyleBackColor = true;
-            BtnExit.MouseClick += new System.Windows.Forms.MouseEventHandler(BtnExit_MouseClick);
+            BtnExit.Click += new System.EventHandler(BtnExit_MouseClick);
             // 
             // FrmAddUpdatePattern
             // 

@@ -149,7 +149,7 @@ namespace ClientCore.Directory.Pattern
             return true;
         }
 
-        private void BtnTypeMessage_MouseClick(object sender, MouseEventArgs e)
+        private void BtnTypeMessage_MouseClick(object sender, EventArgs e)
         {
             FrmTypeMessage frm = new FrmTypeMessage(false);
             if (frm.ShowDialog() == DialogResult.OK)
@@ -387,7 +387,7 @@ namespace ClientCore.Directory.Pattern
             }
         }
 
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             var VarError = string.Empty;
 
@@ -427,7 +427,7 @@ namespace ClientCore.Directory.Pattern
             DialogResult = DialogResult.OK;
         }
 
-        private void BtnExit_MouseClick(object sender, MouseEventArgs e)
+        private void BtnExit_MouseClick(object sender, EventArgs e)
         {
             Close();
         }

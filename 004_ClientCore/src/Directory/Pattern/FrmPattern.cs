@@ -24,7 +24,7 @@ namespace ClientCore.Directory.Pattern
             this.ScView.Panel2Collapsed = VarIsVisiblePanel; //что бы не отображать кнопки выхода(т.к форма вызывается  для выбора ) , а отображается при обычном вызове грида
            
         }
-        private void BtnClose_MouseClick(object sender, MouseEventArgs e)
+        private void BtnClose_MouseClick(object sender, EventArgs e)
         {
             TsbMainExit_Click(null, null); //реализуем закрытие по кнопке "выход"
         }
@@ -137,7 +137,7 @@ namespace ClientCore.Directory.Pattern
             this.Close();
         }
 
-        private void BtnOk_MouseClick(object sender, MouseEventArgs e)
+        private void BtnOk_MouseClick(object sender, EventArgs e)
         {
             try
             {
