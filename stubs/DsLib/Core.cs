@@ -1,5 +1,5 @@
 // Stands in for the outside DsLib library: exceptions, OIDs, certificates, signer information, the
-// algorithm factory and the HTTP transport base, with only the members 001_ValroLor calls.
+// algorithm factory and the HTTP transport base, with only the members ValroLor calls.
 using System;
 using System.Collections.Generic;
 using Org.BouncyCastle.Asn1;
