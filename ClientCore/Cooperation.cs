@@ -238,7 +238,7 @@ namespace ClientCore
                             throw new Exception(err);
                         }
 
-                        if (!GlobalFunction.DecryptInternalAtt(pathEnc, attPath, att_key, 500000, ref err, null, null))
+                        if (!GlobalFunction.DecryptInternalAtt(pathEnc, attPath, att_key, GlobalVariable.BufferSize, ref err, null, null))
                         {
                             if (GlobalVariable.VarLog != null)
                                 GlobalVariable.VarLog.Log(
@@ -395,7 +395,7 @@ namespace ClientCore
                         var attKey = (byte[])rowAtt[dbAttKey];
 
                         err = string.Empty;
-                        if (!GlobalFunction.DecryptInternalAtt(pathEnc, attPath, attKey, 500000, ref err, null, null))
+                        if (!GlobalFunction.DecryptInternalAtt(pathEnc, attPath, attKey, GlobalVariable.BufferSize, ref err, null, null))
                         {
                             if (GlobalVariable.VarLog != null)
                                 GlobalVariable.VarLog.Log(
@@ -690,7 +690,7 @@ namespace ClientCore
                                 var attKey = (byte[]) rowAtt[dbAttKey];
 
                                 err = string.Empty;
-                                if (!GlobalFunction.DecryptInternalAtt(pathEnc, attPath, attKey, 500000, ref err, null, null))
+                                if (!GlobalFunction.DecryptInternalAtt(pathEnc, attPath, attKey, GlobalVariable.BufferSize, ref err, null, null))
                                 {
                                     if (GlobalVariable.VarLog != null)
                                         GlobalVariable.VarLog.Log(

@@ -603,7 +603,7 @@ namespace ClientCore
                                                                    + vTableAtt.Rows[0]["NameFile"].ToString(),
                               VarPathDirDest,
                               vTableAtt.Rows[0]["ClientKey"] as Byte[],
-                              500000,
+                              GlobalVariable.BufferSize,
                               ref VarStrErr))
                         {
                             if (GlobalVariable.VarLog != null)

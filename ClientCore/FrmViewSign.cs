@@ -68,7 +68,7 @@ namespace ClientCore
             try
             { 
                 //повертаємо репозиторій під вкладення до вихідного стану (відкриваємо файл)
-                if (!GlobalFunction.DecryptInternalAtt(VarPathAttRepoz, VarPathAttRepozCopy, VarClientKey, 500000, ref VarStrErr, null, null))
+                if (!GlobalFunction.DecryptInternalAtt(VarPathAttRepoz, VarPathAttRepozCopy, VarClientKey, GlobalVariable.BufferSize, ref VarStrErr, null, null))
                 {
                     // VarStrErr is a field that the decryption call extends by reference, so this
                     // text is appended to any message it already holds.
@@ -82,7 +82,7 @@ namespace ClientCore
                 List<MesLogs> VarLstMesLogs = null;
                 // The verifier reads the decrypted copy, not the stored file, so it must run after
                 // the decryption above succeeds.
-                if (!VsOED.SignVerifyAtt(VarHashSignLet, VarLstMesLogs, VarPathAttRepozCopy, out VarLstSignerInfo, out VarStrErr, null, 500000))
+                if (!VsOED.SignVerifyAtt(VarHashSignLet, VarLstMesLogs, VarPathAttRepozCopy, out VarLstSignerInfo, out VarStrErr, null, GlobalVariable.BufferSize))
                 {
                     if (File.Exists(VarPathAttRepozCopy))
                         File.Delete(VarPathAttRepozCopy);

@@ -326,7 +326,7 @@ namespace ClientCore
         /// <returns>True - все Ок</returns>
         public bool DecryptAtt(byte[] VarDataAtt, List<MesLogs> VarListMesLogs 
             , string VarPathSourceFile, string VarPathDestFile, 
-            out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = 500000)
+            out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = GlobalVariable.BufferSize)
         {
             VarStrErr = string.Empty;
             try

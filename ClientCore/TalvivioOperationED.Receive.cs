@@ -331,7 +331,7 @@ namespace ClientCore
                                         var bytMD5 = row_Attach.AtEncriptedHash as byte[];
                                         byte[] bytFileEncryp = null;
 
-                                        if (!DecryptAtt(bytMD5, @List, PathAttachRepository, PathAttachRepositoryDir + row_Attach.NameFile + ExtensionFileTemp, out VarStrErr, LogHistED, 500000))
+                                        if (!DecryptAtt(bytMD5, @List, PathAttachRepository, PathAttachRepositoryDir + row_Attach.NameFile + ExtensionFileTemp, out VarStrErr, LogHistED, GlobalVariable.BufferSize))
                                         {
                                             throw new Exception(VarStrErr + Environment.NewLine + "GUID ЕД: " + ((_Email != null) ? GlobalFunction.IsValue(_Email.MessageGuid, string.Empty).ToString() : string.Empty) + Environment.NewLine + "GUID вкладення:  " + row_Attach.AtGuid);
                                         }
@@ -343,7 +343,7 @@ namespace ClientCore
 
                                         List<cSignerInfo> SignerInfoAtt = null;
                                         byte[] HashSignLet = (byte[])row_Attach.HashSignLet;
-                                        if (!SignVerifyAtt(HashSignLet, @List, PathAttachRepositoryDir + row_Attach.NameFile + ExtensionFileTemp, out SignerInfoAtt, out VarStrErr, LogHistED, 500000))
+                                        if (!SignVerifyAtt(HashSignLet, @List, PathAttachRepositoryDir + row_Attach.NameFile + ExtensionFileTemp, out SignerInfoAtt, out VarStrErr, LogHistED, GlobalVariable.BufferSize))
                                         {
                                             throw new Exception(VarStrErr + Environment.NewLine + "GUID ЕД: " + ((_Email != null) ? GlobalFunction.IsValue(_Email.MessageGuid, string.Empty).ToString() : string.Empty) + Environment.NewLine + "GUID вкладення:  " + row_Attach.AtGuid);
                                         }
@@ -371,7 +371,7 @@ namespace ClientCore
                                         catch { }
                                         #endregion 
 
-                                        if (!GlobalFunction.EncryptInternalAtt(PathAttachRepositoryDir + row_Attach.NameFile + ExtensionFileTemp, PathAttachRepositoryDir + row_Attach.NameFile, ref bytFileEncryp, 500000, ref VarStrErr))
+                                        if (!GlobalFunction.EncryptInternalAtt(PathAttachRepositoryDir + row_Attach.NameFile + ExtensionFileTemp, PathAttachRepositoryDir + row_Attach.NameFile, ref bytFileEncryp, GlobalVariable.BufferSize, ref VarStrErr))
                                         {
                                             VarStrErr = "Помилка при шифруванні вкладення вбудованим алгоритмом шифрування   " + row_Attach.NameFile + "   " + Environment.NewLine + DateTime.Now.ToString() + Environment.NewLine + "GUID ЕД: " + ((_Email != null) ? GlobalFunction.IsValue(_Email.MessageGuid, string.Empty).ToString() : string.Empty) + Environment.NewLine + "GUID вкладення:  " + row_Attach.AtGuid + ((string.IsNullOrWhiteSpace(VarStrErr)) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
 

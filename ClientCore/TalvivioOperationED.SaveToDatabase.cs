@@ -194,7 +194,7 @@ namespace ClientCore
 							// on so re-signing keeps those signers.
 							if (!VarMesAttachmentsRow.IsHashSignLetNull())
 							{
-								if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, VarMesAttachmentsRow.Path, out VarListSignerInfo, out VarStrErr, VarLogHistED, 500000))
+								if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, VarMesAttachmentsRow.Path, out VarListSignerInfo, out VarStrErr, VarLogHistED, GlobalVariable.BufferSize))
 								{
 									VarStrErr = "Верифікація вкладення не пройдена  " + Path.GetFileName(VarMesAttachmentsRow.Path) + Environment.NewLine + VarMesAttachmentsRow.Path + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
 									return false;
@@ -214,7 +214,7 @@ namespace ClientCore
 							if ((VarIsHashSignLetAtt == 1) || (VarMesAttachmentsRow.IsHashSignLetNull()))
 							{
 								byte[] HashSignLet = null;
-								if (!SendSignFile(out HashSignLet, VarMesAttachmentsRow.Path, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, out VarstrVeirfyStatus, VarListSignerInfo, null, 500000))
+								if (!SendSignFile(out HashSignLet, VarMesAttachmentsRow.Path, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, out VarstrVeirfyStatus, VarListSignerInfo, null, GlobalVariable.BufferSize))
 								{
 									if (!string.IsNullOrWhiteSpace(VarStrErr))
 									{
@@ -249,7 +249,7 @@ namespace ClientCore
 							VarMesAttachmentsRow.AtEncriptedHash = null;
 							// The encrypted copy goes to <repository>\<IdAcc>\<MesGuid>\<AtGuid>\
 							// and is named by AtGuid.
-							byte[] AtEncriptedHash = EncryptFile(VarMesAttachmentsRow.Path, SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\", VarMesAttachmentsRow.AtGuid, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, 500000);
+							byte[] AtEncriptedHash = EncryptFile(VarMesAttachmentsRow.Path, SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\", VarMesAttachmentsRow.AtGuid, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, GlobalVariable.BufferSize);
 							if (AtEncriptedHash == null)
 							{
 								VarStrErr = VarStrErr + Environment.NewLine + "byte[] EncryptFile ()";
@@ -274,7 +274,7 @@ namespace ClientCore
 							// under the original file name; the key it produces is kept in
 							// ClientKey and is needed to decrypt that copy later.
 							if (!GlobalFunction.EncryptInternalAtt(VarMesAttachmentsRow.Path,
-							                                                  SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\" + VarMesAttachmentsRow.NameFile, ref DopAtClientEncrinKey, 500000, ref VarStrErr, null))
+							                                                  SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\" + VarMesAttachmentsRow.NameFile, ref DopAtClientEncrinKey, GlobalVariable.BufferSize, ref VarStrErr, null))
 							{
 								VarStrErr = VarStrErr + Environment.NewLine + "GlobalFunction.Encrypt";
 								if (VarLog != null)
@@ -328,7 +328,7 @@ namespace ClientCore
 							{
 								ProgressBarOperationEDEvent("Початок дешифрування вкладення внутрішнім алгоритмом" + Environment.NewLine + SourceFileDirExcl, 10, NameObjLabel, NameObjProgressBar);
 							}
-							if (!GlobalFunction.DecryptInternalAtt(SourceFileDirExcl, TempOldOutFileName, VarMesAttachmentsRow.ClientKey, 500000, ref VarStrErr, null))
+							if (!GlobalFunction.DecryptInternalAtt(SourceFileDirExcl, TempOldOutFileName, VarMesAttachmentsRow.ClientKey, GlobalVariable.BufferSize, ref VarStrErr, null))
 							{
 								return false;
 							}
@@ -346,7 +346,7 @@ namespace ClientCore
 							List<cSignerInfo> VarListSignerInfo = null;
 							if (!VarMesAttachmentsRow.IsHashSignLetNull())
 							{
-								if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, TempOldOutFileName, out VarListSignerInfo, out VarStrErr, VarLogHistED, 500000))
+								if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, TempOldOutFileName, out VarListSignerInfo, out VarStrErr, VarLogHistED, GlobalVariable.BufferSize))
 								{
 									VarStrErr = "Верифікація вкладення не пройдена  " + Path.GetFileName(TempOldOutFileName) + Environment.NewLine + TempOldOutFileName + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
 									return false;
@@ -365,7 +365,7 @@ namespace ClientCore
 							if ((VarIsHashSignLetAtt == 1) || (VarMesAttachmentsRow.IsHashSignLetNull()))
 							{
 								byte[] HashSignLet = null;
-								if (!SendSignFile(out HashSignLet, TempOldOutFileName, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, out VarstrVeirfyStatus, VarListSignerInfo, null, 500000))
+								if (!SendSignFile(out HashSignLet, TempOldOutFileName, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, out VarstrVeirfyStatus, VarListSignerInfo, null, GlobalVariable.BufferSize))
 								{
 									if (!string.IsNullOrWhiteSpace(VarStrErr))
 									{
@@ -396,7 +396,7 @@ namespace ClientCore
 							// Only the certificate-encrypted copy is rebuilt here; ClientKey and
 							// the internally encrypted file from the earlier save stay as they
 							// were.
-							byte[] AtEncriptedHash = EncryptFile(TempOldOutFileName, SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\", VarMesAttachmentsRow.AtGuid, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, 500000);
+							byte[] AtEncriptedHash = EncryptFile(TempOldOutFileName, SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\", VarMesAttachmentsRow.AtGuid, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, GlobalVariable.BufferSize);
 							if (AtEncriptedHash == null)
 							{
 								if (VarLog != null)
@@ -494,7 +494,7 @@ namespace ClientCore
 							{
 								ProgressBarOperationEDEvent("Початок дешифрування вкладення внутрішнім алгоритмом" + Environment.NewLine + SourceFileName, 10, NameObjLabel, NameObjProgressBar);
 							}
-							if (!GlobalFunction.DecryptInternalAtt(SourceFileName, TempOldOutFileName, VarMesAttachmentsRow.ClientKey, 500000, ref VarStrErr, null))
+							if (!GlobalFunction.DecryptInternalAtt(SourceFileName, TempOldOutFileName, VarMesAttachmentsRow.ClientKey, GlobalVariable.BufferSize, ref VarStrErr, null))
 							{
 								return false;
 							}
@@ -539,7 +539,7 @@ namespace ClientCore
 						List<cSignerInfo> VarListSignerInfo = null;
 						if (!VarMesAttachmentsRow.IsHashSignLetNull())
 						{
-							if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, TempOldOutFileName, out VarListSignerInfo, out VarStrErr, VarLogHistED, 500000))
+							if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, TempOldOutFileName, out VarListSignerInfo, out VarStrErr, VarLogHistED, GlobalVariable.BufferSize))
 							{
 								VarStrErr = "Верифікація вкладення не пройдена  " + Path.GetFileName(TempOldOutFileName) + Environment.NewLine + TempOldOutFileName + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
 								return false;
@@ -561,7 +561,7 @@ namespace ClientCore
 							// Unlike type 1, the existing signature is passed in here as well as
 							// the signer list.
 							if (!SendSignFile(out HashSignLet, TempOldOutFileName, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, out VarstrVeirfyStatus, VarListSignerInfo,
-							                  (VarMesAttachmentsRow.IsHashSignLetNull() ? null : VarMesAttachmentsRow.HashSignLet), 500000))
+							                  (VarMesAttachmentsRow.IsHashSignLetNull() ? null : VarMesAttachmentsRow.HashSignLet), GlobalVariable.BufferSize))
 							{
 								if (!string.IsNullOrWhiteSpace(VarStrErr))
 								{
@@ -589,7 +589,7 @@ namespace ClientCore
 						{
 							ProgressBarOperationEDEvent("Початок шифрування вкладення" + Environment.NewLine + TempOldOutFileName, 50, NameObjLabel, NameObjProgressBar);
 						}
-						byte[] AtEncriptedHash = EncryptFile(TempOldOutFileName, SourceFileDirectory + TransportGuidAccess + "\\", TransportGuidAccess, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, 500000);
+						byte[] AtEncriptedHash = EncryptFile(TempOldOutFileName, SourceFileDirectory + TransportGuidAccess + "\\", TransportGuidAccess, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, GlobalVariable.BufferSize);
 						if (AtEncriptedHash == null)
 						{
 							if (VarLog != null)
@@ -613,7 +613,7 @@ namespace ClientCore
 							ProgressBarOperationEDEvent("Початок шифрування вкладення внутрішнім алгоритмом" + Environment.NewLine + VarMesAttachmentsRow.Path, 50, NameObjLabel, NameObjProgressBar);
 						}
 						if (!GlobalFunction.EncryptInternalAtt(TempOldOutFileName,
-						                                                  SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\" + VarMesAttachmentsRow.NameFile, ref DopAtClientEncrinKey, 500000, ref VarStrErr, null))
+						                                                  SourceFileDirectory + VarMesAttachmentsRow.AtGuid + "\\" + VarMesAttachmentsRow.NameFile, ref DopAtClientEncrinKey, GlobalVariable.BufferSize, ref VarStrErr, null))
 						{
 							VarStrErr = VarStrErr + Environment.NewLine + "GlobalFunction.Encrypt";
 							if (VarLog != null)
@@ -703,7 +703,7 @@ namespace ClientCore
 							{
 								ProgressBarOperationEDEvent("Початок дешифрування вкладення внутрішнім алгоритмом" + Environment.NewLine + TempOldOutFileName, 10, NameObjLabel, NameObjProgressBar);
 							}
-							if (!GlobalFunction.DecryptInternalAtt(TempOldOutFileName, SourceFileDirectory, VarMesAttachmentsRow.ClientKey, 500000, ref VarStrErr, null))
+							if (!GlobalFunction.DecryptInternalAtt(TempOldOutFileName, SourceFileDirectory, VarMesAttachmentsRow.ClientKey, GlobalVariable.BufferSize, ref VarStrErr, null))
 							{
 								return false;
 							}
@@ -729,7 +729,7 @@ namespace ClientCore
 						List<cSignerInfo> VarListSignerInfo = null;
 						if (!VarMesAttachmentsRow.IsHashSignLetNull())
 						{
-							if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, SourceFileDirectory, out VarListSignerInfo, out VarStrErr, VarLogHistED, 500000))
+							if (!SignVerifyAtt(VarMesAttachmentsRow.HashSignLet, VarListMesLogs, SourceFileDirectory, out VarListSignerInfo, out VarStrErr, VarLogHistED, GlobalVariable.BufferSize))
 							{
 								VarStrErr = "Верифікація вкладення не пройдена  " + Path.GetFileName(SourceFileDirectory) + Environment.NewLine + SourceFileDirectory + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
 								return false;
@@ -749,7 +749,7 @@ namespace ClientCore
 						{
 							byte[] HashSignLet = null;
 							if (!SendSignFile(out HashSignLet, SourceFileDirectory, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, out VarstrVeirfyStatus, VarListSignerInfo,
-							                  (VarMesAttachmentsRow.IsHashSignLetNull() ? null : VarMesAttachmentsRow.HashSignLet), 500000))
+							                  (VarMesAttachmentsRow.IsHashSignLetNull() ? null : VarMesAttachmentsRow.HashSignLet), GlobalVariable.BufferSize))
 							{
 								if (!string.IsNullOrWhiteSpace(VarStrErr))
 								{
@@ -780,7 +780,7 @@ namespace ClientCore
 						// Relative directory <IdAcc>\<TransportGuid>\<TransportGuidAccess>\; both
 						// encrypted copies go there and the stored Path is built from it.
 						string GuidFileCorrectDirPath = GlobalVariable.IdAcc + "\\" + TransportGuid + "\\" + TransportGuidAccess + "\\";
-						byte[] AtEncriptedHash = EncryptFile(SourceFileDirectory, GlobalVariable.PathClientRepository + GuidFileCorrectDirPath, TransportGuidAccess, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, 500000);
+						byte[] AtEncriptedHash = EncryptFile(SourceFileDirectory, GlobalVariable.PathClientRepository + GuidFileCorrectDirPath, TransportGuidAccess, VarDSGlobal, VarListMesLogs, out VarStrErr, VarLogHistED, VarCertificateEncrypt, GlobalVariable.BufferSize);
 						if (AtEncriptedHash == null)
 						{
 							if (VarLog != null)
@@ -801,7 +801,7 @@ namespace ClientCore
 						{
 							ProgressBarOperationEDEvent("Початок шифрування вкладення внутрішнім алгоритмом" + Environment.NewLine + VarMesAttachmentsRow.Path, 50, NameObjLabel, NameObjProgressBar);
 						}
-						if (!GlobalFunction.EncryptInternalAtt(SourceFileDirectory, GlobalVariable.PathClientRepository + GuidFileCorrectDirPath + VarMesAttachmentsRow.NameFile, ref DopAtClientEncrinKey, 500000, ref VarStrErr, null))
+						if (!GlobalFunction.EncryptInternalAtt(SourceFileDirectory, GlobalVariable.PathClientRepository + GuidFileCorrectDirPath + VarMesAttachmentsRow.NameFile, ref DopAtClientEncrinKey, GlobalVariable.BufferSize, ref VarStrErr, null))
 						{
 							VarStrErr = VarStrErr + Environment.NewLine + "GlobalFunction.Encrypt";
 							if (VarLog != null)

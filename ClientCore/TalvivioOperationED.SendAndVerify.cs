@@ -159,7 +159,7 @@ namespace ClientCore
         /// <param name="VarStrErr">Інформація про помилки</param>
         /// <param name="VarBufSize">Бафер</param>
         /// <returns>Вдале виконання функції true, не вдале - false</returns>
-        public bool SendFile(List<MesLogs> VarListMesLogs, DSLogHistED VarLogHistED, uint VarIdMesHead, DSMessage.MesAttachmentsDataTable VarMesAttachments, out string VarStrErr, int VarBufSize = 500000)
+        public bool SendFile(List<MesLogs> VarListMesLogs, DSLogHistED VarLogHistED, uint VarIdMesHead, DSMessage.MesAttachmentsDataTable VarMesAttachments, out string VarStrErr, int VarBufSize = GlobalVariable.BufferSize)
         {
             VarStrErr = String.Empty;
             try

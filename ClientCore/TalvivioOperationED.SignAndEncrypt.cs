@@ -19,7 +19,7 @@ namespace ClientCore
         /// the first failure. VarStrErr can still be non-empty when true is returned, because the
         /// history insert writes into it.
         /// </summary>
-        public bool SendSignFile(out byte[] VarDataSignFile, string VarStrSourceFile, DSGlobal VarDSGlobal, List<MesLogs> VarListMesLogs, out string VarStrErr, DSLogHistED VarLogHistED, out string VarstrVeirfyStatus, List<cSignerInfo> VarSignerInfo, byte[] VarHashSignLet = null, int VarBufSize = 500000)
+        public bool SendSignFile(out byte[] VarDataSignFile, string VarStrSourceFile, DSGlobal VarDSGlobal, List<MesLogs> VarListMesLogs, out string VarStrErr, DSLogHistED VarLogHistED, out string VarstrVeirfyStatus, List<cSignerInfo> VarSignerInfo, byte[] VarHashSignLet = null, int VarBufSize = GlobalVariable.BufferSize)
         {
             // A non-null VarHashSignLet is treated as an existing signature. Every row, including
             // the main one, then goes to the SignFileDataExt branch and adds to it rather than
@@ -275,7 +275,7 @@ namespace ClientCore
         /// VarStrDestDirectory + VarDestNameFile. Returns the provider's result, or null with
         /// VarStrErr set.
         /// </summary>
-        public byte[] EncryptFile(string VarStrSourceFile, string VarStrDestDirectory, string VarDestNameFile, DataClasses.DSGlobal VarDSGlobal, System.Collections.Generic.List<DataClasses.MesLogs> VarListMesLogs, out string VarStrErr, DataClasses.DSLogHistED VarLogHistED, object VarCertificateEncrypt = null, int VarBufSize = 500000)
+        public byte[] EncryptFile(string VarStrSourceFile, string VarStrDestDirectory, string VarDestNameFile, DataClasses.DSGlobal VarDSGlobal, System.Collections.Generic.List<DataClasses.MesLogs> VarListMesLogs, out string VarStrErr, DataClasses.DSLogHistED VarLogHistED, object VarCertificateEncrypt = null, int VarBufSize = GlobalVariable.BufferSize)
         {
             byte[] TempDataEncrypted = null;
             VarStrErr = string.Empty;

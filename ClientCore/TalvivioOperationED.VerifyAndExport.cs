@@ -27,7 +27,7 @@ namespace ClientCore
         /// <param name="VarBufSize">размер, кратный 8К</param>
         /// <returns></returns>
         public bool SignVerifyAtt(byte[] VarSignAtt, List<MesLogs> VarListMesLogs, string VarPathSourceFile,
-            out List<cSignerInfo> VarcSignerInfo, out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = 500000)
+            out List<cSignerInfo> VarcSignerInfo, out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = GlobalVariable.BufferSize)
         {
             VarcSignerInfo = null;
             VarStrErr = string.Empty;
@@ -195,7 +195,7 @@ namespace ClientCore
                 // The repository copy stays encrypted. The signature is checked against a
                 // decrypted copy written next to it as "<name>.temp", which the finally block
                 // always deletes, even on failure or exception.
-                if (!GlobalFunction.DecryptInternalAtt(lPathAtt, lPathTemp, lClientKey, 500000, ref VarStrErr, null, null))
+                if (!GlobalFunction.DecryptInternalAtt(lPathAtt, lPathTemp, lClientKey, GlobalVariable.BufferSize, ref VarStrErr, null, null))
                 {
                     VarStrErr = "Помилка при розшифровці вкладення ЕД  " + Path.GetFileName(lPathAtt)
                         + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
@@ -205,7 +205,7 @@ namespace ClientCore
                 }
                 // This call overwrites VarStrErr, so the decryption step's message is gone by now.
                 // On failure its text becomes the tail of the "verification not passed" message.
-                if (!SignVerifyAtt(lHashSignLet, VarListMesLogs, lPathTemp, out VarcSignerInfo, out VarStrErr, VarLogHistED, 500000))
+                if (!SignVerifyAtt(lHashSignLet, VarListMesLogs, lPathTemp, out VarcSignerInfo, out VarStrErr, VarLogHistED, GlobalVariable.BufferSize))
                 {
                     VarStrErr = "Верифікація вкладення не пройдена  " + Path.GetFileName(lPathAtt) + Environment.NewLine + lPathAtt
                         + (string.IsNullOrWhiteSpace(VarStrErr) ? string.Empty : Environment.NewLine + Environment.NewLine + VarStrErr);
@@ -264,7 +264,7 @@ namespace ClientCore
                 string strPathSaveFile = VarStrPathDir + VarNameFile;
                 // A VarClientKey that is not a byte[] reaches the decryptor as null.
                 if (!GlobalFunction.DecryptInternalAtt(
-                    strPath, strPathSaveFile, VarClientKey as byte[], 500000, ref VarStrErr, null, null))
+                    strPath, strPathSaveFile, VarClientKey as byte[], GlobalVariable.BufferSize, ref VarStrErr, null, null))
                 {
                     GlobalFunction.MessageBoxShow(null, VarStrErr, 300);
                     return false;
@@ -386,7 +386,7 @@ namespace ClientCore
                                 {
                                     if (!GlobalFunction.DecryptInternalAtt(VarPathClientRepository + rowAtt["AtGuid"] + "\\" + rowAtt["NameFile"],
                                                                            varPathClientTempRepository + rowAtt["NameFile"],
-                                                                           rowAtt["ClientKey"] as byte[], 500000, ref VarStrErr, null,
+                                                                           rowAtt["ClientKey"] as byte[], GlobalVariable.BufferSize, ref VarStrErr, null,
                                                                            null))
                                     {
                                         return false;

@@ -166,7 +166,7 @@ namespace DataClasses
         /// <param name="VarListMesLogs">Коллекция обработки сообщения</param>
         /// <param name="VarStrErr">Строка ошибки</param>
         /// <returns></returns>
-        bool DecryptAtt(byte[] VarDataAtt, List<MesLogs> VarListMesLogs, string VarPathSourceFile, string VarPathDestFile, out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = 500000);
+        bool DecryptAtt(byte[] VarDataAtt, List<MesLogs> VarListMesLogs, string VarPathSourceFile, string VarPathDestFile, out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = GlobalVariable.BufferSize);
         /// <summary>
         /// метод выполнения расшифровывания данных
         /// </summary>
@@ -221,7 +221,7 @@ namespace DataClasses
         /// <param name="VarHashSignLet"></param>
         /// <param name="VarBufSize"></param>
         /// <returns></returns>
-        bool SendSignFile(out byte[] VarDataSignFile, string VarStrSourceFile, DSGlobal VarDSGlobal, List<MesLogs> VarListMesLogs, out string VarStrErr, DSLogHistED VarLogHistED, out string VarstrVeirfyStatus, List<cSignerInfo> VarSignerInfo, byte[] VarHashSignLet = null, int VarBufSize = 500000);
+        bool SendSignFile(out byte[] VarDataSignFile, string VarStrSourceFile, DSGlobal VarDSGlobal, List<MesLogs> VarListMesLogs, out string VarStrErr, DSLogHistED VarLogHistED, out string VarstrVeirfyStatus, List<cSignerInfo> VarSignerInfo, byte[] VarHashSignLet = null, int VarBufSize = GlobalVariable.BufferSize);
         /// <summary>
         /// Выполняет шифрование файла
         /// </summary>
@@ -234,7 +234,7 @@ namespace DataClasses
         /// <param name="VarCertificateEncrypt"></param>
         /// <param name="VarBufSize"></param>
         /// <returns></returns>
-        byte[] EncryptFile(string VarStrSourceFile, string VarStrDestDirectory, string VarDestNameFile, DSGlobal VarDSGlobal, List<MesLogs> VarListMesLogs, out string VarStrErr, DSLogHistED VarLogHistED, object VarCertificateEncrypt = null, int VarBufSize = 500000);
+        byte[] EncryptFile(string VarStrSourceFile, string VarStrDestDirectory, string VarDestNameFile, DSGlobal VarDSGlobal, List<MesLogs> VarListMesLogs, out string VarStrErr, DSLogHistED VarLogHistED, object VarCertificateEncrypt = null, int VarBufSize = GlobalVariable.BufferSize);
         /// <summary>
         /// Метод выполнения подписывания данных
         /// </summary>
@@ -294,7 +294,7 @@ namespace DataClasses
         /// <param name="VarMesAttachments">Таблица MesAttachment DS сообщения</param>
         /// <param name="VarStrErr">Строка ошибки</param> 
         /// <returns></returns>
-        bool SendFile(List<MesLogs> VarListMesLogs, DSLogHistED VarLogHistED, uint VarIdMesHead, DSMessage.MesAttachmentsDataTable VarMesAttachments, out string VarStrErr, int VarBufSize = 500000);
+        bool SendFile(List<MesLogs> VarListMesLogs, DSLogHistED VarLogHistED, uint VarIdMesHead, DSMessage.MesAttachmentsDataTable VarMesAttachments, out string VarStrErr, int VarBufSize = GlobalVariable.BufferSize);
         /// <summary>
         /// метод выполнения отправки сообщения 
         /// </summary>
@@ -376,7 +376,7 @@ namespace DataClasses
         /// <param name="VarcSignerInfo">Лист сертификатов с помощью которых выполнялась подпись сообщения вернутая из ds</param>
         /// <param name="VarStrErr">Строка ошибки</param>
         /// <returns></returns>
-        bool SignVerifyAtt(byte[] VarSignAtt, List<MesLogs> VarListMesLogs, string VarPathSourceFile, out List<cSignerInfo> VarcSignerInfo, out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = 500000);
+        bool SignVerifyAtt(byte[] VarSignAtt, List<MesLogs> VarListMesLogs, string VarPathSourceFile, out List<cSignerInfo> VarcSignerInfo, out string VarStrErr, DSLogHistED VarLogHistED, int VarBufSize = GlobalVariable.BufferSize);
         /// <summary>
         /// Метод выполняет проверку подписи вложения.
         /// </summary>
