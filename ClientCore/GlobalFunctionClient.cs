@@ -275,8 +275,9 @@ namespace ClientCore
 
         /// <summary>
         /// Joins the parts with backslashes; blank parts are dropped along with their separator,
-        /// judging by the IsValue arguments. Example: "C:\Repo" + "12" + "g1" + "g2" + "a.pdf"
-        /// gives "C:\Repo\12\g1\g2\a.pdf" when the root has no trailing slash.
+        /// judging by the IsValue arguments. The root is taken as it is, ending with its separator
+        /// as the repository path does: "C:\Repo\" + "12" + "g1" + "g2" + "a.pdf" gives
+        /// "C:\Repo\12\g1\g2\a.pdf".
         /// </summary>
         public static string ReturnPath(string VarPathClientRepository, string VarIdAccFolfer, string VarMessageGUIDFolfer, string VarAttGUIDFolfer, string VarAttGUIDNameFile)
         {
