@@ -135,8 +135,7 @@ namespace ClientCore
                 txtRepository.Text = Configurator.GetValueConfigurationLocalAcc("PathClientRepository", GlobalVariable.IdAcc);
 
                 //обмен с другим ПО
-                String coopEnabled = Configurator.GetValueConfigurationLocalAcc("Coop_Enabled", GlobalVariable.IdAcc);
-                cheCoopEnabled.Checked = !String.IsNullOrWhiteSpace(coopEnabled) && bool.Parse(coopEnabled);
+                cheCoopEnabled.Checked = Cooperation.IsCooperate;
                 txtCoopIN.Text = Configurator.GetValueConfigurationLocalAcc("Coop_IN", GlobalVariable.IdAcc);
                 txtCoopOUT.Text = Configurator.GetValueConfigurationLocalAcc("Coop_OUT", GlobalVariable.IdAcc);
                 dtpCoopTimeOut.Value = DateTime.Now.Date.Add(
