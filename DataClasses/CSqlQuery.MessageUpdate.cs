@@ -336,18 +336,18 @@ namespace DataClasses
 
                             for (int i = 0; i < VarSignLetters.Count; i++)
                             {
-                                // For save type 3, all signatures of this header are deleted
-                                // together with the first signature actually inserted. This works
-                                // the same way as the recipient list. If every row already has
-                                // IdSignLet, no signature is deleted.
+                                // For save type 3, the first loop pass puts a DELETE of all
+                                // signatures of this header in front of the insert of row 0, so
+                                // the list is written anew, the same way as the recipient list.
                                 if ((VarIsTypeSaveED == 3) && (i == 0))
                                 {
                                     cmd.CommandText = "DELETE FROM [dbo].[SignLetters] WHERE [IdMesHead]=@VarIdMesHead; " + cmd.CommandText;
                                 }
 
-                                // Signature rows with an IdSignLet are skipped as already stored.
-                                // There is no update branch for them.
-                                if (VarSignLetters[i]["IdSignLet"] == DBNull.Value)
+                                // Signature rows with an IdSignLet are skipped as already stored,
+                                // except for save type 3, where every row is inserted again after
+                                // the DELETE. There is no update branch for them.
+                                if ((VarIsTypeSaveED == 3) || (VarSignLetters[i]["IdSignLet"] == DBNull.Value))
                                 {
                                     cmd.Parameters["@VarCertificate"].Value = GlobalFunction.IsValue(VarSignLetters[i]["Certificate"], DBNull.Value);
                                     cmd.Parameters["@VarCN"].Value = GlobalFunction.IsValue(VarSignLetters[i]["CN"], DBNull.Value);

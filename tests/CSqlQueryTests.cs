@@ -84,6 +84,24 @@ namespace DocExchange.Tests
             Assert.True(CSqlQuery.Message_Update(3, null, head, "Topic", "Text", new byte[] { 5, 6 }, 7, DateTime.Now, sender, 1, mesGuid,
                 "olena@olena.test; ivan@ivan.test", rcv.Rows, null, null, 0, 0, out err), err);
             Assert.Equal(2, CSqlQuery.MesRecievers_SaveED(head, out err).Rows.Count);
+
+            // A signature added to a stored one (type 3): both stay.
+            Assert.True(CSqlQuery.Message_Update(3, null, head, "Topic", "Text", new byte[] { 5, 6 }, 7, DateTime.Now, sender, 1, mesGuid,
+                "olena@olena.test; ivan@ivan.test", null, null, AddSign(CSqlQuery.SignLetters_SaveED(head, out err), "Петро"), 0, 0, out err), err);
+            Assert.True(CSqlQuery.Message_Update(3, null, head, "Topic", "Text", new byte[] { 5, 6 }, 7, DateTime.Now, sender, 1, mesGuid,
+                "olena@olena.test; ivan@ivan.test", null, null, AddSign(CSqlQuery.SignLetters_SaveED(head, out err), "Олена"), 0, 0, out err), err);
+            Assert.Equal(new[] { "Олена", "Петро" }, CSqlQuery.SignLetters_SaveED(head, out err).Rows.Cast<DataRow>().Select(r => (string)r["CN"]).OrderBy(n => n));
+        }
+
+        static DataRowCollection AddSign(DataTable signs, string cn)
+        {
+            DataRow r = signs.NewRow();
+            r["Certificate"] = new byte[] { 1 };
+            r["CN"] = cn;
+            r["SERIALNUMBER"] = "01";
+            r["IsMainSignLet"] = 0;
+            signs.Rows.Add(r);
+            return signs.Rows;
         }
 
         /// <summary>
