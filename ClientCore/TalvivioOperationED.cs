@@ -594,8 +594,7 @@ namespace ClientCore
                         if (GlobalFunction.IsValue(VarRow.LogHistED, null) != null)
                         {
                             // The stored history is deserialized only when it is a byte array with
-                            // non-blank content; otherwise the caller's VarLogHistED is not merged
-                            // at all.
+                            // non-blank content.
                             if (VarRow.LogHistED is byte[])
                             {
                                 string VarStrTemp = GlobalFunction.ByteArrayToObject((byte[])VarRow.LogHistED).ToString();
@@ -603,15 +602,14 @@ namespace ClientCore
                                 {
                                     StringReader VarStringReader = new StringReader(VarStrTemp);
                                     VarUsLogHistED.ReadXml(VarStringReader);
-
-                                    if (VarLogHistED != null)
-                                    {
-                                        // The caller's history entries are merged on top of the
-                                        // stored history of this document.
-                                        VarUsLogHistED.Merge(VarLogHistED);
-                                    }
                                 }
                             }
+                        }
+                        if (VarLogHistED != null)
+                        {
+                            // The caller's history entries are merged on top of the stored
+                            // history of this document, if it has one.
+                            VarUsLogHistED.Merge(VarLogHistED);
                         }
 
                         DateTime? VarDatePacket;

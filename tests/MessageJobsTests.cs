@@ -77,7 +77,8 @@ namespace DocExchange.Tests
         /// window joins it) is written to the IN folder: messageInfoCMS.xml, the decrypted attachment, the semaphore.
         /// From its view form the attachment is saved byte for byte; the local number ("Вхідний №") is set, shown
         /// again on reopening and cleared by a blank one; reply (to the sender), forward and redirect (to user2, as
-        /// the address book returns it) are each sent from their own form, and user2 receives all three.
+        /// the address book returns it) are each sent from their own form, then forwarded once more from the list, and
+        /// user2 receives all four.
         /// </summary>
         [Fact]
         public void ReceivedMessageIsWrittenToInSavedNumberedRepliedForwardedAndRedirected()
@@ -137,9 +138,21 @@ namespace DocExchange.Tests
                         Application.DoEvents();
                     Assert.True(answer.IsDisposed, string.Join(Environment.NewLine, boxes));
                 }
+                // Forwarded from the list (the main window's ReplySelectED): the history the signature dialog wrote is
+                // kept with the copy, though the received message has none of its own.
+                var log = new DSLogHistED();
+                GlobalFunction.InsertLogHistED(DateTime.Now, "Додано ЕЦП: user1", log, ref err);
+                var glob = new DSGlobal();
+                Assert.True(GlobalFunction.AddLsitSignLetters(ref err, glob, GlobalVariable.X509Certificate2Select, 1, "ivan", "user1", "1111", GlobalVariable.DeviceSelect), err);
+                Assert.True(GlobalFunction.AddMesRecievers(glob, user2, DateTime.Now, (uint)MessageStatus.NotSended, File.ReadAllBytes(MailServerFixture.Cert("user2", "sign")),
+                    File.ReadAllBytes(MailServerFixture.Cert("user2", "enc")), ref err), err);
+                DataRow received = CSqlQuery.FindMessageMesGuid(guid, user1, out err).Rows[0];
+                Assert.True(new TalvivioOperationED().ReplySelectED(new List<SelectED> { new SelectED(id, received["LogHistED"], received["TechInfo"]) }, glob, 1, 1, 0, 0, log, "buh", 0, out err), err);
+                Assert.Contains(CSqlQuery.FindMessageMesGuid(null, user1, out err).Rows.Cast<DataRow>(),
+                    r => r["LogHistED"] is byte[] && GlobalFunction.ByteArrayToObject((byte[])r["LogHistED"]).ToString().Contains("Додано ЕЦП: user1"));
                 Assert.Equal(user2, MailServerTests.SignIn("user2"));
                 Assert.True(new TalvivioOperationED().ReceivingServerED(out err, null, null, out count, out total), err);
-                Assert.Equal(3, CSqlQuery.FindMessageMesGuid(null, user2, out err).Rows.Cast<DataRow>()
+                Assert.Equal(4, CSqlQuery.FindMessageMesGuid(null, user2, out err).Rows.Cast<DataRow>()
                     .Count(r => r["Topic"].ToString().EndsWith(" " + topic) && Convert.ToUInt32(r["IdAccSender"]) == user1));
             });
         }
