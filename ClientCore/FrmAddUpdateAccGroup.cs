@@ -51,8 +51,9 @@ namespace ClientCore
                 // The GUID is made here, and the same value goes to the database and to the new
                 // row.
                 string guidAccGr = Guid.NewGuid().ToString();
-                uint newVersion = CSqlQuery.AccGroup_ReturnNewVer(out VarStrErr).Value;
-                uint? newId = CSqlQuery.AccGroup_Insert(nameAccGr, guidAccGr, newVersion, out VarStrErr);
+                uint? newVersion = CSqlQuery.AccGroup_ReturnNewVer(out VarStrErr);
+                if (newVersion == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
+                uint? newId = CSqlQuery.AccGroup_Insert(nameAccGr, guidAccGr, newVersion.Value, out VarStrErr);
                 // The grid gets the row only when the insert returned an id; otherwise the dialog
                 // stays open.
                 if (newId.HasValue)
@@ -68,10 +69,11 @@ namespace ClientCore
 
             if (TempBdsData != null && IsUpdate && TempBdsData.Count > 0)
             {
-                uint newVersion = CSqlQuery.AccGroup_ReturnNewVer(out VarStrErr).Value;
+                uint? newVersion = CSqlQuery.AccGroup_ReturnNewVer(out VarStrErr);
+                if (newVersion == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
                 DataRowView currentRow = (DataRowView)TempBdsData.Current;
                 // The current row is changed only after the database update succeeds.
-                if (CSqlQuery.AccGroup_Update(currentRow["IdAccGr"], nameAccGr, newVersion, out VarStrErr))
+                if (CSqlQuery.AccGroup_Update(currentRow["IdAccGr"], nameAccGr, newVersion.Value, out VarStrErr))
                 {
                     currentRow["NameAccGr"] = GlobalFunction.IsValue(nameAccGr, DBNull.Value);
                     TempBdsData.EndEdit();

@@ -54,13 +54,15 @@ namespace ClientCore
 			// Запись
 			if ((TempBdsData != null)&&(!IsUpdate))
 			{
-				// Arguments run left to right, so a new version number is fetched from the
-				// database before the insert. Each insert also gets a new GUID string.
+				// A new version number is fetched from the database before the insert; when it
+				// cannot be had, the error is shown. Each insert also gets a new GUID string.
+				uint? VarVer = CSqlQuery.Agent_ReturnNewVer(out VarStrErr);
+				if (VarVer == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
 				uint? TempIdAg = CSqlQuery.Agent_Insert(TxtEDRPOU.Text.Trim(),
 				                                        TxtShortName.Text.Trim(),
 				                                        TxtFullName.Text.Trim(),
 				                                        Guid.NewGuid().ToString(),
-				                                        CSqlQuery.Agent_ReturnNewVer(out VarStrErr).Value,
+				                                        VarVer.Value,
 				                                        out VarStrErr);
 				if (TempIdAg != null)
 				{
@@ -84,11 +86,13 @@ namespace ClientCore
 			{
 				// The update is keyed by IdAg of the current row and uses a newly fetched version
 				// number. The local row changes only after the database update succeeds.
+				uint? VarVer = CSqlQuery.Agent_ReturnNewVer(out VarStrErr);
+				if (VarVer == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
 				if (CSqlQuery.Agent_Update(((DataRowView)TempBdsData.Current)["IdAg"],
 				                           TxtEDRPOU.Text.Trim(),
 				                           TxtShortName.Text.Trim(),
 				                           TxtFullName.Text.Trim(),
-				                           CSqlQuery.Agent_ReturnNewVer(out VarStrErr).Value,
+				                           VarVer.Value,
 				                           out VarStrErr))
 				{
 					((DataRowView)TempBdsData.Current)["EDRPOU"] = GlobalFunction.IsValue(TxtEDRPOU.Text.Trim(),

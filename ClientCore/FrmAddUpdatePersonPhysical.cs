@@ -38,8 +38,10 @@ namespace ClientCore
             if (TempBdsData != null && !IsUpdate)
             {
                 // Each insert gets a fresh GUID and a new version value from the server.
+                uint? VarVer = DataClasses.CSqlQuery.Persons_ReturnNewVer(out VarStrErr);
+                if (VarVer == null) { DataClasses.GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
                 uint? VarId = DataClasses.CSqlQuery.Persons_Insert(TxtFamilyName.Text.Trim(), TxtName.Text.Trim(), TxtPatronymic.Text.Trim(),
-                                                                    Guid.NewGuid().ToString(), DataClasses.CSqlQuery.Persons_ReturnNewVer(out VarStrErr).Value, out VarStrErr);
+                                                                    Guid.NewGuid().ToString(), VarVer.Value, out VarStrErr);
 
                 // A null id means the insert failed. Nothing is added, and the form stays open.
                 if (VarId != null)
@@ -67,8 +69,10 @@ namespace ClientCore
                 if (TempBdsData.Count > 0)
                 {
                     // The local row changes only after the server update returns true.
+                    uint? VarVer = DataClasses.CSqlQuery.Persons_ReturnNewVer(out VarStrErr);
+                    if (VarVer == null) { DataClasses.GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
                     if (DataClasses.CSqlQuery.Persons_Update(((DataRowView)TempBdsData.Current)["IdPer"], TxtFamilyName.Text.Trim(), TxtName.Text.Trim(), TxtPatronymic.Text.Trim(),
-                                                            DataClasses.CSqlQuery.Persons_ReturnNewVer(out VarStrErr).Value, out VarStrErr))
+                                                            VarVer.Value, out VarStrErr))
                     {
                         ((DataRowView)TempBdsData.Current)["FamilyName"] = DataClasses.GlobalFunction.IsValue(TxtFamilyName.Text, DBNull.Value);
                         ((DataRowView)TempBdsData.Current)["Name"] = DataClasses.GlobalFunction.IsValue(TxtName.Text, DBNull.Value);

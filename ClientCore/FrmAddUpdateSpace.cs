@@ -45,14 +45,16 @@ namespace ClientCore
                 {
                     if (ValidateData())
                     {
-                        // The new-version call is dereferenced with .Value before the insert runs,
-                        // so if it yields null an exception is thrown and no insert takes place.
+                        // The new version number is fetched before the insert runs; if it yields
+                        // null the error is shown and no insert takes place.
+                        uint? VarVer = CSqlQuery.Space_ReturnNewVer(out VarStrErr);
+                        if (VarVer == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
                         uint? VarIdNew = CSqlQuery.Space_Insert(
                             TxtSpName.Text.Trim()
                             , TxtIP.Text.Trim()
                             , TxtPort.Text.Trim()
                             , Guid.NewGuid().ToString()
-                            , CSqlQuery.Space_ReturnNewVer(out VarStrErr).Value
+                            , VarVer.Value
                         , txtAlias.Text.Trim()
                             , out VarStrErr);
 
@@ -93,13 +95,15 @@ namespace ClientCore
                     // so the stored alias always starts with '@'.
                     if (ValidateData())
                     {
+                        uint? VarVer = CSqlQuery.Space_ReturnNewVer(out VarStrErr);
+                        if (VarVer == null) { GlobalFunction.MessageBoxShow(this, VarStrErr, 300); return; }
                         //Получаем Ид выделенной записи
                         if (CSqlQuery.Space_Update(((DataRowView)TempBdsData.Current)["IdSp"]
                             , TxtSpName.Text.Trim()
                             , TxtIP.Text.Trim()
                             , TxtPort.Text.Trim()
                         ,
-                            CSqlQuery.Space_ReturnNewVer(out VarStrErr).Value, txtAlias.Text.Trim()
+                            VarVer.Value, txtAlias.Text.Trim()
                             , out VarStrErr))
                         {
                             ((DataRowView)TempBdsData.Current)["SpName"] = GlobalFunction.IsValue(TxtSpName.Text, DBNull.Value);

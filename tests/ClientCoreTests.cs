@@ -55,6 +55,39 @@ namespace DocExchange.Tests
         }
 
         /// <summary>
+        /// The address-book cards (space, legal entity, person, group), adding and editing, on a database that refuses
+        /// the connection: the save reports the error and the card stays open.
+        /// </summary>
+        [Fact]
+        public void DirectoryCardsReportADatabaseThatRefusesTheSave()
+        {
+            var rows = new DataTable();
+            foreach (var c in new[] { "IdSp", "SpName", "IP", "Port", "AliasSpace", "IdAg", "EDRPOU", "ShortName", "FullName", "IdPer", "FamilyName", "Name", "Patronymic", "IdAccGr", "NameAccGr" })
+                rows.Columns.Add(c, typeof(object)).DefaultValue = "1";
+            rows.Rows.Add(rows.NewRow());
+            Db.Use(Db.ConnStr + ";Password=wrong");
+            try
+            {
+                var shown = ClientCoreFormsTests.Answering(() =>
+                {
+                    foreach (var edit in new[] { false, true })
+                        foreach (Form frm in new Form[] { new FrmAddUpdateSpace(new BindingSource { DataSource = rows }, edit), new FrmAddUpdateLegalEntitycs(new BindingSource { DataSource = rows }, edit),
+                            new FrmAddUpdatePersonPhysical(new BindingSource { DataSource = rows }, edit), new FrmAddUpdateAccGroup(new BindingSource { DataSource = rows }, edit) })
+                            using (frm)
+                            {
+                                frm.Show();
+                                Application.DoEvents();
+                                foreach (Control t in frm.Controls.Find("txtAlias", true).Concat(frm.Controls.Find("TxtNameAccGr", true))) t.Text = "space";
+                                Click(Get<Button>(frm, "BtnSave"));
+                                Assert.NotEqual(DialogResult.OK, frm.DialogResult);
+                            }
+                }, f => { });
+                Assert.Equal(8, shown.Count);
+            }
+            finally { Db.Use(Db.ConnStr); }
+        }
+
+        /// <summary>
         /// A new ED with a recipient, an attachment and the author's signature is saved to the database
         /// (SaveMessageDataBase) and read back whole (MyInitializeED).
         /// </summary>
