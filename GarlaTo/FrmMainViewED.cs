@@ -579,8 +579,9 @@ namespace GarlaTo
                         GlobalFunction.MessageBoxShow(this, ex.Message);
                     }
                     // The search depth comes from VarSO: TopDirectoryOnly when browsing, and
-                    // AllDirectories from the search button.
-                    foreach (FileInfo VarFileInfo in VarDirInfo.GetFiles("*" + GlobalVariable.ExtenFileZipED, VarSO))
+                    // AllDirectories from the search button, which passes over subfolders it may
+                    // not read.
+                    foreach (FileInfo VarFileInfo in GetFilesAccessible(VarDirInfo, "*" + GlobalVariable.ExtenFileZipED, VarSO))
                     {
                         try
                         {
@@ -1498,6 +1499,26 @@ namespace GarlaTo
         }
 
         /// <summary>
+        /// Метод возвращает файлы по маске в папке, а при AllDirectories и в её подпапках; подпапки без доступа пропускаются
+        /// </summary>
+        private static List<FileInfo> GetFilesAccessible(DirectoryInfo VarDirInfo, string VarPattern, SearchOption VarSO)
+        {
+            List<FileInfo> VarFiles = new List<FileInfo>(VarDirInfo.GetFiles(VarPattern));
+            if (VarSO == SearchOption.AllDirectories)
+            {
+                foreach (DirectoryInfo VarSubDir in VarDirInfo.GetDirectories())
+                {
+                    try
+                    {
+                        VarFiles.AddRange(GetFilesAccessible(VarSubDir, VarPattern, VarSO));
+                    }
+                    catch (UnauthorizedAccessException) { }
+                }
+            }
+            return VarFiles;
+        }
+
+        /// <summary>
         /// Метод проверяет, что файл с заданным именем находится внутри папки
         /// </summary>
         private static bool IsFileInsideDir(string VarDir, string VarFileName)
@@ -1742,15 +1763,17 @@ namespace GarlaTo
                     string VarFilePathParentDir = DgvMain2View1.SelectedRows[0].Cells["FullPathBetm"].Value.ToString();
                     DSViewED VarDSViewED = null; //Считаем структуру ЕД
                     string VarNameFile = Path.GetFileNameWithoutExtension(VarFilePathParentDir);
-                    string VarFileDSViewED = VarDestDir + VarNameFile + "\\" + VarNameFile + GlobalVariable.ExtemZipFileSource;
+                    string VarFileDSViewED = VarDestDir + VarNameFile + "\\" +
+                        DgvMain2View1.SelectedRows[0].Cells["MesGuid"].Value.ToString() + GlobalVariable.ExtemZipFileSource;
                     if (!File.Exists(VarFileDSViewED))
                     {
                         GlobalFunction.MessageBoxShow(this, "Відсутня структура ЕД");
                         return;
                     }
                     VarDSViewED = new DSViewED();
-                    // The unpacked XML is read from the package folder, which is named after the
-                    // archive file, and must already exist from an earlier load.
+                    // The unpacked XML, named after the message GUID, is read from the package
+                    // folder, which is named after the archive file, and must already exist from
+                    // an earlier load.
                     VarDSViewED.ReadXml(VarFileDSViewED);
                     if (VarDSViewED != null)
                     {

@@ -194,6 +194,16 @@ namespace DocExchange.Tests
             List<cSignerInfo> signers;
             Assert.True(GlobalVariable.ICryptCSP.FileSignVerify(File.ReadAllBytes(Path.Combine(to, "лист" + GlobalVariable.ExtAttECP)), file, 1000, out signers, out err), err);
             Assert.Empty(messages);
+
+            // An archive renamed after its export saves with its signature too.
+            string renamed = Directory.CreateDirectory(Path.Combine(dir, "renamed")).FullName;
+            File.Move(Archive(renamed, "Т", "Шевчук"), Path.Combine(renamed, "архів" + GlobalVariable.ExtenFileZipED));
+            Open(renamed);
+            Select(0);
+            File.Delete(Path.Combine(to, "лист" + GlobalVariable.ExtAttECP));
+            Call("TsmiSaveMesAttachED_Click");
+            Assert.Empty(messages);
+            Assert.True(File.Exists(Path.Combine(to, "лист" + GlobalVariable.ExtAttECP)));
         }
 
         /// <summary>The search lists an archive of a subfolder too; its attachment opens through xdg-open (a stand-in here).</summary>
